@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+public class Singleton : MonoBehaviour
+{
+	public void Awake()
+	{
+		UnityEngine.Object.DontDestroyOnLoad(this);
+		// The language must be loaded before the dialog texts below are read; otherwise GetText
+		// returns the raw keys.
+		TextManager.LoadLanguage("ja_JP_a");
+		PlatformUtilObject componentInChildren = GetComponentInChildren<PlatformUtilObject>();
+		NetworkStatusObject componentInChildren2 = GetComponentInChildren<NetworkStatusObject>();
+		Platform.Init(componentInChildren, componentInChildren2);
+		Platform.PlatformUtil.quitDlgTitle = TextManager.GetText("Dialog.QuitTitle");
+		Platform.PlatformUtil.quitDlgMess = TextManager.GetText("Dialog.QuitMess");
+		Platform.PlatformUtil.quitDlgYes = TextManager.GetText("Dialog.QuitYes");
+		Platform.PlatformUtil.quitDlgNo = TextManager.GetText("Dialog.QuitCancel");
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace Weldaren
+{
+	/// <summary>
+	/// Placeholder screen that only draws its title text.
+	/// </summary>
+	public class VCInviteTwitterView : VCViewBase
+	{
+		
+		public VCInviteTwitterView()
+		{
+			register( WeldarenViewType.kInviteTwitter );
+			
+			_title = "Twitterで招待";
+			_back_button = true;
+			_exit_button = true;
+		}
+	
+		
+		public override void renderCore()
+		{
+			Rect rect;
+			
+			rect = getAreaH( _profile_nickname_width );
+			label( rect, "Twitterで招待" );
+		}
+		
+	}
+}
