@@ -1,7 +1,5 @@
 using UnityEngine;
 using LitJson;
-using UnityEngine.iOS;
-using USM;
 
 public static class UserConfig {
 	public const string PrefsCookieSID = "cookie_sid";

@@ -1,0 +1,97 @@
+// The player's scene table and prefabs: in code, the objects each Unity scene holds (scenes are engine data).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scenes
+{
+	// Build order, for loads by index.
+	public static readonly string[] Names = { "InitPlatform", "Title" };
+
+	static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
+	{
+		{ "InitPlatform", () => Obj("InitPlatform", "InitPlatform") },
+		{ "Title", () => { Obj("LoadObject", "LoadObject"); Obj("Title", "Title"); } },
+	};
+
+	static readonly Type[] gameTypes = typeof(Singleton).Assembly.GetTypes();
+
+	public static Type Find(string typeName)
+	{
+		return Array.Find(gameTypes, t => t.Name == typeName);
+	}
+
+	// Components the scene names that are not in the build yet.
+	public static List<string> Missing(string scene)
+	{
+		List<string> missing = new List<string>();
+		foreach (string name in components[scene])
+		{
+			if (Find(name) == null)
+			{
+				missing.Add(name);
+			}
+		}
+		return missing;
+	}
+
+	static readonly Dictionary<string, List<string>> components = new Dictionary<string, List<string>>();
+	static string current;
+
+	// A scene object with components named by type; a component not in the build is traced.
+	public static GameObject Obj(string name, params string[] types)
+	{
+		GameObject go = new GameObject(name);
+		foreach (string typeName in types)
+		{
+			if (current != null)
+			{
+				components[current].Add(typeName);
+			}
+			Type t = Find(typeName);
+			if (t == null)
+			{
+				Engine.Trace("missing component " + typeName + " on " + name + ": not in the build yet");
+				continue;
+			}
+			go.AddComponent(t);
+		}
+		return go;
+	}
+
+	public static GameObject Child(GameObject parent, string name, params string[] types)
+	{
+		GameObject go = Obj(name, types);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	public static bool Build(string scene)
+	{
+		Action build;
+		if (!table.TryGetValue(scene, out build))
+		{
+			return false;
+		}
+		current = scene;
+		components[scene] = new List<string>();
+		Engine.BuildScene(build);
+		current = null;
+		return true;
+	}
+
+	public static void Install()
+	{
+		Engine.SceneNames = Names;
+		Engine.SceneBuilder = Build;
+		Engine.RegisterPrefab("Prefab/Singleton", () =>
+		{
+			GameObject root = Obj("Singleton", "Singleton");
+			foreach (string child in new[] { "SoundControl", "MainWebView", "Connect", "AssetBundleControl", "WeldarenControl", "PlatformUtilObject", "NetworkStatusObject" })
+			{
+				Child(root, child, child);
+			}
+			return root;
+		});
+	}
+}
