@@ -72,7 +72,7 @@ public class LoadTransition : MonoBehaviour {
 		// Progress通知
 		do {
 			if(callback_func != null) {
-				LoadingCallbackStatus stat = (fadingIn ? LoadingCallbackStatus.LOAD_STAY : LoadingCallbackStatus.LOAD_START);
+				LoadingCallbackStatus stat = (fadingIn ? LoadingCallbackStatus.FADE_IN : LoadingCallbackStatus.FADE_OUT);
 				callback_func(stat, ref callback_object, percentFadeInOrOut);
 			}
 			yield return null;

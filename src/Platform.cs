@@ -36,6 +36,11 @@ public static class Platform {
 		private set { platformUtilObj = value; }
 	}
 
+	// 0: Android, the platform of this build's store
+	public static int PlatformType {
+		get { return 0; }
+	}
+
 	public static NetworkStatusObject NetworkStatus {
 		get { return networkStatusObj; }
 		private set { networkStatusObj = value; }

@@ -36,7 +36,7 @@ public static class ShopInfo
 		int num = 0;
 		// Counts the item codes the shop object does not yet know, which are those where
 		// GetShopItem returns a negative value.
-		foreach (en<string, int> item in from v in sc.item_code.Select((string v, int i) => new en<string, int>(v, i))
+		foreach (var item in from v in sc.item_code.Select((string v, int i) => new { v, i })
 			where shopObject.GetShopItem<int>(v.v) < 0
 			select v)
 		{
@@ -48,7 +48,7 @@ public static class ShopInfo
 			yield break;
 		}
 		list = new List<ShopObject.ShopItem>();
-		foreach (en<string, int> item2 in from v in sc.item_code.Select((string v, int i) => new en<string, int>(v, i))
+		foreach (var item2 in from v in sc.item_code.Select((string v, int i) => new { v, i })
 			where shopObject.GetShopItem<int>(v.v) < 0
 			select v)
 		{
@@ -65,9 +65,9 @@ public static class ShopInfo
 		{
 			Platform.PlatformUtil.StoreRequest(sc.item_code);
 			// The subscribe session has the form "user_name:session".
-			string session2 = UserData.GetUserProfile().user_name + ":" + session;
+			string session2 = UserConfig.Nickname + ":" + session;
 			shopObject.Subscribe(sc.callback_url, session2);
-			userName = UserData.GetUserProfile().user_name;
+			userName = UserConfig.Nickname;
 			shopObject.Login(userName);
 		}
 	}

@@ -142,20 +142,19 @@ public class WebViewControl : MonoBehaviour {
         switch (stat)
         {
 
-            case PLATFORM_DIALOG_STATUS.PLATFORM_DIALOG_NONE:
+            case PLATFORM_DIALOG_STATUS.NONE:
             default:
                 break;
 
-            case PLATFORM_DIALOG_STATUS.PLATFORM_DIALOG_OK:
-                break;
+            case PLATFORM_DIALOG_STATUS.OK:
 
-            case PLATFORM_DIALOG_STATUS.PLATFORM_DIALOG_OKNO:
+            case PLATFORM_DIALOG_STATUS.OKNO:
                 Platform.CloseDialog();
                 mainWebView.CloseWebViewFromClient();
                 LoadTransition.Load("Title", 0.5f, new Texture2D(1, 1), Color.black);
                 break;
 
-            case PLATFORM_DIALOG_STATUS.PLATFORM_DIALOG_CANCEL:
+            case PLATFORM_DIALOG_STATUS.CANCEL:
                 break;
         }
     }

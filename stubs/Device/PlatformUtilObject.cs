@@ -118,6 +118,11 @@ public class PlatformUtilObject : MonoBehaviour
 		dialogStatus = PLATFORM_DIALOG_STATUS.NONE;
 	}
 
+	public void StoreRequest(System.Collections.Generic.List<string> itemCodes)
+	{
+		Engine.Trace("store request " + string.Join(",", itemCodes));
+	}
+
 	public void SetBadge(int num)
 	{
 		Engine.Trace("badge " + num);

@@ -19,6 +19,28 @@ public class Player
 		Directory.CreateDirectory(Engine.DataFolder);
 		Engine.TraceSink = Write;
 		Scenes.Install();
+		StartServers();
+	}
+
+	// The stand-in servers, started once a process on free loopback ports; the game's settings point at them.
+	public static GameServer.Server GameServer;
+
+	static void StartServers()
+	{
+		if (GameServer == null)
+		{
+			GameServer = global::GameServer.Server.Start("http://127.0.0.1:" + FreePort() + "/");
+		}
+		UserConfig.htmlPath = UserConfig.loginPath = UserConfig.dataPath = GameServer.Url;
+	}
+
+	public static int FreePort()
+	{
+		System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
 	}
 
 	void Write(string line)
@@ -149,6 +171,14 @@ public class Player
 			if (!PlatformUtilObject.Answer(arg == "ok"))
 			{
 				Write("dialog: none open");
+				return false;
+			}
+			Frames(1);
+			return true;
+		case "js":
+			if (!WebViewObject.Send(arg))
+			{
+				Write("js: no web view");
 				return false;
 			}
 			Frames(1);

@@ -6,12 +6,16 @@ using UnityEngine;
 public static class Scenes
 {
 	// Build order, for loads by index.
-	public static readonly string[] Names = { "InitPlatform", "Title" };
+	public static readonly string[] Names = { "InitPlatform", "Title", "PreLoad", "Game", "Maintenance", "MISSION", "BATTLE", "TEAMIN", "TEAMOUT", "OPENING" };
 
 	static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
 	{
 		{ "InitPlatform", () => Obj("InitPlatform", "InitPlatform") },
 		{ "Title", () => { Obj("LoadObject", "LoadObject"); Obj("Title", "Title"); } },
+		{ "PreLoad", () => Obj("PreLoad", "PreLoad") },
+		{ "Game", () => Obj("WebViewControl", "WebViewControl") },
+		// The maintenance scene's own objects are not in the first commit.
+		{ "Maintenance", () => { } },
 	};
 
 	static readonly Type[] gameTypes = typeof(Singleton).Assembly.GetTypes();
@@ -87,7 +91,7 @@ public static class Scenes
 		Engine.RegisterPrefab("Prefab/Singleton", () =>
 		{
 			GameObject root = Obj("Singleton", "Singleton");
-			foreach (string child in new[] { "SoundControl", "MainWebView", "Connect", "AssetBundleControl", "WeldarenControl", "PlatformUtilObject", "NetworkStatusObject" })
+			foreach (string child in new[] { "SoundControl", "MainWebView", "Connect", "ShopObject", "AssetBundleControl", "WeldarenControl", "PlatformUtilObject", "NetworkStatusObject" })
 			{
 				Child(root, child, child);
 			}

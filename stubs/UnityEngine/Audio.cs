@@ -6,10 +6,21 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		float seconds;
+		int rate;
 
 		public float length
 		{
 			get { return seconds; }
+		}
+
+		public int frequency
+		{
+			get { return rate; }
+		}
+
+		public int samples
+		{
+			get { return (int)(seconds * rate); }
 		}
 
 		internal static AudioClip FromWav(string name, byte[] data)
@@ -18,6 +29,7 @@ namespace UnityEngine
 			clip.name = name;
 			// Length from the RIFF header: data size over bytes a second.
 			int byteRate = data.Length >= 44 ? BitConverter.ToInt32(data, 28) : 0;
+			clip.rate = data.Length >= 44 ? BitConverter.ToInt32(data, 24) : 0;
 			int size = data.Length >= 44 ? BitConverter.ToInt32(data, 40) : 0;
 			clip.seconds = byteRate > 0 ? (float)size / byteRate : 0f;
 			return clip;
@@ -46,8 +58,15 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			Play(0);
+		}
+
+		// The delay is in samples at 44.1 kHz, as Unity counts it.
+		public void Play(ulong delay)
+		{
 			startTime = Time.time;
-			Engine.Trace("sound play " + (clip != null ? clip.name : "(none)") + (loop ? " loop" : string.Empty));
+			Engine.Trace("sound play " + (clip != null ? clip.name : "(none)") + (loop ? " loop" : string.Empty) + (delay > 0 ? " after " + (delay / 44100f).ToString("0.00") + "s" : string.Empty));
+			startTime += delay / 44100f;
 		}
 
 		public void Stop()

@@ -168,6 +168,7 @@ namespace UnityEngine
 				{
 					tex = new Texture2D(2, 2);
 					tex.LoadImage(bytes);
+					tex.name = Path.GetFileNameWithoutExtension(url.Split('?')[0]);
 				}
 				return tex;
 			}
