@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using LitJson;
 using UnityEngine;
 
 public static class ShopInfo
@@ -34,6 +35,20 @@ public static class ShopInfo
 		ShopObject.ShopItem sc2;
 		string userName;
 		int num = 0;
+		// The shop's item codes come from the server first; the store and Connect sit on the Singleton.
+		GameObject singleton = GameObject.Find("Singleton");
+		connectControl = singleton.GetComponentInChildren<Connect>();
+		shopObject = singleton.GetComponentInChildren<ShopObject>();
+		connectContainer = connectControl.Post(Connect.ApiType.ShopItem, Connect.ResultType.JSON, true, false, GetShopCode, null);
+		while (connectContainer.isActive)
+		{
+			yield return null;
+		}
+		if (connectContainer.errorType != Connect.ErrorTypeID.None)
+		{
+			yield break;
+		}
+		sc = JsonMapper.ToObject<ShopCode>(shopCodeJson);
 		// Counts the item codes the shop object does not yet know, which are those where
 		// GetShopItem returns a negative value.
 		foreach (var item in from v in sc.item_code.Select((string v, int i) => new { v, i })
@@ -81,6 +96,7 @@ public static class ShopInfo
 		case ConnectStatus.VALIDATE:
 			break;
 		case ConnectStatus.FINISH:
+			shopCodeJson = container.responseString;
 			break;
 		case ConnectStatus.ERROR:
 			break;

@@ -5,7 +5,6 @@ using System.Reflection;
 
 using Weldaren;
 using Weldaren.PfLib.Utility;
-using Packet;
 
 namespace Weldaren
 {
@@ -14,6 +13,8 @@ namespace Weldaren
 	/// </summary>
 	public class CCBasicType
 	{
+		public const long MAX_COUNT = WeldarenCommon.MAX_COUNT;
+
 		public CCBasicType()
 		{
 		}

@@ -5,7 +5,6 @@ using VelbeTix;
 
 using Weldaren;
 using Weldaren.PfLib.Utility;
-using Packet;
 
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
@@ -19,6 +18,8 @@ namespace Weldaren
 	[Serializable()]
 	public class CCResult : JsonData
 	{
+		public const long CODE_OK = NetworkCode.SUCCESS, CODE_EXPIRED_KEY = NetworkCode.ExpiredKey;
+
 		/// <summary>
 		/// APIの名前
 		/// </summary>

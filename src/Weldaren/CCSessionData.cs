@@ -611,6 +611,8 @@ namespace Weldaren
 
     public class CCResourceData : CCBasicType
     {
+        public enum ResourceType { kIcon = 1 }
+
         public long resource_id;
         public long resource_type;
         public string resource_tag;

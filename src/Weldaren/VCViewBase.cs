@@ -942,7 +942,7 @@ namespace Weldaren
         /// Returns false when the row is off screen and nothing was drawn, so callers can skip
         /// per-row work. The row still takes up layout height either way.
         /// </summary>
-        protected bool drawItemBase(float offset, string icon, string name, string comment, float ex_height, string unique_id)
+        protected bool drawItemBase(float offset, string icon, string name, string comment, float ex_height = 0, string unique_id = "")
         {
 			// With no indent, the name and comment boxes stop 150 short of the right edge instead
 			// of 20, which leaves room on the right of top-level rows.
@@ -1060,7 +1060,7 @@ namespace Weldaren
             return size;
         }
 
-        protected bool drawRoundButton(Rect position, string text, float scale)
+        protected bool drawRoundButton(Rect position, string text, float scale = 1.0f)
         {
             GUIStyle style = new GUIStyle(GUI.skin.button);
 
@@ -2161,7 +2161,7 @@ namespace Weldaren
         {
             if (_weldaren._friend_info.friends.ContainsKey(unique_id))
             {
-                if (_weldaren._friend_info.friends[unique_id].attribute == (long)WeldarenAttribute.kBlocked)
+                if (_weldaren._friend_info.friends[unique_id].attribute == (long)WeldarenAttributeType.kBlock)
                 {
                     return true;
                 }

@@ -271,6 +271,7 @@ namespace Weldaren
     /// </summary>
     public class CCResultContentInfo
     {
+        public const long MAX_COUNT = WeldarenCommon.MAX_COUNT;
         public long total;
         public long count;
         public List<CCContentData> contents;

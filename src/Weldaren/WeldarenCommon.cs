@@ -3,9 +3,7 @@ using System;
 using System.Security.Cryptography;
 
 using Weldaren;
-using Weldaren.PfLib.Cryptography;
 using Weldaren.PfLib.Utility;
-using Packet;
 
 namespace Weldaren
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System;
 using VelbeTix;
 using System.IO;
+using CCResultContentInviteInfo = Weldaren.CCContentInviteInfo;
 
 namespace Weldaren
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using UnityEngine;
+using Object = System.Object;
 
 namespace Weldaren
 {

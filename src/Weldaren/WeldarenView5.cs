@@ -1,7 +1,4 @@
 using UnityEngine;
-using CapNetwork;
-using Weldaren.GamePlaza.Network;
-using CI.WebSockets;
 using Weldaren.PfLib.Utility;
 
 namespace Weldaren
@@ -54,7 +51,7 @@ namespace Weldaren
 			// its label and polls again next frame.
 			if( _navigation._login_status != null)
 			{
-				if( _navigation._login_status.getStatus() == WeldarenSyncStatusResult.kSuccess)
+				if( _navigation._login_status.getStatus() == WeldarenSyncStatusResult.kOk)
 				{
 					// On success the view named by _login_next_view is pushed, and the navigation
 					// is marked as logged in only after that push.

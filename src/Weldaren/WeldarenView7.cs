@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CapNetwork;
-using Weldaren.GamePlaza.Network;
-using CI.WebSockets;
 using Weldaren.PfLib.Utility;
 
 namespace Weldaren

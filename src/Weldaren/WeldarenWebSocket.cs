@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using WebSocket4Net;
 using Weldaren;
-using Weldaren.PfLib.Commands;
-using Weldaren.PfLib.Ca;
 
 namespace Weldaren {
 

@@ -138,17 +138,17 @@ public partial class Server : IDisposable {
 			{ "ver_assetbundle", Data.VerAssetBundle }, { "ver_app", Data.VerApp } })));
 	}
 
-	// Connect.Post: the session is the CakeCookie[sid] cookie, and the path's hash: must be its own.
+	// Connect.Post: the session is the path's hash: (the access hash the login gave).
 	Reply Api(string api, Dictionary<string, string> p, Dictionary<string, string> cookies, string body) {
 		if (api == "JsonShops/callback") {	// the store's purchase notice (ShopCode.callback_url)
 			Data.Purchases.Add(body);
 			return Ok(new { status = "ok" });
 		}
 		if (Data.Maintenance) return Ok(Mainte());
-		string sid, hash;
-		cookies.TryGetValue("CakeCookie[sid]", out sid);
-		Session s = Data.Sessions.FirstOrDefault(x => x.Sid == sid);
-		if (s == null || (p.TryGetValue("hash", out hash) && hash != s.Hash)) {
+		string hash;
+		p.TryGetValue("hash", out hash);
+		Session s = Data.Sessions.FirstOrDefault(x => x.Hash == hash);
+		if (s == null) {
 			return new Reply(401, "text/html; charset=utf-8", Html("Session expired", "<p>Your session has expired. Please log in again.</p>", null));
 		}
 		switch (api) {

@@ -32,6 +32,24 @@ public class Player
 			GameServer = global::GameServer.Server.Start("http://127.0.0.1:" + FreePort() + "/");
 		}
 		UserConfig.htmlPath = UserConfig.loginPath = UserConfig.dataPath = GameServer.Url;
+		StartPlatformServer();
+	}
+
+	public static PlatformServer.Server PlatformServer;
+
+	// The platform SDK's server: one plain-HTTP listener, so no https port (the common key comes over http);
+	// queries and replies are encrypted.
+	static void StartPlatformServer()
+	{
+		if (PlatformServer == null)
+		{
+			PlatformServer = global::PlatformServer.Server.Start("http://127.0.0.1:" + FreePort() + "/");
+		}
+		Uri url = new Uri(PlatformServer.base_url);
+		UserConfig.weldarenHostName = url.Host;
+		UserConfig.weldarenHttpPort = url.Port.ToString();
+		UserConfig.weldarenHttpsPort = string.Empty;
+		UserConfig.weldarenCrypt = true;
 	}
 
 	public static int FreePort()
@@ -127,7 +145,12 @@ public class Player
 
 	public void Type(string text)
 	{
-		if (!TouchScreenKeyboard.Type(text))
+		if (TouchScreenKeyboard.Type(text))
+		{
+			Frames(1);
+			TouchScreenKeyboard.Done();
+		}
+		else
 		{
 			GUI.TypeIntoFocused(text);
 		}

@@ -19,7 +19,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return kind + " " + rect + (text != null ? " \"" + text + "\"" : string.Empty) + (interactive && !enabled ? " disabled" : string.Empty);
+			return kind + " " + rect + (text != null ? " \"" + text.Replace("\n", "\\n") + "\"" : string.Empty) + (interactive && !enabled ? " disabled" : string.Empty);
 		}
 	}
 
@@ -90,7 +90,6 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			lastControls = controls;
 			controls = new List<GuiControl>();
 			winner = null;
 			if (Input.Phase == 2)
@@ -118,6 +117,7 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
+			lastControls = controls;
 		}
 
 		internal static void BeginBehaviour()
@@ -183,6 +183,12 @@ namespace UnityEngine
 			return a != null && b != null && a.kind == b.kind && a.rect == b.rect && a.ordinal == b.ordinal && a.inWindow == b.inWindow;
 		}
 
+		// Empty text shows the style's background, so `screen` and `tap "[name]"` can name a textured control.
+		static string Text(string text, GUIStyle style)
+		{
+			return string.IsNullOrEmpty(text) && style != null && style.normal.background != null ? "[" + style.normal.background.name + "]" : text;
+		}
+
 		static string Text(GUIContent content)
 		{
 			if (content == null)
@@ -198,7 +204,7 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text, GUIStyle style = null)
 		{
-			Record("Label", position, text, false);
+			Record("Label", position, Text(text, style), false);
 		}
 
 		public static void Label(Rect position, Texture image, GUIStyle style = null)
@@ -213,7 +219,7 @@ namespace UnityEngine
 
 		public static void Box(Rect position, string text, GUIStyle style = null)
 		{
-			Record("Box", position, text, false);
+			Record("Box", position, Text(text, style), false);
 		}
 
 		public static void Box(Rect position, GUIContent content, GUIStyle style = null)
@@ -228,7 +234,7 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text, GUIStyle style = null)
 		{
-			return Clicked(Record("Button", position, text, true));
+			return Clicked(Record("Button", position, Text(text, style), true));
 		}
 
 		public static bool Button(Rect position, Texture image, GUIStyle style = null)
@@ -331,6 +337,11 @@ namespace UnityEngine
 		public static int SelectionGrid(Rect position, int selected, GUIContent[] contents, int xCount, GUIStyle style = null)
 		{
 			return SelectionGrid(position, selected, Array.ConvertAll(contents, Text), xCount, style);
+		}
+
+		public static int SelectionGrid(Rect position, int selected, Texture[] images, int xCount, GUIStyle style = null)
+		{
+			return SelectionGrid(position, selected, Array.ConvertAll(images, i => i != null ? "[" + i.name + "]" : null), xCount, style);
 		}
 
 		public static int Toolbar(Rect position, int selected, string[] texts, GUIStyle style = null)
@@ -763,17 +774,25 @@ namespace UnityEngine
 			return Current;
 		}
 
-		// The player's `type` line: true when a keyboard was open to take the text.
+		// The player's `type` line: the open keyboard takes the text; true when one was open.
 		public static bool Type(string text)
 		{
-			if (Current == null || Current.done)
+			if (Current == null || !Current.active)
 			{
 				return false;
 			}
 			Current.text = text;
-			Current.done = true;
-			Current.active = false;
 			return true;
+		}
+
+		// The keyboard's done key.
+		public static void Done()
+		{
+			if (Current != null && Current.active)
+			{
+				Current.done = true;
+				Current.active = false;
+			}
 		}
 	}
 }

@@ -407,6 +407,10 @@ namespace UnityEngine
 			this.height = height;
 		}
 
+		public Rect(Rect source) : this(source.x, source.y, source.width, source.height)
+		{
+		}
+
 		public float xMin
 		{
 			get { return x; }

@@ -372,6 +372,15 @@ namespace UnityEngine
 		public static int systemMemorySize = 2048;
 	}
 
+	public static class Profiler
+	{
+		// The managed heap in use, in bytes.
+		public static uint usedHeapSize
+		{
+			get { return (uint)Math.Min(GC.GetTotalMemory(false), uint.MaxValue); }
+		}
+	}
+
 	// Fed by the player: a tap is pressed for one frame and released the next.
 	public static class Input
 	{
