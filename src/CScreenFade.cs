@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections;
 
+// The colour a fade runs from.
+public enum SCREEN_COLOR { BLACK }
+
 public class CScreenFade : MonoBehaviour
 {
 	public delegate void eventCallback();
@@ -55,6 +58,13 @@ public class CScreenFade : MonoBehaviour
 	public static void setFadeIn(int frm)
 	{
 		fade.setFade(FADE_IN, frm, "END,0");
+	}
+
+	// Fade-in from a screen of that colour, over the 0.5 s a scene change fades.
+	public static void setFadeIn(SCREEN_COLOR color)
+	{
+		fade.renderer.material.SetColor("_Color", new Color(0f, 0f, 0f, fade.renderer.material.GetColor("_Color").a));
+		setFadeIn(15);
 	}
 
 	// フェードアウト

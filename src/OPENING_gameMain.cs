@@ -102,7 +102,7 @@ public class OPENING_gameMain : CGameMain {
 		string jsonStr = null;
 		// Parameters from the web view win; otherwise the bundled debug JSON is parsed.
 		if(!string.IsNullOrEmpty(mainWebView.jsonAnimParam)){
-			jsonStr = string.Format("{0}",mainWebView.jsonAnimParam);
+			jsonStr = WWW.UnEscapeURL(mainWebView.jsonAnimParam);	// kept URL-escaped, as the page sent it
 		}
 		if(jsonStr == null){
 			//デバッグ用パラメ取り込んで一回デシリアライズ

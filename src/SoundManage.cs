@@ -62,6 +62,17 @@ public class SoundManage : MonoBehaviour {
 	}	
 
 	/// <summary>
+	/// Named SE numbers: the battle's support attack, on the table's free numbers after the battle's own.
+	/// </summary>
+	public enum eSE_LIST {
+		BATTLE_SUPPORT_ATK_START = 61,
+		BATTLE_SUPPORT_ATK_VOICE = 65,
+		BATTLE_SUPPORT_IN = 66,
+	}
+	static public void playSe( eSE_LIST no ) { playSe( (int)no ); }
+	static public void playSeDelay( eSE_LIST no, float time ) { playSeDelay( (int)no, time ); }
+
+	/// <summary>
 	/// SE停止
 	/// </summary>
 	static public void stopSe( int no ) {

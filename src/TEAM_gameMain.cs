@@ -94,7 +94,7 @@ public class TEAM_gameMain : CGameMain {
 		string jsonStr = null;
 		if(!string.IsNullOrEmpty(mainWebView.jsonAnimParam)){
 			//LWebview
-			jsonStr = string.Format("{0}",mainWebView.jsonAnimParam);
+			jsonStr = WWW.UnEscapeURL(mainWebView.jsonAnimParam);	// kept URL-escaped, as the page sent it
 			CJsonParam.analizeJson(jsonStr);
 		}
 		if(jsonStr == null){

@@ -51,22 +51,23 @@ namespace VelbeTix
 				return o;
 			}
 			bool dictionary = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>);
-			foreach (KeyValuePair<string, LitJson.JsonData> m in (IDictionary<string, LitJson.JsonData>)d)
+			foreach (string key in d.Keys)
 			{
+				LitJson.JsonData v = d[key];
 				if (dictionary)
 				{
 					Type[] kv = t.GetGenericArguments();
-					((IDictionary)o)[Convert.ChangeType(m.Key, kv[0], CultureInfo.InvariantCulture)] = Read(m.Value, kv[1]);
+					((IDictionary)o)[Convert.ChangeType(key, kv[0], CultureInfo.InvariantCulture)] = Read(v, kv[1]);
 					continue;
 				}
-				FieldInfo f = t.GetField(m.Key);
+				FieldInfo f = t.GetField(key);
 				if (f != null && !f.IsStatic)
 				{
-					f.SetValue(o, Read(m.Value, f.FieldType));
+					f.SetValue(o, Read(v, f.FieldType));
 				}
 				if (o is JsonData)
 				{
-					((JsonData)o)[m.Key] = m.Value == null ? null : m.Value.IsString ? (string)m.Value : m.Value.ToJson();
+					((JsonData)o)[key] = v == null ? null : v.IsString ? (string)v : v.ToJson();
 				}
 			}
 			return o;

@@ -39,6 +39,7 @@ namespace Weldaren
 		public CCFriendRequestReceive _friend_request_recieve;
 
 		private WeldarenViewType _start_view = WeldarenViewType.kHome;
+		private CCState _login_state;
 		private long _last_notify_id;
 
 		public WeldarenSdk()
@@ -67,7 +68,7 @@ namespace Weldaren
 			switch (command)
 			{
 			case WeldarenRequestCommand.kLogin:
-				state = _weldarenManager.Login(args[0], args[1]);
+				state = _login_state = _weldarenManager.Login(args[0], args[1]);
 				break;
 			case WeldarenRequestCommand.kGetProfileInfo:
 				state = _weldarenManager.RefreshProfile(args != null && args.Length > 0 ? args[0] : string.Empty);
@@ -140,10 +141,17 @@ namespace Weldaren
 			return _navigation._view_list.Count > 0;
 		}
 
+		/// <summary>
+		/// The manager's polling and socket upkeep wait while a login runs: the login opens the
+		/// socket itself, after closing any that is open.
+		/// </summary>
 		public void update()
 		{
 			_navigation.update();
-			_weldarenManager.Update();
+			if (_login_state == null || _login_state.isStatusOk() || _login_state.isStatusError())
+			{
+				_weldarenManager.Update();
+			}
 			takeData();
 		}
 

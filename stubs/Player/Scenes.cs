@@ -12,11 +12,41 @@ public static class Scenes
 	{
 		{ "InitPlatform", () => Obj("InitPlatform", "InitPlatform") },
 		{ "Title", () => { Obj("LoadObject", "LoadObject"); Obj("Title", "Title"); } },
-		{ "PreLoad", () => Obj("PreLoad", "PreLoad") },
+		{ "PreLoad", () => Obj("PreLoad", "PreLoad").GetComponent<PreLoad>()._ssDb = Db() },
 		{ "Game", () => Obj("WebViewControl", "WebViewControl") },
+		{ "TEAMIN", () => Team(null) },
+		{ "TEAMOUT", () => Team("OUT") },
+		{ "OPENING", () => Sprites("OPENING_gameMain", "OP_").GetComponent<OPENING_gameMain>().bgObject = Obj("bgObject") },
 		// The maintenance scene's own objects are not in the first commit.
 		{ "Maintenance", () => { } },
 	};
+
+	// A scene's SsAssetDatabase with the animations of the table whose names start with the prefixes (all when none).
+	static SsAssetDatabase Db(params string[] prefixes)
+	{
+		SsAssetDatabase db = Obj("SsAssetDatabase", "SsAssetDatabase").GetComponent<SsAssetDatabase>();
+		SsAnimationTable.Fill(db, prefixes);
+		return db;
+	}
+
+	// A sprite scene: camera, screen fade, loading cover, and its main object with the scene's animations.
+	static GameObject Sprites(string main, string prefix)
+	{
+		Obj("Main Camera").AddComponent<Camera>();
+		Obj("ScreenFade", "CScreenFade").AddComponent<MeshRenderer>();
+		Obj("LOADING_OBJ");
+		GameObject go = Obj(main, main);
+		go.GetComponent<CGameMain>()._ssDb = Db(prefix);
+		return go;
+	}
+
+	// The team scene: DIR_TYPE "OUT" disbands, anything else forms.
+	static void Team(string dir)
+	{
+		TEAM_gameMain team = Sprites("TEAM_gameMain", "TEAM_").GetComponent<TEAM_gameMain>();
+		team.DIR_TYPE = dir;
+		team.teamSprite = Obj("teamSprite", "SsSprite").GetComponent<SsSprite>();
+	}
 
 	static readonly Type[] gameTypes = typeof(Singleton).Assembly.GetTypes();
 

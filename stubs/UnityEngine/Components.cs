@@ -108,6 +108,11 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5f;
 		public bool orthographic = true;
+
+		public float aspect
+		{
+			get { return (float)Screen.width / Screen.height; }
+		}
 	}
 
 	public class TextMesh : Component
@@ -122,5 +127,7 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = string.Empty;
+		public int fontSize;
+		public TextAnchor anchor;
 	}
 }

@@ -231,6 +231,7 @@ namespace UnityEngine
 			Time.realtime += FrameTime;
 			Input.BeginFrame();
 			WWW.Settle();
+			HttpWatch.Settle();
 			foreach (MonoBehaviour mb in Behaviours())
 			{
 				if (!mb.started && Live(mb))
@@ -267,6 +268,8 @@ namespace UnityEngine
 			}
 			GUI.EndFrame();
 			EndOfFrame();
+			// A frame takes at least a millisecond of real time, so background work (the chat socket) keeps up with game time.
+			System.Threading.Thread.Sleep(1);
 		}
 
 		static void EndOfFrame()
@@ -573,6 +576,60 @@ namespace UnityEngine
 				return nl;
 			}
 			return v;
+		}
+	}
+
+	// Game time runs faster than real time: before each frame the engine lets the HTTP requests in flight
+	// (the game's own .NET requests, not only WWW) finish, so a reply on loopback comes within a frame.
+	internal sealed class HttpWatch : IObserver<System.Diagnostics.DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+	{
+		static int inflight;
+		static int finished;
+		static int seen;
+		static IDisposable subscription;
+
+		internal static void Settle()
+		{
+			if (subscription == null)
+			{
+				subscription = System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
+			}
+			System.Threading.SpinWait.SpinUntil(() => System.Threading.Volatile.Read(ref inflight) <= 0, WWW.SettleMilliseconds);
+			if (seen != finished)
+			{
+				seen = finished;
+				// Time for the reply's callbacks to read its body.
+				System.Threading.Thread.Sleep(5);
+			}
+		}
+
+		public void OnNext(System.Diagnostics.DiagnosticListener listener)
+		{
+			if (listener.Name == "HttpHandlerDiagnosticListener")
+			{
+				listener.Subscribe(this);
+			}
+		}
+
+		public void OnNext(KeyValuePair<string, object> e)
+		{
+			if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+			{
+				System.Threading.Interlocked.Increment(ref inflight);
+			}
+			else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+			{
+				System.Threading.Interlocked.Decrement(ref inflight);
+				System.Threading.Interlocked.Increment(ref finished);
+			}
+		}
+
+		public void OnCompleted()
+		{
+		}
+
+		public void OnError(Exception error)
+		{
 		}
 	}
 

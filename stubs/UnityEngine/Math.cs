@@ -29,6 +29,17 @@ namespace UnityEngine
 			get { return Mathf.Sqrt(x * x + y * y); }
 		}
 
+		// A unit vector; zero when too short, as Unity.
+		public Vector2 normalized
+		{
+			get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
+		}
+
+		public static float Dot(Vector2 a, Vector2 b)
+		{
+			return a.x * b.x + a.y * b.y;
+		}
+
 		public static Vector2 operator +(Vector2 a, Vector2 b)
 		{
 			return new Vector2(a.x + b.x, a.y + b.y);
@@ -128,6 +139,11 @@ namespace UnityEngine
 		public float magnitude
 		{
 			get { return Mathf.Sqrt(x * x + y * y + z * z); }
+		}
+
+		public Vector3 normalized
+		{
+			get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
 		}
 
 		public static float Distance(Vector3 a, Vector3 b)
@@ -409,6 +425,14 @@ namespace UnityEngine
 
 		public Rect(Rect source) : this(source.x, source.y, source.width, source.height)
 		{
+		}
+
+		public void Set(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
 		}
 
 		public float xMin

@@ -147,7 +147,10 @@ namespace UnityEngine
 					}
 				}
 			}
-			return list.ToArray();
+			// As Unity, the array's element type is the type asked for, so "as Camera[]" works.
+			Object[] found = (Object[])Array.CreateInstance(type, list.Count);
+			list.CopyTo(found);
+			return found;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -663,6 +666,11 @@ namespace UnityEngine
 		public void Translate(Vector3 v)
 		{
 			localPosition += v;
+		}
+
+		public void Translate(float x, float y, float z)
+		{
+			Translate(new Vector3(x, y, z));
 		}
 
 		public IEnumerator GetEnumerator()

@@ -1,0 +1,116 @@
+using System;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Weldaren;
+using Xunit;
+
+// The platform SDK against the stand-in platform server, driven by the player's frames.
+public class SdkTests
+{
+	readonly Player p = Run.New();
+
+	public SdkTests()
+	{
+		p.Start("Title");
+		p.Frames(1);
+	}
+
+	// The Singleton's SDK, or with a name a second one on its own object: another user in the same process.
+	static WeldarenSdk Sdk(string name = null)
+	{
+		if (name == null)
+		{
+			return GameObject.Find("Singleton").GetComponentInChildren<WeldarenControl>().sdk;
+		}
+		return new GameObject(name).AddComponent<WeldarenControl>().sdk;
+	}
+
+	// Runs frames until done; the SDK's HTTP runs in real time, so frames are paced.
+	bool Settle(Func<bool> done)
+	{
+		for (int i = 0; i < 3000 && !done(); i++)
+		{
+			p.Frames(1);
+			Thread.Sleep(2);
+		}
+		return done();
+	}
+
+	WeldarenSyncStatusResult Poll(WeldarenSyncStatus s)
+	{
+		Settle(() => s.getStatus() != WeldarenSyncStatusResult.kWait);
+		return s.getStatus();
+	}
+
+	void Ok(CCState s)
+	{
+		Assert.True(Settle(() => s.isStatusOk() || s.isStatusError()));
+		Assert.True(s.isStatusOk(), "code " + s.result.code);
+	}
+
+	WeldarenSdk Login(string id, string name = null)
+	{
+		WeldarenSdk sdk = Sdk(name);
+		Assert.Equal(WeldarenSyncStatusResult.kOk, Poll(sdk.request(WeldarenRequestCommand.kLogin, new[] { id, id + "-pass" })));
+		return sdk;
+	}
+
+	[Fact]
+	public void LoginLoadsProfileFriendsAndStampsAndAWrongPasswordIsRefused()
+	{
+		WeldarenSdk sdk = Sdk();
+		WeldarenSyncStatus s = sdk.request(WeldarenRequestCommand.kLogin, new[] { "aoi", "wrong" });
+		Assert.Equal(WeldarenSyncStatusResult.kError, Poll(s));
+		Assert.Equal(NetworkCode.FailureAuth, s._ccs.result.code);
+
+		Login("aoi");
+		Assert.Equal("aoi0001", sdk._auth_info.unique_id);
+		Assert.Equal("aoi0001", sdk.getLoginInfo().unique_id);
+		Assert.Equal("あおい", sdk._profile_data.nickname);
+		Assert.Contains("ren0002", sdk._friend_info.friends.Keys);
+		Assert.Contains("sora0003", sdk._friend_info.friends.Keys);
+		Assert.Equal(4, sdk._weldarenManager.GetStampInfo().stamps.Count);
+	}
+
+	[Fact]
+	public void AChatReachesTheOtherMemberThroughThePush()
+	{
+		WeldarenSdk aoi = Login("aoi");
+		WeldarenSdk ren = Login("ren", "ren");
+		// The login reports done before its last step opens the socket; the register frame needs a moment more.
+		Assert.True(Settle(() => ren._weldarenManager._webSocket != null && ren._weldarenManager._webSocket.IsConnected()));
+		Thread.Sleep(100);
+		Ok(aoi._weldarenManager.ChatSend(WeldarenDefine.CHAT_ID_TYPE_P, "ren0002", "push test", 0, string.Empty, string.Empty));
+		Assert.True(Settle(() =>
+		{
+			ren._weldarenManager.UpdateChatInfo();
+			var chats = ren._chat_info.chats;
+			return chats.ContainsKey(1) && chats[1].ContainsKey("aoi0001") && chats[1]["aoi0001"].Values.Any(c => c.message == "push test");
+		}));
+	}
+
+	[Fact]
+	public void APostShowsInTheNewPostList()
+	{
+		WeldarenSdk ren = Login("ren");
+		Ok(ren._weldarenManager.TimelinePost("timeline test", 2, string.Empty, string.Empty, 3));
+		Ok(ren._weldarenManager.NewTimelinePostList("ren0002"));
+		Assert.Contains(ren._weldarenManager.GetPostInfo().posts["ren0002"].Values, post => post.post == "timeline test" && post.stamp_id == 2);
+	}
+
+	[Fact]
+	public void AnAcceptedFriendRequestChangesBothFriendLists()
+	{
+		WeldarenSdk kai = Login("kai");
+		WeldarenSdk hina = Login("hina", "hina");
+		Ok(kai._weldarenManager.FriendRequest("hina0004", "hello", 0));
+		Assert.Contains("hina0004", kai._friend_request_send.friend_request_sends.Keys);
+		Ok(hina._weldarenManager.LoadFriendRequestRecieve());
+		Assert.Contains("kai0005", hina._friend_request_recieve.friend_request_receives.Keys);
+		Ok(hina._weldarenManager.FriendRequestReply("kai0005", (long)WeldarenFriendRequestReplyType.KAccept));
+		Assert.Contains("kai0005", hina._friend_info.friends.Keys);
+		Ok(kai._weldarenManager.LoadFriendInfoAll());
+		Assert.Contains("hina0004", kai._friend_info.friends.Keys);
+	}
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+using Xunit;
+
+// Title, terms, login and the Game scene's web view, driven through the player as a user would.
+public class TitleTests
+{
+	// From the title to the login form: the terms are shown only until agreed.
+	static void ToLoginForm(Player p, bool expectTerms)
+	{
+		Assert.True(p.Line("until \"BGM:MAIN\" 900"));
+		Assert.True(p.Line("tap \"[login_button2x]\""));
+		p.Frames(3);
+		Assert.Equal(expectTerms, GUI.LastFrameControls.Exists(c => c.text == "[agree_button]"));
+		if (expectTerms)
+		{
+			Assert.True(p.Line("tap \"[agree_button]\""));
+			p.Frames(3);
+		}
+		Assert.Contains(GUI.LastFrameControls, c => c.text == "[login_button2]");
+	}
+
+	public static void Login(Player p, string id, string pw, bool expectTerms = true)
+	{
+		ToLoginForm(p, expectTerms);
+		Assert.True(p.Script(new[] { "tap 360 180", "type \"" + id + "\"", "tap 360 260", "type \"" + pw + "\"", "tap \"[login_button2]\"" }));
+	}
+
+	[Fact]
+	public void TermsAreShownUntilAgreed()
+	{
+		Player p = Run.New();
+		p.Start("Title");
+		ToLoginForm(p, true);
+		Player again = new Player(Engine.DataFolder) { Echo = false };
+		again.Start("Title");
+		ToLoginForm(again, false);
+	}
+
+	[Fact]
+	public void LoginOpensTheGamePageAndAWrongPasswordStaysOnTheForm()
+	{
+		Player p = Run.New();
+		p.Start("Title");
+		Login(p, "aoi", "wrong");
+		Assert.True(p.Until("WELDAREN login"));
+		p.Frames(20);
+		Assert.False(p.Has("server login"));
+		Assert.Contains(GUI.LastFrameControls, c => c.text == "[login_button2]");
+
+		Assert.True(p.Script(new[] { "tap 360 260", "type \"aoi-pass\"", "tap \"[login_button2]\"" }));
+		Assert.True(p.Until("/api/login/osid:aoi0001/key:"));
+		Assert.True(p.Until("scene Game loaded", 600));
+		Assert.True(p.Until("webview load " + Player.GameServer.Url + "Tops/index/hash:", 300));
+	}
+
+	[Fact]
+	public void AnUnreachableGameServerOpensTheDialogAndOkStartsTheTitleOver()
+	{
+		Player p = Run.New();
+		p.Start("Title");
+		UserConfig.loginPath = "http://127.0.0.1:" + Player.FreePort() + "/";
+		Login(p, "aoi", "aoi-pass");
+		Assert.True(p.Until("dialog \"メンテナンス\"", 600));
+		Assert.True(p.Line("dialog ok"));
+		Assert.True(p.Until("BGM:MAIN", 900));
+	}
+}
