@@ -193,7 +193,7 @@ public class BATTLE_CardObject : CBaseObjectForTrans
 		spriteObj.releaseObject();
 	}
 	
-	public bool playAnime( string name, int loop, bool restart ){
+	public bool playAnime( string name, int loop = 1, bool restart = true ){
 		spriteObj.setAnimeName( animeName );
 		// The restart argument is ignored and true is always passed on. The prefix set by
 		// setBossCardFlg picks the boss animation set.
@@ -286,7 +286,7 @@ public class BATTLE_CardObject : CBaseObjectForTrans
 			this.ssSprite.AnimationFinished = this.setToFalseActive;
 		}
 	}
-	public void setToFalseActive( SsSprite sprite )
+	public void setToFalseActive( SsSprite sprite = null )
 	{
 		this.gameObject.SetActive( false );
 	}

@@ -259,6 +259,7 @@ public class _BATTLE{
 		/// </summary>
 		NULL = -1,
 		NML = 0,
+		NORMAL = NML,
 		TRI,
 		TRIUP,
 		CRIT,
@@ -340,6 +341,7 @@ public class _BATTLE{
 	// SE_TYPE
 	public enum SE_TYPE {
 		DMG = 0,
+		ATTACK = DMG,
 	}
 	
 	// 攻撃move行動表
@@ -388,6 +390,7 @@ public class _BATTLE{
 	/// </summary>
 	public enum ATKTBL_ATTR {
 		TWEEN = 0,		// Tween
+		MOVEATK = TWEEN,
 		SET,			// コンポーネントのセット
 		WAIT,			// 一時停止
 		DMGNUM,		// ダメージナンバー

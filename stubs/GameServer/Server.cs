@@ -148,8 +148,8 @@ public partial class Server : IDisposable {
 		string hash;
 		p.TryGetValue("hash", out hash);
 		Session s = Data.Sessions.FirstOrDefault(x => x.Hash == hash);
-		if (s == null) {
-			return new Reply(401, "text/html; charset=utf-8", Html("Session expired", "<p>Your session has expired. Please log in again.</p>", null));
+		if (s == null) {	// an expired session gets the login page, as a web app's redirect would
+			return new Reply(200, "text/html; charset=utf-8", Html("Session expired", "<p>Your session has expired. Please log in again.</p>", null));
 		}
 		switch (api) {
 		case "JsonShops/getItems":

@@ -17,6 +17,7 @@ public static class Scenes
 		{ "TEAMIN", () => Team(null) },
 		{ "TEAMOUT", () => Team("OUT") },
 		{ "OPENING", () => Sprites("OPENING_gameMain", "OP_").GetComponent<OPENING_gameMain>().bgObject = Obj("bgObject") },
+		{ "BATTLE", Battle },
 		// The maintenance scene's own objects are not in the first commit.
 		{ "Maintenance", () => { } },
 	};
@@ -30,9 +31,9 @@ public static class Scenes
 	}
 
 	// A sprite scene: camera, screen fade, loading cover, and its main object with the scene's animations.
-	static GameObject Sprites(string main, string prefix)
+	static GameObject Sprites(string main, string prefix, string camera = "Main Camera")
 	{
-		Obj("Main Camera").AddComponent<Camera>();
+		Obj(camera).AddComponent<Camera>();
 		Obj("ScreenFade", "CScreenFade").AddComponent<MeshRenderer>();
 		Obj("LOADING_OBJ");
 		GameObject go = Obj(main, main);
@@ -46,6 +47,30 @@ public static class Scenes
 		TEAM_gameMain team = Sprites("TEAM_gameMain", "TEAM_").GetComponent<TEAM_gameMain>();
 		team.DIR_TYPE = dir;
 		team.teamSprite = Obj("teamSprite", "SsSprite").GetComponent<SsSprite>();
+	}
+
+	// The battle scene: its camera is shaken and put back at z -250; texts are cloned from TextObject, and each card's
+	// HP gauge from HPGauge (HPGaugeBoss for a boss), whose bar's full width is gaugeBg's x scale.
+	static void Battle()
+	{
+		Sprites("BATTLE_gameMain", "BAT_", "MainCamera");
+		GameObject.Find("MainCamera").transform.position = new Vector3(0f, 0f, -250f);
+		CTextObject text = Obj("TextObject", "CTextObject").GetComponent<CTextObject>();
+		foreach (string name in new[] { "txt", "txtSub1", "txtSub2", "txtSub3", "txtSub4" })
+		{
+			GameObject mesh = Child(text.gameObject, name);
+			mesh.AddComponent<TextMesh>();
+			mesh.AddComponent<MeshRenderer>();
+			typeof(CTextObject).GetField(name).SetValue(text, mesh);
+		}
+		foreach (string name in new[] { "HPGauge", "HPGaugeBoss" })
+		{
+			GameObject go = Obj(name, "BATTLE_HpGaugeObject");
+			BATTLE_HpGaugeObject gauge = go.GetComponent<BATTLE_HpGaugeObject>();
+			gauge.gauge = Child(go, "gauge");
+			gauge.gaugeBg = Child(go, "gaugeBg");
+			gauge.gaugeBg.transform.localScale = new Vector3(name == "HPGauge" ? 80f : 300f, 12f, 1f);
+		}
 	}
 
 	static readonly Type[] gameTypes = typeof(Singleton).Assembly.GetTypes();

@@ -64,4 +64,52 @@ public class TitleTests
 		Assert.True(p.Line("dialog ok"));
 		Assert.True(p.Until("BGM:MAIN", 900));
 	}
+
+	// Logged in, on the Game scene with its page shown.
+	public static Player InGame(string id = "aoi", string pw = "aoi-pass")
+	{
+		Player p = Run.New();
+		p.Start("Title");
+		Login(p, id, pw);
+		Assert.True(p.Until("scene Game loaded", 900));
+		Assert.True(p.Until("Start - finished", 300));
+		return p;
+	}
+
+	[Fact]
+	public void PageCommandsReachSoundBrowserAndScenes()
+	{
+		Player p = InGame();
+		Assert.True(p.Script(new[] {
+			"js {\"cmd\":\"BGM_ON\",\"bgm\":\"MAIN\"}",
+			"js {\"cmd\":\"SE_ON\",\"se\":\"CANCEL\"}",
+			"js {\"cmd\":\"OPEN_BROWSER\",\"url\":\"http://127.0.0.1/help?x=1&id=xxxx\"}",
+			"js {\"cmd\":\"NOW_URL\",\"url\":\"http://127.0.0.1/Tops/other\"}",
+		}));
+		Assert.True(p.Has("sound play mm_0002 loop"));
+		Assert.True(p.Has("sound play se_0003"));
+		Assert.True(p.Has("browser http://127.0.0.1/help?x=1&id=aoi0001"));
+		Assert.Equal("http://127.0.0.1/Tops/other", GameObject.Find("Singleton").GetComponentInChildren<MainWebView>().PageUrl);
+
+
+		Assert.True(p.Line("js {\"cmd\":\"ERROR_TO_TITLE\"}"));
+		Assert.True(p.Until("scene Title loaded", 300));
+	}
+
+	[Fact]
+	public void TheSdkOpensOverThePageAndClosingBringsThePageBack()
+	{
+		Player p = InGame();
+		Assert.True(p.Line("js {\"cmd\":\"OPEN_WELDAREN\"}"));
+		Assert.True(p.Until("Weldaren MENU Open"));
+		p.Frames(10);
+		Assert.Contains(GUI.LastFrameControls, c => c.text == "ホーム");
+		Assert.True(p.Line("tap 40 40"));
+		p.Frames(30);
+		Assert.True(p.Line("tap \"ゲームに戻る\""));
+		p.Frames(30);
+		Assert.True(p.Line("tap \"はい\""));
+		Assert.True(p.Until("Weldaren MENU Close", 120));
+		Assert.True(p.Until("webview visible True"));
+	}
 }
