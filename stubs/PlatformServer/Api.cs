@@ -361,6 +361,11 @@ namespace PlatformServer
 			Client(c);
 			string common = _temp_keys.GetValueOrDefault(c.p.GetValueOrDefault("temp_key", "")) ?? throw new Refuse(ExpiredKey, "キーの有効期限切れです");
 			Session s = new Session { key = Token(16), user = u, common_key = common, content_id = c.S("content_id"), platform_id = c.S("platform_id") };
+			// one session a user and content: a new sign-in ends the older one (its next request gets 41003, a duplicate login)
+			foreach (Session old in sessions.Values.Where(x => x.user == u && x.content_id == s.content_id).ToList())
+			{
+				sessions.Remove(old.key);
+			}
 			sessions[s.key] = s;
 			_cog_keys[cog] = u;
 			if (s.content_id != "")

@@ -391,7 +391,7 @@ namespace PlatformServer
 		{
 			lock (_conns)
 			{
-				return _conns.Where(c => c.session != null && c.ws.State == WebSocketState.Open).ToList();
+				return _conns.Where(c => c.session != null && sessions.ContainsKey(c.session.key) && c.ws.State == WebSocketState.Open).ToList();
 			}
 		}
 

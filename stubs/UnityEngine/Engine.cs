@@ -38,6 +38,12 @@ namespace UnityEngine
 		// Clears all state, for a new run in the same process.
 		public static void Reset()
 		{
+			// What a game's statics still hold of the last run reads as destroyed.
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				go.components.ForEach(c => c.destroyed = true);
+			}
 			objects.Clear();
 			coroutines.Clear();
 			destroyQueue.Clear();

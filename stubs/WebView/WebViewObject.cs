@@ -36,7 +36,8 @@ public class WebViewObject : MonoBehaviour
 		{
 			return false;
 		}
-		current.callback(Uri.EscapeDataString(json));
+		// The page's script knows its own address: {page} stands for it.
+		current.callback(Uri.EscapeDataString(json.Replace("{page}", current.url ?? string.Empty)));
 		return true;
 	}
 
