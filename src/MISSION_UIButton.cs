@@ -179,7 +179,7 @@ public class MISSION_UIButton : CGUIButton
         defColSub = sub;
         // New default colours show at once only while the button is idle; otherwise they apply
         // when it goes back to default.
-        if (getBtnState() == BTN_STATE.DEFAULT)
+        if (getBtnState() == BTNSTATE.DEFAULT)
         {
             text.setColor(defCol);
             text.setColorSub(defColSub);

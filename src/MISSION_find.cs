@@ -674,8 +674,8 @@ public class MISSION_find : CBaseScene
 	{
 		int num = (int)type;
 		btnObj.setActiveFlg(true);
-		btnObj.setPos((float)MISSION_find.btnInfo[num].x, (float)MISSION_find.btnInfo[num].y);
-		btnObj.setSize((float)MISSION_find.btnInfo[num].w, (float)MISSION_find.btnInfo[num].h);
+		btnObj.setPos(MISSION_find.btnInfo[num].x, MISSION_find.btnInfo[num].y);
+		btnObj.setSize(MISSION_find.btnInfo[num].w, MISSION_find.btnInfo[num].h);
 		btnObj.resetBtnAnm();
 		if (MISSION_find.btnInfo[num].def != string.Empty)
 		{

@@ -47,7 +47,7 @@ public class MISSION_gameMain : CGameMain
 
         if (!string.IsNullOrEmpty(mainWebView.jsonAnimParam))
         {
-            str = string.Format("{0}", mainWebView.jsonAnimParam);
+            str = WWW.UnEscapeURL(mainWebView.jsonAnimParam);	// kept URL-escaped, as the page sent it
             jsonData = CJsonParam.analizeJson(str);
         }
 

@@ -58,6 +58,7 @@ public class MISSION_main : CBaseScene {
         Enemy = obj.GetComponent<MISSION_EnemyObject>();
         Enemy.createChangeTexture(sg.getChengeTex("mc_enemy1"), "CHR1");
         Enemy.createChangeTexture(sg.getChengeTex("mc_item"), "ITEM");
+        Enemy.setTexture(sg.getChengeTex("mc_enemy1"), sg.getChengeTex("mc_enemy2"));	// bundles that landed before create missed setChangeTexture's pair
 
         //ゲーム進行UI周り
 

@@ -18,6 +18,7 @@ public static class Scenes
 		{ "TEAMOUT", () => Team("OUT") },
 		{ "OPENING", () => Sprites("OPENING_gameMain", "OP_").GetComponent<OPENING_gameMain>().bgObject = Obj("bgObject") },
 		{ "BATTLE", Battle },
+		{ "MISSION", Mission },
 		// The maintenance scene's own objects are not in the first commit.
 		{ "Maintenance", () => { } },
 	};
@@ -71,6 +72,64 @@ public static class Scenes
 			gauge.gaugeBg = Child(go, "gaugeBg");
 			gauge.gaugeBg.transform.localScale = new Vector3(name == "HPGauge" ? 80f : 300f, 12f, 1f);
 		}
+	}
+
+	// The mission scene: its sprites are tagged "SSA" and carry their SsSprite; the counters hold digits, gauge and pop-up.
+	static void Mission()
+	{
+		SsAssetDatabase db = Sprites("MISSION_gameMain", "MIS_").GetComponent<CGameMain>()._ssDb;
+		TextTemplate();
+		GameObject Sprite(GameObject parent, string name, string type, string anim)
+		{
+			GameObject go = parent == null ? Obj(name, "SsSprite", type) : Child(parent, name, "SsSprite", type);
+			go.tag = "SSA";
+			SsSprite sp = go.GetComponent<SsSprite>();
+			go.GetComponent<CBaseObject>().ssSprite = sp;
+			if (anim != null)
+			{
+				sp.Animation = db.GetAnime(anim);
+				sp.Play();
+			}
+			return go;
+		}
+		Sprite(null, "MIS_BG_ssa", "CBaseObject", null);
+		Sprite(null, "Player", "MISSION_CharaObject", null);
+		Sprite(null, "TALK", "CBaseObject", null);
+		Sprite(null, "Enemy", "MISSION_EnemyObject", null);
+		Sprite(null, "MIS_UI_BTN_ssa", "CBaseObject", "MIS_UI_BTN_ssa");
+		Sprite(null, "MIS_STAmoney_ssa", "MISSION_sta", null);
+		// MISSION_ui type (0 PRG, 1 NXP/MXP, 2 OWN/MAX, 3 LVL), MISSION_number type, pop-up type (-1: no gauge, no pop-up).
+		foreach ((string name, int ui, int num, int sta) in new[] { ("sinkou", 0, 0, 0), ("koudou", 2, 1, 2), ("keiken", 1, 2, 1), ("level", 3, 3, -1) })
+		{
+			MISSION_ui c = Obj(name, "MISSION_ui").GetComponent<MISSION_ui>();
+			c.type = ui;
+			c.n = Sprite(c.gameObject, "MIS_" + name + "_ssa", "MISSION_number", "MIS_" + name + "_ssa").GetComponent<MISSION_number>();
+			c.n.type = num;
+			if (sta >= 0)
+			{
+				c.g = Child(c.gameObject, name + "_gage", "MISSION_gage").GetComponent<MISSION_gage>();
+				c.s = Sprite(c.gameObject, name + "_sta", "MISSION_sta", null).GetComponent<MISSION_sta>();
+				c.s.type = sta;
+			}
+		}
+	}
+
+	// The "TextObject" that CTextObject.createText clones: a main text mesh and four outline/shadow meshes.
+	static void TextTemplate()
+	{
+		CTextObject t = Obj("TextObject", "CTextObject").GetComponent<CTextObject>();
+		GameObject Mesh(string name)
+		{
+			GameObject go = Child(t.gameObject, name);
+			go.AddComponent<TextMesh>();
+			go.AddComponent<MeshRenderer>();
+			return go;
+		}
+		t.txt = Mesh("txt");
+		t.txtSub1 = Mesh("txtSub1");
+		t.txtSub2 = Mesh("txtSub2");
+		t.txtSub3 = Mesh("txtSub3");
+		t.txtSub4 = Mesh("txtSub4");
 	}
 
 	static readonly Type[] gameTypes = typeof(Singleton).Assembly.GetTypes();
@@ -143,6 +202,7 @@ public static class Scenes
 	{
 		Engine.SceneNames = Names;
 		Engine.SceneBuilder = Build;
+		Engine.RegisterAsset("other/buttonSkin", new GUISkin { name = "buttonSkin" });
 		Engine.RegisterPrefab("Prefab/Singleton", () =>
 		{
 			GameObject root = Obj("Singleton", "Singleton");

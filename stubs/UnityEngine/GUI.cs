@@ -107,7 +107,7 @@ namespace UnityEngine
 			Vector2 p = Input.GuiPoint;
 			foreach (GuiControl c in lastControls)
 			{
-				if (c.interactive && c.enabled && c.inWindow == window && c.rect.Contains(p) && c.clip.Contains(p))
+				if (c.interactive && c.enabled && c.inWindow == window && c.rect.Contains(p) && c.clip.Contains(p) && c.rect.Contains(Input.PressPoint))
 				{
 					return c;
 				}
@@ -171,7 +171,8 @@ namespace UnityEngine
 				}
 			}
 			controls.Add(c);
-			if (!string.IsNullOrEmpty(tip) && Input.Phase != 0 && c.rect.Contains(Input.GuiPoint))
+			// A tooltip is taken while the touch is down: the release frame stands for the MouseUp pass, where Unity has none.
+			if (!string.IsNullOrEmpty(tip) && Input.Phase == 1 && c.rect.Contains(Input.GuiPoint))
 			{
 				tooltip = tip;
 			}

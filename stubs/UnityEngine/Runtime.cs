@@ -387,11 +387,23 @@ namespace UnityEngine
 		static Vector2 point;
 		static int phase;
 		static Vector2? pendingTap;
+		static Vector2 press;
+		static readonly Queue<Vector2> path = new Queue<Vector2>();
 
 		internal static void Reset()
 		{
 			phase = 0;
 			pendingTap = null;
+			path.Clear();
+		}
+
+		// A drag: pressed at the first point, held (phase 3) while it moves over the frames, released at the last.
+		public static void Drag(float x0, float y0, float x1, float y1, int frames = 10)
+		{
+			for (int i = 0; i <= frames; i++)
+			{
+				path.Enqueue(new Vector2(Mathf.Lerp(x0, x1, (float)i / frames), Mathf.Lerp(y0, y1, (float)i / frames)));
+			}
 		}
 
 		public static void Tap(float x, float y)
@@ -401,13 +413,20 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			if (phase == 1)
+			if (path.Count > 0)
+			{
+				bool first = phase != 1 && phase != 3;
+				point = path.Dequeue();
+				press = first ? point : press;
+				phase = first ? 1 : path.Count == 0 ? 2 : 3;
+			}
+			else if (phase == 1)
 			{
 				phase = 2;
 			}
 			else if (pendingTap.HasValue)
 			{
-				point = pendingTap.Value;
+				point = press = pendingTap.Value;
 				pendingTap = null;
 				phase = 1;
 			}
@@ -428,9 +447,15 @@ namespace UnityEngine
 			get { return phase; }
 		}
 
+		// Where the touch went down: a release clicks only a control that holds this point too.
+		internal static Vector2 PressPoint
+		{
+			get { return press; }
+		}
+
 		public static bool Busy
 		{
-			get { return pendingTap.HasValue || phase == 1; }
+			get { return pendingTap.HasValue || phase == 1 || phase == 3 || path.Count > 0; }
 		}
 
 		public static Vector3 mousePosition
@@ -440,7 +465,7 @@ namespace UnityEngine
 
 		public static bool GetMouseButton(int button)
 		{
-			return button == 0 && phase == 1;
+			return button == 0 && (phase == 1 || phase == 3);
 		}
 
 		public static bool GetMouseButtonDown(int button)
@@ -455,7 +480,7 @@ namespace UnityEngine
 
 		public static bool GetButton(string name)
 		{
-			return name == "Fire1" && phase == 1;
+			return name == "Fire1" && (phase == 1 || phase == 3);
 		}
 
 		public static bool GetButtonDown(string name)
