@@ -3547,7 +3547,7 @@ namespace Weldaren
         {
             CheckPostCommentInfo(unique_id, post_id);
             _postCommentInfo.comments[unique_id][post_id][comment_id] = new CCPostCommentData();
-            _postCommentInfo.comments[unique_id][post_id][comment_id].unique_id = unique_id;
+            _postCommentInfo.comments[unique_id][post_id][comment_id].unique_id = _myProfile.unique_id;
             _postCommentInfo.comments[unique_id][post_id][comment_id].comment_id = comment_id;
             _postCommentInfo.comments[unique_id][post_id][comment_id].comment = comment;
             _postCommentInfo.comments[unique_id][post_id][comment_id].nickname = _myProfile.nickname;

@@ -41,9 +41,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool mute;
-		public bool playOnAwake;
 		float startTime = -1f;
 
 		public bool isPlaying
@@ -76,11 +74,6 @@ namespace UnityEngine
 				Engine.Trace("sound stop " + (clip != null ? clip.name : "(none)"));
 			}
 			startTime = -1f;
-		}
-
-		public void PlayOneShot(AudioClip oneShot)
-		{
-			Engine.Trace("sound play " + (oneShot != null ? oneShot.name : "(none)"));
 		}
 	}
 }

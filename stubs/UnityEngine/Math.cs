@@ -126,16 +126,6 @@ namespace UnityEngine
 			get { return new Vector3(1f, 1f, 1f); }
 		}
 
-		public static Vector3 up
-		{
-			get { return new Vector3(0f, 1f, 0f); }
-		}
-
-		public static Vector3 forward
-		{
-			get { return new Vector3(0f, 0f, 1f); }
-		}
-
 		public float magnitude
 		{
 			get { return Mathf.Sqrt(x * x + y * y + z * z); }
@@ -144,17 +134,6 @@ namespace UnityEngine
 		public Vector3 normalized
 		{
 			get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
-		}
-
-		public static float Distance(Vector3 a, Vector3 b)
-		{
-			return (a - b).magnitude;
-		}
-
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return a + (b - a) * t;
 		}
 
 		public static Vector3 Scale(Vector3 a, Vector3 b)
@@ -218,22 +197,6 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Vector4
-	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
-
-		public Vector4(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
-	}
-
 	public struct Quaternion
 	{
 		public float x;
@@ -281,18 +244,6 @@ namespace UnityEngine
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float sx = 2f * (w * x - y * z);
-				float ex = Mathf.Abs(sx) >= 1f ? Mathf.Sign(sx) * 90f : Mathf.Asin(sx) * Mathf.Rad2Deg;
-				float ey = Mathf.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y)) * Mathf.Rad2Deg;
-				float ez = Mathf.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z)) * Mathf.Rad2Deg;
-				return new Vector3(Mathf.Repeat(ex, 360f), Mathf.Repeat(ey, 360f), Mathf.Repeat(ez, 360f));
-			}
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z, a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
@@ -333,11 +284,6 @@ namespace UnityEngine
 		public static Color clear
 		{
 			get { return new Color(0f, 0f, 0f, 0f); }
-		}
-
-		public static Color red
-		{
-			get { return new Color(1f, 0f, 0f); }
 		}
 
 		public static Color gray
@@ -638,6 +584,5 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
 	}
 }

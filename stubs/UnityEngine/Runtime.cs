@@ -8,17 +8,11 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int targetFrameRate = 30;
-		public static bool runInBackground;
 
 		// The engine's check that the build was not altered: the stand-in can't vouch for a build.
 		public static bool genuine
 		{
 			get { return false; }
-		}
-
-		public static bool genuineCheckAvailable
-		{
-			get { return true; }
 		}
 
 		public static bool isPlaying
@@ -29,11 +23,6 @@ namespace UnityEngine
 		public static string persistentDataPath
 		{
 			get { return Engine.DataFolder; }
-		}
-
-		public static string temporaryCachePath
-		{
-			get { return Path.Combine(Engine.DataFolder, "cache"); }
 		}
 
 		public static string streamingAssetsPath
@@ -128,7 +117,6 @@ namespace UnityEngine
 	{
 		public static int width = 640;
 		public static int height = 960;
-		public static int sleepTimeout;
 	}
 
 	public static class Debug
@@ -325,31 +313,9 @@ namespace UnityEngine
 			Set(key, value.ToString());
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			float v;
-			return float.TryParse(GetString(key, null), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
 		public static void DeleteKey(string key)
 		{
 			Values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
 			Save();
 		}
 	}

@@ -14,25 +14,10 @@ namespace UnityEngine
 		ARGB32 = 5
 	}
 
-	public enum TextureWrapMode
-	{
-		Repeat,
-		Clamp
-	}
-
-	public enum FilterMode
-	{
-		Point,
-		Bilinear,
-		Trilinear
-	}
-
 	public class Texture : Object
 	{
 		protected int w;
 		protected int h;
-		public TextureWrapMode wrapMode;
-		public FilterMode filterMode = FilterMode.Bilinear;
 
 		public virtual int width
 		{
