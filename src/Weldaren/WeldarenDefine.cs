@@ -21,7 +21,8 @@ namespace Weldaren
 	/// </summary>
 	public enum WeldarenAttributeType { kHidden = 0, kFriend = 1, kBlock = 3 }
 
-	public enum WeldarenFriendRequestReplyType { KAccept = 1, kBackNumber = 2, kReject = 3 }
+	// "later" (kBackNumber) puts the sender on the later-users (ignore) list, as the requests screen says; a reject drops the request.
+	public enum WeldarenFriendRequestReplyType { KAccept = 1, kReject = 2, kBackNumber = 3 }
 
 	public enum WeldarenFriendRequestStatusType { kRequest = 1 }
 

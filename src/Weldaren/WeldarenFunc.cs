@@ -320,7 +320,7 @@ namespace Weldaren
                     {
                         delegateResult(sync);
                     }
-                    else if (sync.state == CCState.STATE.ERROR && sync.result.code == CCResult.CODE_EXPIRED_KEY)
+                    if (sync.result != null && sync.result.code == CCResult.CODE_EXPIRED_KEY)
                     {
                         WeldarenLog.Debug("ExpiredKey");
                         _reloginFlag = true;

@@ -167,23 +167,20 @@ namespace PlatformServer
 				User to = c.Target("unique_id");
 				if (state.requests.RemoveAll(r => r.from == c.me && r.to == to) == 0) throw new Refuse(BadRequest, "申請がありません", "unique_id");
 			});
-			// reply 1 accepts, 2 keeps it for later, 3 rejects and ignores the sender
+			// reply 1 accepts, 2 rejects this request, 3 puts the sender on the "later" (ignore) list
 			_api["/friend/request/reply"] = Do(c =>
 			{
 				User from = c.Target("unique_id");
 				Request req = state.requests.FirstOrDefault(r => r.from == from && r.to == c.me) ?? throw new Refuse(BadRequest, "申請がありません", "unique_id");
 				long reply = c.L("reply");
 				if (reply < 1 || reply > 3) throw new Refuse(BadRequest, "返答の値が不正です", "reply");
-				req.status = reply;
-				req.updated_at = DateTime.Now;
-				if (reply == 2) return;
 				state.requests.Remove(req);
 				if (reply == 1)
 				{
 					state.MakeFriends(from, c.me, DateTime.Now);
 					state.AddNotice(from, 302, c.me, c.me.nickname + "さんとカプトモになりました", DateTime.Now);
 				}
-				else
+				else if (reply == 3)
 				{
 					c.me.ignores[from] = new Ignore { message = req.message, at = DateTime.Now };
 				}
@@ -361,10 +358,10 @@ namespace PlatformServer
 			Client(c);
 			string common = _temp_keys.GetValueOrDefault(c.p.GetValueOrDefault("temp_key", "")) ?? throw new Refuse(ExpiredKey, "キーの有効期限切れです");
 			Session s = new Session { key = Token(16), user = u, common_key = common, content_id = c.S("content_id"), platform_id = c.S("platform_id") };
-			// one session a user and content: a new sign-in ends the older one (its next request gets 41003, a duplicate login)
-			foreach (Session old in sessions.Values.Where(x => x.user == u && x.content_id == s.content_id).ToList())
+			// one session a user and content: a new sign-in ends the older one, whose requests then get 41003 (a duplicate login)
+			foreach (Session old in sessions.Values.Where(x => x.user == u && x.content_id == s.content_id))
 			{
-				sessions.Remove(old.key);
+				old.expired = true;
 			}
 			sessions[s.key] = s;
 			_cog_keys[cog] = u;

@@ -21,6 +21,7 @@ namespace PlatformServer
 	{
 		public string key, common_key, content_id = "", platform_id = "";
 		public User user;
+		public bool expired;
 	}
 
 	/// <summary>
@@ -273,7 +274,7 @@ namespace PlatformServer
 			try
 			{
 				if (!_api.TryGetValue(api, out Func<Call, Dictionary<string, object>> handler)) throw new Refuse(BadRequest, "APIがありません");
-				if (s == null && !api.StartsWith("/crypt/") && !api.StartsWith("/account/")) throw new Refuse(ExpiredKey, "キーの有効期限切れです");
+				if ((s == null || s.expired) && !api.StartsWith("/crypt/") && !api.StartsWith("/account/")) throw new Refuse(ExpiredKey, "キーの有効期限切れです");
 				reply = Envelope(api, OK, c.echo, handler(c));
 			}
 			catch (Refuse r)
@@ -368,7 +369,7 @@ namespace PlatformServer
 		{
 			Dictionary<string, string> p = Parse(text, true);
 			Session s = sessions.GetValueOrDefault(p.GetValueOrDefault("key", ""));
-			if (s == null)
+			if (s == null || s.expired)
 			{
 				c.ws.CloseOutputAsync(WebSocketCloseStatus.PolicyViolation, UnknownWebSocket.ToString(), CancellationToken.None);
 				return;
@@ -391,7 +392,7 @@ namespace PlatformServer
 		{
 			lock (_conns)
 			{
-				return _conns.Where(c => c.session != null && sessions.ContainsKey(c.session.key) && c.ws.State == WebSocketState.Open).ToList();
+				return _conns.Where(c => c.session != null && !c.session.expired && c.ws.State == WebSocketState.Open).ToList();
 			}
 		}
 

@@ -190,6 +190,11 @@ public class Player
 		case "type":
 			Type(quoted ?? arg);
 			return true;
+		case "drag":
+			string[] d = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			Input.Drag(float.Parse(d[0]), float.Parse(d[1]), float.Parse(d[2]), float.Parse(d[3]));
+			Frames(12);
+			return true;
 		case "dialog":
 			if (!PlatformUtilObject.Answer(arg == "ok"))
 			{

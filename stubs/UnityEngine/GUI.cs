@@ -15,6 +15,7 @@ namespace UnityEngine
 		public bool enabled;
 		public bool inWindow;
 		public int ordinal;
+		internal int seq;
 		internal Rect clip;
 
 		public override string ToString()
@@ -169,6 +170,10 @@ namespace UnityEngine
 				{
 					c.ordinal++;
 				}
+				if (o.kind == kind && o.inWindow == c.inWindow)
+				{
+					c.seq++;
+				}
 			}
 			controls.Add(c);
 			// A tooltip is taken while the touch is down: the release frame stands for the MouseUp pass, where Unity has none.
@@ -176,7 +181,9 @@ namespace UnityEngine
 			{
 				tooltip = tip;
 			}
-			return interactive && enabled && Same(winner, c);
+			// As Unity's control ids go by drawing order, the tapped control is also the one drawn at its place in order
+			// when it moved (a list still easing into place) and the release point is still on it.
+			return interactive && enabled && (Same(winner, c) || winner != null && winner.kind == kind && winner.inWindow == inWindow && winner.seq == c.seq && c.rect.Contains(Input.GuiPoint));
 		}
 
 		static bool Same(GuiControl a, GuiControl b)
@@ -254,24 +261,9 @@ namespace UnityEngine
 			return hit;
 		}
 
-		public static bool Toggle(Rect position, bool value, string text, GUIStyle style = null)
-		{
-			return Clicked(Record("Toggle", position, text, true)) ? !value : value;
-		}
-
-		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style = null)
-		{
-			return Toggle(position, value, Text(content), style);
-		}
-
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode = ScaleMode.StretchToFill, bool alphaBlend = true, float imageAspect = 0f)
 		{
 			Record("Texture", position, image != null ? "[" + image.name + "]" : null, false);
-		}
-
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend = true)
-		{
-			DrawTexture(position, image);
 		}
 
 		public static string TextField(Rect position, string text, GUIStyle style = null)
@@ -345,11 +337,6 @@ namespace UnityEngine
 			return SelectionGrid(position, selected, Array.ConvertAll(images, i => i != null ? "[" + i.name + "]" : null), xCount, style);
 		}
 
-		public static int Toolbar(Rect position, int selected, string[] texts, GUIStyle style = null)
-		{
-			return SelectionGrid(position, selected, texts, texts.Length, style);
-		}
-
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style = null)
 		{
 			Record("Window", clientRect, text, false);
@@ -359,16 +346,6 @@ namespace UnityEngine
 
 		public static void DragWindow()
 		{
-		}
-
-		public static void BeginGroup(Rect position, GUIStyle style = null)
-		{
-			Push(position, Vector2.zero);
-		}
-
-		public static void EndGroup()
-		{
-			Pop();
 		}
 
 		static void Push(Rect position, Vector2 scroll)
@@ -432,14 +409,10 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static void Label(string text, params GUILayoutOption[] options)
+		public static void Label(string text)
 		{
 			GUI.LayoutLabel(text);
 		}
-	}
-
-	public class GUILayoutOption
-	{
 	}
 
 	public static class GUIUtility
@@ -535,20 +508,6 @@ namespace UnityEngine
 		ScaleToFit
 	}
 
-	public enum TextClipping
-	{
-		Overflow,
-		Clip
-	}
-
-	public enum ImagePosition
-	{
-		ImageLeft,
-		ImageAbove,
-		ImageOnly,
-		TextOnly
-	}
-
 	public class Font : Object
 	{
 	}
@@ -580,8 +539,6 @@ namespace UnityEngine
 		public TextAnchor alignment;
 		public bool wordWrap;
 		public bool richText = true;
-		public TextClipping clipping;
-		public ImagePosition imagePosition;
 		public Vector2 contentOffset;
 		public float fixedWidth;
 		public float fixedHeight;
@@ -617,8 +574,6 @@ namespace UnityEngine
 			alignment = other.alignment;
 			wordWrap = other.wordWrap;
 			richText = other.richText;
-			clipping = other.clipping;
-			imagePosition = other.imagePosition;
 			contentOffset = other.contentOffset;
 			fixedWidth = other.fixedWidth;
 			fixedHeight = other.fixedHeight;
