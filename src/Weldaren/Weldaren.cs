@@ -412,8 +412,8 @@ public class NetworkManager
 		}
 		else
 		{
-			// デリゲートを登録解除します
-			sync.waitHandle.Unregister(null);
+			// デリゲートを登録解除します (a reply fast enough can signal before waitHandle is set)
+			sync.waitHandle?.Unregister(null);
 		}
 	}
 

@@ -388,6 +388,14 @@ namespace PlatformServer
 			}
 		}
 
+		/// <summary>
+		/// Whether a user's live session has a registered socket, so pushes reach it.
+		/// </summary>
+		public bool Listening(string unique_id)
+		{
+			return Conns().Any(c => c.session.user.unique_id == unique_id);
+		}
+
 		List<Conn> Conns()
 		{
 			lock (_conns)

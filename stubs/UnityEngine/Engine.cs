@@ -604,8 +604,15 @@ namespace UnityEngine
 			if (seen != finished)
 			{
 				seen = finished;
-				// Time for the reply's callbacks to read its body.
-				System.Threading.Thread.Sleep(5);
+				// Time for the reply's callbacks to read its body: until the thread pool is quiet, at most 200 ms.
+				System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+				long done;
+				do
+				{
+					done = System.Threading.ThreadPool.CompletedWorkItemCount;
+					System.Threading.Thread.Sleep(2);
+				}
+				while ((System.Threading.ThreadPool.PendingWorkItemCount > 0 || System.Threading.ThreadPool.CompletedWorkItemCount != done) && watch.ElapsedMilliseconds < 200);
 			}
 		}
 

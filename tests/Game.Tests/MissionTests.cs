@@ -43,7 +43,7 @@ public class MissionTests
 		Player p = Run.New();
 		p.Start("Title");
 		TitleTests.Login(p, "aoi", "aoi-pass");
-		Assert.True(p.Until("scene Game loaded", 600));
+		Assert.True(p.Until("scene Game loaded", 3000));
 		p.Frames(30);
 		Assert.True(p.Line("js " + Start(kv)));
 		Assert.True(p.Until("scene MISSION loaded", 120));

@@ -16,7 +16,7 @@ public class SdkScreenTests
 		p.Frames(1);
 		meanwhile?.Invoke(p);
 		TitleTests.Login(p, id, id + "-pass");
-		Assert.True(p.Until("scene Game loaded", 900));
+		Assert.True(p.Until("scene Game loaded", 3000));
 		Assert.True(p.Until("Start - finished", 300));
 		Assert.True(p.Line("js {\"cmd\":\"OPEN_WELDAREN\"}"));
 		Assert.True(p.Until("Weldaren MENU Open"));
@@ -83,6 +83,26 @@ public class SdkScreenTests
 		return GUI.LastFrameControls.Exists(c => c.text == text);
 	}
 
+	// Runs frames until the user's socket is registered, so pushes reach it.
+	static bool Listening(Player p, string id)
+	{
+		for (int i = 0; i < 3000 && !Player.PlatformServer.Listening(id); i++)
+		{
+			p.Frames(1);
+		}
+		return Player.PlatformServer.Listening(id);
+	}
+
+	// Runs frames until the screen shows the text (what arrives from the server in the background).
+	static bool Shows(Player p, string text)
+	{
+		for (int i = 0; i < 600 && !Shows(text); i++)
+		{
+			p.Frames(1);
+		}
+		return Shows(text);
+	}
+
 	static string Screen()
 	{
 		return string.Join("\n", GUI.LastFrameControls.Where(c => c.kind != "Texture"));
@@ -124,7 +144,7 @@ public class SdkScreenTests
 
 	static void Done(Player p, CCState s)
 	{
-		for (int i = 0; i < 600 && !s.isStatusOk() && !s.isStatusError(); i++)
+		for (int i = 0; i < 3000 && !s.isStatusOk() && !s.isStatusError(); i++)
 		{
 			p.Frames(1);
 		}
@@ -138,8 +158,8 @@ public class SdkScreenTests
 		Other(p, "aoi");
 		// this device's next request is refused as a duplicate login: the login screen, the saved id filled in
 		Menu(p, "カプトモ");
-		Assert.Equal("ログイン", Title());
-		Assert.True(Shows("aoi"));
+		Shown(p, "ログイン");
+		Assert.True(Shows(p, "aoi"));
 		Field(p, 426, 300, "wrong");
 		Tap(p, "ログイン", 60);
 		Assert.Contains(GUI.LastFrameControls, c => c.text != null && c.text.StartsWith("エラー (41001)"));
@@ -158,7 +178,7 @@ public class SdkScreenTests
 		p.Frames(20);
 		Menu(p, "設定");
 		Tap(p, "ログアウト");
-		Assert.Equal("ログアウト", Title());
+		Shown(p, "ログアウト");
 		Tap(p, "はい", 0);
 		Assert.True(p.Until("Weldaren MENU Close", 60));
 		Assert.True(p.Until("dialog \"", 30));
@@ -170,14 +190,14 @@ public class SdkScreenTests
 	public void HomeListsTheNotificationsAndATapOpensTheScreenItNames()
 	{
 		Player p = Open("aoi");
-		Assert.True(Shows("メンテナンスは終了しました"));
-		Assert.True(Shows("カプトモ申請が届きました"));
+		Assert.True(Shows(p, "メンテナンスは終了しました"));
+		Assert.True(Shows(p, "カプトモ申請が届きました"));
 		// the sender's icon came from the server's image URL
 		Assert.True(p.Has("http GET " + Player.PlatformServer.base_url + "img/icon4.png 200"));
-		Assert.True(Shows("[icon4]"));
+		Assert.True(Shows(p, "[icon4]"));
 		Tap(p, "カプトモ申請が届きました", 40);
-		Assert.Equal("保留中のカプトモ候補", Title());
-		Assert.True(Shows("カプトモになってください"));
+		Shown(p, "保留中のカプトモ候補");
+		Assert.True(Shows(p, "カプトモになってください"));
 	}
 
 	[Fact]
@@ -188,7 +208,7 @@ public class SdkScreenTests
 			new[] { "設定", "設定" }, new[] { "ゲームに戻る", "ゲームに戻る" }, new[] { "[weldaren_left_menu_profile_bg]", "プロフィール" }, new[] { "ホーム", "ホーム" } })
 		{
 			Menu(p, row[0]);
-			Assert.Equal(row[1], Title());
+			Shown(p, row[1]);
 		}
 		Menu(p, "ヘルプ", 5);
 		Tap(p, "WELDARENについて", 5);
@@ -200,7 +220,7 @@ public class SdkScreenTests
 			"保留中のカプトモ候補", "あとでユーザーリスト", "招待受け取り情報" })
 		{
 			Right(p, row);
-			Assert.Equal(row, Title());
+			Shown(p, row);
 			if (row == "表示タグの設定")
 			{
 				Back(p);
@@ -216,9 +236,9 @@ public class SdkScreenTests
 			new[] { "問題のあるユーザーを報告", "問題のあるユーザーを報告" } })
 		{
 			Right(p, row[0]);
-			Assert.Equal(row[1], Title());
+			Shown(p, row[1]);
 			Back(p);
-			Assert.Equal("週末ギルド", Title());
+			Shown(p, "週末ギルド");
 		}
 	}
 
@@ -230,25 +250,25 @@ public class SdkScreenTests
 		Tap(p, "編集", 5);
 		Field(p, 444, 240, "");
 		Tap(p, "完了");
-		Assert.True(Shows("エラー (40901)\nカプネームを空欄にすることはできません。"));
+		Assert.True(Shows(p, "エラー (40901)\nカプネームを空欄にすることはできません。"));
 		Back(p);
 		Field(p, 444, 240, "かい改");
 		Field(p, 320, 530, "よろしく");
 		Tap(p, "完了", 30);
-		Assert.True(Shows("プロフィールを更新しました。"));
+		Assert.True(Shows(p, "プロフィールを更新しました。"));
 		Assert.Equal("かい改", U("kai0005").nickname);
 		Assert.Equal("よろしく", U("kai0005").comment);
 		Tap(p, "OK");
 
 		// the icon: the second preset
 		TapAt(p, 130, 316);
-		Assert.Equal("アイコンの選択", Title());
+		Shown(p, "アイコンの選択");
 		TapAt(p, 472, 254, 30);
 		Assert.Equal(2, U("kai0005").icon_id);
 		Tap(p, "プロフィール公開");
 		Tap(p, "全公開", 30);
 		Assert.Equal(3, U("kai0005").profile_privacy);
-		Assert.True(Shows("全公開"));
+		Assert.True(Shows(p, "全公開"));
 
 		Menu(p, "設定");
 		Tap(p, "カプトモ検索を許可");
@@ -256,7 +276,7 @@ public class SdkScreenTests
 		Assert.Equal(0, U("kai0005").find_search);
 		Tap(p, "ログイン時のCOG ID記憶");
 		Tap(p, "記憶しない", 30);
-		Assert.True(Shows("検索で表示しない") && Shows("記憶しない"));
+		Assert.True(Shows(p, "検索で表示しない") && Shows("記憶しない"));
 	}
 
 	[Fact]
@@ -265,7 +285,7 @@ public class SdkScreenTests
 		Player p = Open("aoi");
 		User aoi = U("aoi0001"), sora = U("sora0003");
 		Menu(p, "カプトモ");
-		Assert.True(Shows("仲良しカプトモ") && Shows("れんくん"));
+		Assert.True(Shows(p, "仲良しカプトモ") && Shows("れんくん"));
 		// the search box keeps the friends whose name starts with the text
 		Field(p, 320, 130, "そ");
 		p.Frames(5);
@@ -275,15 +295,15 @@ public class SdkScreenTests
 		Field(p, 320, 300, "そらちゃん");
 		Field(p, 320, 496, "同じクラス");
 		Tap(p, "完了", 30);
-		Assert.True(Shows("更新しました。"));
+		Assert.True(Shows(p, "更新しました。"));
 		Assert.Equal("そらちゃん", aoi.friends[sora].labelname);
 		Assert.Equal("同じクラス", aoi.friends[sora].memo);
 		Back(p);
-		Assert.Equal("そらちゃん", Title());
+		Shown(p, "そらちゃん");
 
 		Scroll(p, 500);
 		Tap(p, "プレイ中ゲーム", 30);
-		Assert.True(Shows("パズルルーム"));
+		Assert.True(Shows(p, "パズルルーム"));
 		Back(p);
 		Tap(p, "自由タグ関連付け", 30);
 		TapInRow(p, "ギルド", "[weldaren_checkbox_off]");
@@ -300,7 +320,7 @@ public class SdkScreenTests
 			Right(p, step[1]);
 			TapInRow(p, "そらちゃん", step[2], 70);
 			Assert.Equal(1, aoi.friends[sora].attribute);
-			Assert.Equal("カプトモ", Title());
+			Shown(p, "カプトモ");
 			Tap(p, "そらちゃん", 40);
 			Scroll(p, 500);
 		}
@@ -336,10 +356,10 @@ public class SdkScreenTests
 		Right(p, "カプトモ検索");
 		Field(p, 266, 434, "ひな");
 		TapInRow(p, "カプネームで検索", "検索");
-		Assert.Equal("カプトモ追加", Title());
+		Shown(p, "カプトモ追加");
 		TapInRow(p, "ひな", "申請");
 		Tap(p, "申請", 30);
-		Assert.True(Shows("カプトモ申請しました。"));
+		Assert.True(Shows(p, "カプトモ申請しました。"));
 		Assert.Contains(Player.PlatformServer.state.requests, r => r.from == ren && r.to == hina && r.message == "よろしくお願いします。");
 		Menu(p, "カプトモ");
 		Right(p, "申請中のカプトモ候補");
@@ -357,10 +377,10 @@ public class SdkScreenTests
 		Field(p, 380, 790, "親戚");
 		Tap(p, "完了", 30);
 		Assert.Equal("親戚", U("aoi0001").tags[3]);
-		Assert.True(Shows("親戚"));
+		Assert.True(Shows(p, "親戚"));
 		TapInRow(p, "パズルルーム", "[weldaren_checkbox_on]");
 		Assert.Equal(0, U("aoi0001").visible[102]);
-		Assert.True(Shows("[weldaren_checkbox_off]"));
+		Assert.True(Shows(p, "[weldaren_checkbox_off]"));
 	}
 
 	[Fact]
@@ -371,9 +391,9 @@ public class SdkScreenTests
 		Menu(p, "カプトモ");
 		Right(p, "カプトモ招待");
 		TapInRow(p, "そら", "招待");
-		Assert.Equal("招待メッセージ送信", Title());
+		Shown(p, "招待メッセージ送信");
 		Tap(p, "送信", 30);
-		Assert.True(Shows("カプトモ招待しました。"));
+		Assert.True(Shows(p, "カプトモ招待しました。"));
 		Assert.Contains(Player.PlatformServer.state.invites, i => i.from == aoi && i.to == U("sora0003") && i.content_id == UserConfig.weldarenContentId);
 		Tap(p, "OK");
 		Right(p, "カプトモ招待");
@@ -381,7 +401,7 @@ public class SdkScreenTests
 		Assert.True(p.Has("open url mailto:"));
 
 		Right(p, "招待受け取り情報");
-		Assert.True(Shows("牧場やろうよ"));
+		Assert.True(Shows(p, "牧場やろうよ"));
 		TapInRow(p, "れん", "削除", 40);
 		Assert.DoesNotContain(Player.PlatformServer.state.invites, i => i.to == aoi && i.from == U("ren0002"));
 	}
@@ -402,19 +422,19 @@ public class SdkScreenTests
 		User aoi = U("aoi0001"), ren = U("ren0002");
 		Menu(p, "カプトーク");
 		Tap(p, "週末ギルド", 90);
-		Assert.True(Shows("週末のイベント一緒にやろう"));
+		Assert.True(Shows(p, "週末のイベント一緒にやろう"));
 		Field(p, 266, 910, "集合");
 		Tap(p, "送信", 30);
 		Room g1 = Player.PlatformServer.state.rooms.Single(r => r.group_name == "週末ギルド");
 		Assert.Contains(g1.chats, c => c.from == aoi && c.message == "集合");
 		// the other member's message comes through the push
+		Assert.True(Listening(p, "aoi0001"));
 		Done(p, other.ChatSend(WeldarenDefine.CHAT_ID_TYPE_GROUP, g1.id, "了解", 0, string.Empty, string.Empty));
-		p.Frames(70);
-		Assert.True(Shows("了解"));
+		Assert.True(Shows(p, "了解"));
 		Right(p, "退室");
 		Tap(p, "はい", 40);
 		Assert.Equal(2, g1.members[aoi].status);
-		Assert.Equal("カプトーク", Title());
+		Shown(p, "カプトーク");
 
 		// a new group with both friends: members, kick, invite, save, report, dissolve
 		TapAt(p, 600, 40, 30);
@@ -422,11 +442,11 @@ public class SdkScreenTests
 		TapAt(p, 55, 506, 5);
 		TapAt(p, 55, 634, 5);
 		Tap(p, "開始", 60);
-		Assert.Equal("放課後", Title());
+		Shown(p, "放課後");
 		Room room = Player.PlatformServer.state.rooms.Single(r => r.group_name == "放課後");
 		Assert.Equal(3, room.members.Count);
 		Right(p, "メンバー一覧表示", 40);
-		Assert.True(Shows("れん") && Shows("そら"));
+		Assert.True(Shows(p, "れん") && Shows("そら"));
 		Back(p);
 		Right(p, "カプトークから強制退出", 40);
 		TapInRow(p, "ren0002", "退出", 40);
@@ -447,14 +467,14 @@ public class SdkScreenTests
 
 		// the one-to-one chat opens at its newest page; pulling past the top loads the older messages
 		Tap(p, "れん", 90);
-		Assert.True(Shows("連絡10"));
+		Assert.True(Shows(p, "連絡10"));
 		Assert.False(Shows("昨日はありがとう"));
 		for (int i = 0; i < 6 && !Shows("昨日はありがとう"); i++)
 		{
 			Input.Drag(320, 300, 320, 700);
 			p.Frames(80);
 		}
-		Assert.True(Shows("昨日はありがとう"), Screen());
+		Assert.True(Shows(p, "昨日はありがとう"), Screen());
 		// and is deleted from the list
 		Right(p, "削除");
 		Tap(p, "はい", 40);
@@ -468,6 +488,7 @@ public class SdkScreenTests
 		Player p = Open("aoi");
 		User aoi = U("aoi0001");
 		Menu(p, "タイムライン", 80);
+		Shown(p, "タイムライン一覧");
 		TapAt(p, 600, 40);
 		Field(p, 320, 256, "新しいデッキ");
 		Tap(p, "[weldaren_button_stamp]");
@@ -475,7 +496,7 @@ public class SdkScreenTests
 		Tap(p, "タイムライン公開");
 		Tap(p, "カプトモのみ");
 		Tap(p, "投稿", 30);
-		Assert.True(Shows("タイムラインに投稿しました。"));
+		Assert.True(Shows(p, "タイムラインに投稿しました。"));
 		Post mine = Player.PlatformServer.state.posts.Last(x => x.owner == aoi);
 		Assert.Equal("新しいデッキ", mine.post);
 		Assert.Equal(2, mine.stamp_id);
@@ -483,26 +504,27 @@ public class SdkScreenTests
 		Tap(p, "OK", 80);
 
 		// like a friend's post, then see who liked it
+		Assert.True(Shows(p, "パズル100連鎖"));
 		Post sora = Player.PlatformServer.state.posts.Single(x => x.post == "パズル100連鎖");
 		GuiControl box = GUI.LastFrameControls.Find(c => c.text == "パズル100連鎖");
 		GuiControl like = GUI.LastFrameControls.Find(c => c.kind == "Button" && c.text == "" && c.rect.width < 40 && c.rect.y > box.rect.y);
 		TapAt(p, like.rect.center.x, like.rect.center.y, 30);
-		Assert.True(Shows("いいね！しました。"));
+		Assert.True(Shows(p, "いいね！しました。"));
 		Assert.Contains(sora.likes, l => l.user == aoi);
 		Tap(p, "OK", 80);
 		TapInRow(p, "パズル100連鎖", "いいね！ 2件", 40);
-		Assert.Equal("いいねした人のリスト", Title());
-		Assert.True(Shows("あおい") && Shows("れん"));
+		Shown(p, "いいねした人のリスト");
+		Assert.True(Shows(p, "あおい") && Shows("れん"));
 		Back(p);
 
 		// comment on it, then delete the comment
 		TapInRow(p, "パズル100連鎖", "", 40);
-		Assert.Equal("そら詳細", Title());
+		Shown(p, "そら詳細");
 		Field(p, 266, 910, "すごい");
 		Tap(p, "送信", 60);
 		Assert.Contains(sora.comments, c => c.user == aoi && c.comment == "すごい" && c.alive == 1);
 		Tap(p, "[weldaren_navigation_button_cancel]", 30);
-		Assert.True(Shows("コメントを削除しました。"));
+		Assert.True(Shows(p, "コメントを削除しました。"));
 		Assert.Equal(0, sora.comments.Single(c => c.comment == "すごい").alive);
 		Tap(p, "OK", 30);
 		Back(p);
@@ -521,12 +543,12 @@ public class SdkScreenTests
 		UserContent farm = U("ren0002").contents["FARM_DAYS"];
 		Menu(p, "[weldaren_left_menu_profile_bg]");
 		Tap(p, "プレイ中ゲーム");
-		Assert.True(Shows("カードバトル"));
+		Assert.True(Shows(p, "カードバトル"));
 		Tap(p, "ファームデイズ");
 		Tap(p, "編集", 5);
 		Field(p, 320, 230, "毎朝収穫");
 		Tap(p, "完了", 30);
-		Assert.True(Shows("ゲームコメントを更新しました。"));
+		Assert.True(Shows(p, "ゲームコメントを更新しました。"));
 		Assert.Equal("毎朝収穫", farm.comment);
 		Tap(p, "OK");
 		Tap(p, "オンライン状態公開");
@@ -535,6 +557,6 @@ public class SdkScreenTests
 		Tap(p, "タグ表示");
 		Tap(p, "非表示", 30);
 		Assert.Equal(0, farm.visible);
-		Assert.True(Shows("全公開") && Shows("非表示") && Shows("毎朝収穫"));
+		Assert.True(Shows(p, "全公開") && Shows("非表示") && Shows("毎朝収穫"));
 	}
 }

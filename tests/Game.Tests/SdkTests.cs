@@ -78,9 +78,8 @@ public class SdkTests
 	{
 		WeldarenSdk aoi = Login("aoi");
 		WeldarenSdk ren = Login("ren", "ren");
-		// The login reports done before its last step opens the socket; the register frame needs a moment more.
-		Assert.True(Settle(() => ren._weldarenManager._webSocket != null && ren._weldarenManager._webSocket.IsConnected()));
-		Thread.Sleep(100);
+		// The login reports done before its last step opens the socket and registers it.
+		Assert.True(Settle(() => Player.PlatformServer.Listening("ren0002")));
 		Ok(aoi._weldarenManager.ChatSend(WeldarenDefine.CHAT_ID_TYPE_P, "ren0002", "push test", 0, string.Empty, string.Empty));
 		Assert.True(Settle(() =>
 		{
@@ -93,10 +92,10 @@ public class SdkTests
 	[Fact]
 	public void APostShowsInTheNewPostList()
 	{
-		WeldarenSdk ren = Login("ren");
-		Ok(ren._weldarenManager.TimelinePost("timeline test", 2, string.Empty, string.Empty, 3));
-		Ok(ren._weldarenManager.NewTimelinePostList("ren0002"));
-		Assert.Contains(ren._weldarenManager.GetPostInfo().posts["ren0002"].Values, post => post.post == "timeline test" && post.stamp_id == 2);
+		WeldarenSdk kai = Login("kai");
+		Ok(kai._weldarenManager.TimelinePost("timeline test", 2, string.Empty, string.Empty, 3));
+		Ok(kai._weldarenManager.NewTimelinePostList("kai0005"));
+		Assert.Contains(kai._weldarenManager.GetPostInfo().posts["kai0005"].Values, post => post.post == "timeline test" && post.stamp_id == 2);
 	}
 
 	[Fact]

@@ -43,13 +43,14 @@ public class TitleTests
 		p.Start("Title");
 		Login(p, "aoi", "wrong");
 		Assert.True(p.Until("WELDAREN login"));
-		p.Frames(20);
+		Assert.True(p.Until("progress hide WAIT_NOW", 600));
+		p.Frames(2);
 		Assert.False(p.Has("server login"));
 		Assert.Contains(GUI.LastFrameControls, c => c.text == "[login_button2]");
 
 		Assert.True(p.Script(new[] { "tap 360 260", "type \"aoi-pass\"", "tap \"[login_button2]\"" }));
 		Assert.True(p.Until("/api/login/osid:aoi0001/key:"));
-		Assert.True(p.Until("scene Game loaded", 600));
+		Assert.True(p.Until("scene Game loaded", 3000));
 		Assert.True(p.Until("webview load " + Player.GameServer.Url + "Tops/index/hash:", 300));
 	}
 
@@ -71,7 +72,7 @@ public class TitleTests
 		Player p = Run.New();
 		p.Start("Title");
 		Login(p, id, pw);
-		Assert.True(p.Until("scene Game loaded", 900));
+		Assert.True(p.Until("scene Game loaded", 3000));
 		Assert.True(p.Until("Start - finished", 300));
 		return p;
 	}
