@@ -93,6 +93,16 @@ public class SdkScreenTests
 		return Player.PlatformServer.Listening(id);
 	}
 
+	// Runs frames until the server's state shows what the screen sent.
+	static bool Eventually(Player p, System.Func<bool> done)
+	{
+		for (int i = 0; i < 600 && !done(); i++)
+		{
+			p.Frames(1);
+		}
+		return done();
+	}
+
 	// Runs frames until the screen shows the text (what arrives from the server in the background).
 	static bool Shows(Player p, string text)
 	{
@@ -193,8 +203,8 @@ public class SdkScreenTests
 		Assert.True(Shows(p, "メンテナンスは終了しました"));
 		Assert.True(Shows(p, "カプトモ申請が届きました"));
 		// the sender's icon came from the server's image URL
-		Assert.True(p.Has("http GET " + Player.PlatformServer.base_url + "img/icon4.png 200"));
 		Assert.True(Shows(p, "[icon4]"));
+		Assert.True(p.Has("http GET " + Player.PlatformServer.base_url + "img/icon4.png 200"));
 		Tap(p, "カプトモ申請が届きました", 40);
 		Shown(p, "保留中のカプトモ候補");
 		Assert.True(Shows(p, "カプトモになってください"));
@@ -403,7 +413,7 @@ public class SdkScreenTests
 		Right(p, "招待受け取り情報");
 		Assert.True(Shows(p, "牧場やろうよ"));
 		TapInRow(p, "れん", "削除", 40);
-		Assert.DoesNotContain(Player.PlatformServer.state.invites, i => i.to == aoi && i.from == U("ren0002"));
+		Assert.True(Eventually(p, () => !Player.PlatformServer.state.invites.Any(i => i.to == aoi && i.from == U("ren0002"))));
 	}
 
 	[Fact]
