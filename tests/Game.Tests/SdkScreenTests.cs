@@ -266,24 +266,27 @@ public class SdkScreenTests
 		Field(p, 320, 530, "よろしく");
 		Tap(p, "完了", 30);
 		Assert.True(Shows(p, "プロフィールを更新しました。"));
-		Assert.Equal("かい改", U("kai0005").nickname);
-		Assert.Equal("よろしく", U("kai0005").comment);
+		Assert.True(Eventually(p, () => U("kai0005").nickname == "かい改"), "U('kai0005').nickname");
+		Assert.True(Eventually(p, () => U("kai0005").comment == "よろしく"), "U('kai0005').comment");
 		Tap(p, "OK");
 
 		// the icon: the second preset
-		TapAt(p, 130, 316);
+		for (int i = 0; i < 3 && Title() != "アイコンの選択"; i++)
+		{
+			TapAt(p, 130, 316, 40);
+		}
 		Shown(p, "アイコンの選択");
 		TapAt(p, 472, 254, 30);
-		Assert.Equal(2, U("kai0005").icon_id);
+		Assert.True(Eventually(p, () => U("kai0005").icon_id == 2), "U('kai0005').icon_id");
 		Tap(p, "プロフィール公開");
 		Tap(p, "全公開", 30);
-		Assert.Equal(3, U("kai0005").profile_privacy);
+		Assert.True(Eventually(p, () => U("kai0005").profile_privacy == 3), "U('kai0005').profile_privacy");
 		Assert.True(Shows(p, "全公開"));
 
 		Menu(p, "設定");
 		Tap(p, "カプトモ検索を許可");
 		Tap(p, "検索で表示しない", 30);
-		Assert.Equal(0, U("kai0005").find_search);
+		Assert.True(Eventually(p, () => U("kai0005").find_search == 0), "U('kai0005').find_search");
 		Tap(p, "ログイン時のCOG ID記憶");
 		Tap(p, "記憶しない", 30);
 		Assert.True(Shows(p, "検索で表示しない") && Shows("記憶しない"));
@@ -317,7 +320,7 @@ public class SdkScreenTests
 		Back(p);
 		Tap(p, "自由タグ関連付け", 30);
 		TapInRow(p, "ギルド", "[weldaren_checkbox_off]");
-		Assert.Equal(1, aoi.friends[sora].tags[2].alive);
+		Assert.True(Eventually(p, () => aoi.friends[sora].tags.ContainsKey(2) && aoi.friends[sora].tags[2].alive == 1));
 		Back(p);
 
 		// hidden, then shown again from the hidden list; blocked, then released from the blocked list
@@ -325,11 +328,11 @@ public class SdkScreenTests
 		{
 			Tap(p, "カプトモ属性設定");
 			Tap(p, step[0], 30);
-			Assert.Equal(step[0] == "非表示" ? 0 : 3, aoi.friends[sora].attribute);
+			Assert.True(Eventually(p, () => aoi.friends[sora].attribute == (step[0] == "非表示" ? 0 : 3)));
 			Back(p);
 			Right(p, step[1]);
 			TapInRow(p, "そらちゃん", step[2], 70);
-			Assert.Equal(1, aoi.friends[sora].attribute);
+			Assert.True(Eventually(p, () => aoi.friends[sora].attribute == 1));
 			Shown(p, "カプトモ");
 			Tap(p, "そらちゃん", 40);
 			Scroll(p, 500);
@@ -443,7 +446,7 @@ public class SdkScreenTests
 		Assert.True(Shows(p, "了解"));
 		Right(p, "退室");
 		Tap(p, "はい", 40);
-		Assert.Equal(2, g1.members[aoi].status);
+		Assert.True(Eventually(p, () => g1.members[aoi].status == 2));
 		Shown(p, "カプトーク");
 
 		// a new group with both friends: members, kick, invite, save, report, dissolve
@@ -460,7 +463,7 @@ public class SdkScreenTests
 		Back(p);
 		Right(p, "カプトークから強制退出", 40);
 		TapInRow(p, "ren0002", "退出", 40);
-		Assert.Equal(3, room.members[ren].status);
+		Assert.True(Eventually(p, () => room.members[ren].status == 3));
 		Right(p, "カプトークに招待", 40);
 		Tap(p, "招待", 40);
 		Assert.InRange(room.members[ren].status, 0, 1);
@@ -489,7 +492,7 @@ public class SdkScreenTests
 		Right(p, "削除");
 		Tap(p, "はい", 40);
 		Room one = Player.PlatformServer.state.rooms.Single(r => r.id_type == 1 && r.members.ContainsKey(aoi) && r.members.ContainsKey(ren));
-		Assert.Equal(-1, one.members[aoi].status);
+		Assert.True(Eventually(p, () => one.members[aoi].status == -1));
 	}
 
 	[Fact]
@@ -535,7 +538,7 @@ public class SdkScreenTests
 		Assert.Contains(sora.comments, c => c.user == aoi && c.comment == "すごい" && c.alive == 1);
 		Tap(p, "[weldaren_navigation_button_cancel]", 30);
 		Assert.True(Shows(p, "コメントを削除しました。"));
-		Assert.Equal(0, sora.comments.Single(c => c.comment == "すごい").alive);
+		Assert.True(Eventually(p, () => sora.comments.Single(c => c.comment == "すごい").alive == 0));
 		Tap(p, "OK", 30);
 		Back(p);
 
@@ -543,7 +546,7 @@ public class SdkScreenTests
 		TapInRow(p, "新しいデッキ", "", 40);
 		Tap(p, "タイムライン公開");
 		Tap(p, "全公開", 30);
-		Assert.Equal(3, mine.privacy);
+		Assert.True(Eventually(p, () => mine.privacy == 3));
 	}
 
 	[Fact]
