@@ -26,6 +26,17 @@ public class SdkScreenTests
 
 	static void Tap(Player p, string text, int frames = 20)
 	{
+		// a screen still sliding in is let settle first
+		for (int i = 0; i < 60; i++)
+		{
+			GuiControl c = GUI.LastFrameControls.Find(k => k.text == text && k.interactive);
+			p.Frames(1);
+			GuiControl d = GUI.LastFrameControls.Find(k => k.text == text && k.interactive);
+			if (c != null && d != null && c.rect == d.rect)
+			{
+				break;
+			}
+		}
 		Assert.True(p.Tap(text), "no control " + text + " on " + Screen());
 		p.Frames(frames);
 	}
