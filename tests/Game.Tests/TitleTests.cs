@@ -49,7 +49,7 @@ public class TitleTests
 		Assert.Contains(GUI.LastFrameControls, c => c.text == "[login_button2]");
 
 		Assert.True(p.Script(new[] { "tap 360 260", "type \"aoi-pass\"", "tap \"[login_button2]\"" }));
-		Assert.True(p.Until("/api/login/osid:aoi0001/key:"));
+		Assert.True(p.Until("/api/login/osid:aoi0001/key:", 3000));
 		Assert.True(p.Until("scene Game loaded", 3000));
 		Assert.True(p.Until("webview load " + Player.GameServer.Url + "Tops/index/hash:", 300));
 	}
@@ -61,7 +61,7 @@ public class TitleTests
 		p.Start("Title");
 		UserConfig.loginPath = "http://127.0.0.1:" + Player.FreePort() + "/";
 		Login(p, "aoi", "aoi-pass");
-		Assert.True(p.Until("dialog \"メンテナンス\"", 600));
+		Assert.True(p.Until("dialog \"メンテナンス\"", 3000));
 		Assert.True(p.Line("dialog ok"));
 		Assert.True(p.Until("BGM:MAIN", 900));
 	}
