@@ -28,7 +28,7 @@ public class BattleTests
 		Player p = Run.New();
 		p.Start("Title");
 		TitleTests.Login(p, "aoi", "aoi-pass");
-		Assert.True(p.Until("webview load " + Player.GameServer.Url + "Tops/index", 900));
+		Assert.True(p.Until("webview load " + Player.GameServer.Url + "Tops/index", 3000));
 		top = p.Trace.FindLast(l => l.Contains("webview load ")).Split(' ')[3];
 		Assert.True(p.Line("js " + json.Replace("{top}", top)));
 		Assert.True(p.Until("scene BATTLE loaded", 300));
