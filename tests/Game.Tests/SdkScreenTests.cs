@@ -26,8 +26,8 @@ public class SdkScreenTests
 
 	static void Tap(Player p, string text, int frames = 20)
 	{
-		// a screen still sliding in is let settle first
-		for (int i = 0; i < 60; i++)
+		// a screen still loading or sliding in is let settle first
+		for (int i = 0; i < 600; i++)
 		{
 			GuiControl c = GUI.LastFrameControls.Find(k => k.text == text && k.interactive);
 			p.Frames(1);
@@ -107,11 +107,20 @@ public class SdkScreenTests
 	// Runs frames until the server's state shows what the screen sent.
 	static bool Eventually(Player p, System.Func<bool> done)
 	{
-		for (int i = 0; i < 600 && !done(); i++)
+		for (int i = 0; i < 600 && !Now(done); i++)
 		{
 			p.Frames(1);
 		}
-		return done();
+		return Now(done);
+	}
+
+	// The server changes its state on its own threads.
+	static bool Now(System.Func<bool> done)
+	{
+		lock (Player.PlatformServer)
+		{
+			return done();
+		}
 	}
 
 	// Runs frames until the screen shows the text (what arrives from the server in the background).
@@ -320,8 +329,8 @@ public class SdkScreenTests
 		Field(p, 320, 496, "同じクラス");
 		Tap(p, "完了", 30);
 		Assert.True(Shows(p, "更新しました。"));
-		Assert.Equal("そらちゃん", aoi.friends[sora].labelname);
-		Assert.Equal("同じクラス", aoi.friends[sora].memo);
+		Assert.True(Eventually(p, () => aoi.friends[sora].labelname == "そらちゃん"));
+		Assert.True(Eventually(p, () => aoi.friends[sora].memo == "同じクラス"));
 		Back(p);
 		Shown(p, "そらちゃん");
 
@@ -362,20 +371,20 @@ public class SdkScreenTests
 		Menu(p, "カプトモ");
 		Right(p, "保留中のカプトモ候補");
 		TapInRow(p, "よろしく", "承認", 40);
-		Assert.Contains(kai, ren.friends.Keys);
-		Assert.Contains(ren, kai.friends.Keys);
+		Assert.True(Eventually(p, () => ren.friends.Keys.Contains(kai)));
+		Assert.True(Eventually(p, () => kai.friends.Keys.Contains(ren)));
 		Right(p, "保留中のカプトモ候補");
 		TapInRow(p, "はじめまして", "拒否", 40);
-		Assert.DoesNotContain(Player.PlatformServer.state.requests, r => r.from == hina && r.to == ren);
-		Assert.DoesNotContain(hina, ren.ignores.Keys);
+		Assert.True(Eventually(p, () => !Player.PlatformServer.state.requests.Any(r => r.from == hina && r.to == ren)));
+		Assert.True(Eventually(p, () => !ren.ignores.Keys.Contains(hina)));
 		// asked again: "later" puts her on the later list, from where she is taken off
 		Done(p, hinas.FriendRequest("ren0002", "もう一度", 0));
 		Right(p, "保留中のカプトモ候補");
 		TapInRow(p, "もう一度", "あとで", 40);
-		Assert.Contains(hina, ren.ignores.Keys);
+		Assert.True(Eventually(p, () => ren.ignores.Keys.Contains(hina)));
 		Right(p, "あとでユーザーリスト");
 		TapInRow(p, "ひな", "あとでを解除する", 40);
-		Assert.DoesNotContain(hina, ren.ignores.Keys);
+		Assert.True(Eventually(p, () => !ren.ignores.Keys.Contains(hina)));
 
 		Right(p, "カプトモ検索");
 		Field(p, 266, 434, "ひな");
@@ -384,11 +393,11 @@ public class SdkScreenTests
 		TapInRow(p, "ひな", "申請");
 		Tap(p, "申請", 30);
 		Assert.True(Shows(p, "カプトモ申請しました。"));
-		Assert.Contains(Player.PlatformServer.state.requests, r => r.from == ren && r.to == hina && r.message == "よろしくお願いします。");
+		Assert.True(Eventually(p, () => Player.PlatformServer.state.requests.Any(r => r.from == ren && r.to == hina && r.message == "よろしくお願いします。")));
 		Menu(p, "カプトモ");
 		Right(p, "申請中のカプトモ候補");
 		TapInRow(p, "ひな", "取消", 40);
-		Assert.DoesNotContain(Player.PlatformServer.state.requests, r => r.from == ren && r.to == hina);
+		Assert.True(Eventually(p, () => !Player.PlatformServer.state.requests.Any(r => r.from == ren && r.to == hina)));
 	}
 
 	[Fact]
@@ -400,10 +409,10 @@ public class SdkScreenTests
 		Tap(p, "編集", 5);
 		Field(p, 380, 790, "親戚");
 		Tap(p, "完了", 30);
-		Assert.Equal("親戚", U("aoi0001").tags[3]);
+		Assert.True(Eventually(p, () => U("aoi0001").tags[3] == "親戚"));
 		Assert.True(Shows(p, "親戚"));
 		TapInRow(p, "パズルルーム", "[weldaren_checkbox_on]");
-		Assert.Equal(0, U("aoi0001").visible[102]);
+		Assert.True(Eventually(p, () => U("aoi0001").visible[102] == 0));
 		Assert.True(Shows(p, "[weldaren_checkbox_off]"));
 	}
 
@@ -418,7 +427,7 @@ public class SdkScreenTests
 		Shown(p, "招待メッセージ送信");
 		Tap(p, "送信", 30);
 		Assert.True(Shows(p, "カプトモ招待しました。"));
-		Assert.Contains(Player.PlatformServer.state.invites, i => i.from == aoi && i.to == U("sora0003") && i.content_id == UserConfig.weldarenContentId);
+		Assert.True(Eventually(p, () => Player.PlatformServer.state.invites.Any(i => i.from == aoi && i.to == U("sora0003") && i.content_id == UserConfig.weldarenContentId)));
 		Tap(p, "OK");
 		Right(p, "カプトモ招待");
 		Tap(p, "E-mailで招待", 5);
@@ -450,7 +459,7 @@ public class SdkScreenTests
 		Field(p, 266, 910, "集合");
 		Tap(p, "送信", 30);
 		Room g1 = Player.PlatformServer.state.rooms.Single(r => r.group_name == "週末ギルド");
-		Assert.Contains(g1.chats, c => c.from == aoi && c.message == "集合");
+		Assert.True(Eventually(p, () => g1.chats.Any(c => c.from == aoi && c.message == "集合")));
 		// the other member's message comes through the push
 		Assert.True(Listening(p, "aoi0001"));
 		Done(p, other.ChatSend(WeldarenDefine.CHAT_ID_TYPE_GROUP, g1.id, "了解", 0, string.Empty, string.Empty));
@@ -468,7 +477,7 @@ public class SdkScreenTests
 		Tap(p, "開始", 60);
 		Shown(p, "放課後");
 		Room room = Player.PlatformServer.state.rooms.Single(r => r.group_name == "放課後");
-		Assert.Equal(3, room.members.Count);
+		Assert.True(Eventually(p, () => room.members.Count == 3));
 		Right(p, "メンバー一覧表示", 40);
 		Assert.True(Shows(p, "れん") && Shows("そら"));
 		Back(p);
@@ -522,9 +531,9 @@ public class SdkScreenTests
 		Tap(p, "投稿", 30);
 		Assert.True(Shows(p, "タイムラインに投稿しました。"));
 		Post mine = Player.PlatformServer.state.posts.Last(x => x.owner == aoi);
-		Assert.Equal("新しいデッキ", mine.post);
-		Assert.Equal(2, mine.stamp_id);
-		Assert.Equal(1, mine.privacy);
+		Assert.True(Eventually(p, () => mine.post == "新しいデッキ"));
+		Assert.True(Eventually(p, () => mine.stamp_id == 2));
+		Assert.True(Eventually(p, () => mine.privacy == 1));
 		Tap(p, "OK", 80);
 
 		// like a friend's post, then see who liked it
@@ -534,7 +543,7 @@ public class SdkScreenTests
 		GuiControl like = GUI.LastFrameControls.Find(c => c.kind == "Button" && c.text == "" && c.rect.width < 40 && c.rect.y > box.rect.y);
 		TapAt(p, like.rect.center.x, like.rect.center.y, 30);
 		Assert.True(Shows(p, "いいね！しました。"));
-		Assert.Contains(sora.likes, l => l.user == aoi);
+		Assert.True(Eventually(p, () => sora.likes.Any(l => l.user == aoi)));
 		Tap(p, "OK", 80);
 		TapInRow(p, "パズル100連鎖", "いいね！ 2件", 40);
 		Shown(p, "いいねした人のリスト");
@@ -546,7 +555,7 @@ public class SdkScreenTests
 		Shown(p, "そら詳細");
 		Field(p, 266, 910, "すごい");
 		Tap(p, "送信", 60);
-		Assert.Contains(sora.comments, c => c.user == aoi && c.comment == "すごい" && c.alive == 1);
+		Assert.True(Eventually(p, () => sora.comments.Any(c => c.user == aoi && c.comment == "すごい" && c.alive == 1)));
 		Tap(p, "[weldaren_navigation_button_cancel]", 30);
 		Assert.True(Shows(p, "コメントを削除しました。"));
 		Assert.True(Eventually(p, () => sora.comments.Single(c => c.comment == "すごい").alive == 0));
