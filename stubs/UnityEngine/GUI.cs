@@ -508,10 +508,6 @@ namespace UnityEngine
 		ScaleToFit
 	}
 
-	public class Font : Object
-	{
-	}
-
 	public class GUIStyleState
 	{
 		public Texture2D background;
@@ -532,17 +528,11 @@ namespace UnityEngine
 		public RectOffset border = new RectOffset();
 		public RectOffset padding = new RectOffset();
 		public RectOffset margin = new RectOffset();
-		public RectOffset overflow = new RectOffset();
-		public Font font;
 		public int fontSize;
 		public FontStyle fontStyle;
 		public TextAnchor alignment;
 		public bool wordWrap;
-		public bool richText = true;
-		public Vector2 contentOffset;
 		public float fixedWidth;
-		public float fixedHeight;
-		public bool stretchWidth = true;
 		public bool stretchHeight;
 
 		public GUIStyle()
@@ -567,17 +557,11 @@ namespace UnityEngine
 			border = Copy(other.border);
 			padding = Copy(other.padding);
 			margin = Copy(other.margin);
-			overflow = Copy(other.overflow);
-			font = other.font;
 			fontSize = other.fontSize;
 			fontStyle = other.fontStyle;
 			alignment = other.alignment;
 			wordWrap = other.wordWrap;
-			richText = other.richText;
-			contentOffset = other.contentOffset;
 			fixedWidth = other.fixedWidth;
-			fixedHeight = other.fixedHeight;
-			stretchWidth = other.stretchWidth;
 			stretchHeight = other.stretchHeight;
 		}
 
@@ -662,15 +646,10 @@ namespace UnityEngine
 	public class GUISettings
 	{
 		public Color cursorColor = Color.white;
-		public Color selectionColor = Color.white;
-		public bool doubleClickSelectsWord = true;
-		public bool tripleClickSelectsLine = true;
-		public float cursorFlashSpeed;
 	}
 
 	public class GUISkin : Object
 	{
-		public Font font;
 		public GUIStyle box = new GUIStyle { name = "box" };
 		public GUIStyle label = new GUIStyle { name = "label" };
 		public GUIStyle textField = new GUIStyle { name = "textfield" };
