@@ -376,6 +376,7 @@ namespace Weldaren
 
 				// 共通鍵を読込
 				weldarenFunc.cryptCommonKey.common_key = fr.ReadString();
+				weldarenFunc.aesManager.SetKey(WeldarenBase64.SafeBase64Decode(weldarenFunc.cryptCommonKey.common_key));
 
 				// Authinfo
 				weldarenFunc.authorization.unique_id = fr.ReadString();

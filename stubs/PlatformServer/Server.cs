@@ -121,7 +121,7 @@ namespace PlatformServer
 		static readonly JsonSerializerOptions _json = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		/// <summary>
-		/// Listens on url (an HttpListener prefix such as http://127.0.0.1:8090/), seeded from seed
+		/// Listens on url (an HttpListener prefix such as http://127.0.0.1:8091/), seeded from seed
 		/// (seed.json beside the assembly by default).
 		/// </summary>
 		public static Server Start(string url, string seed = null)
@@ -158,7 +158,7 @@ namespace PlatformServer
 
 		static void Main(string[] args)
 		{
-			Server server = Start(args.Length > 0 ? args[0] : "http://127.0.0.1:8090/");
+			Server server = Start(args.Length > 0 ? args[0] : "http://127.0.0.1:8091/");
 			Console.WriteLine("platform server on " + server.base_url);
 			Thread.Sleep(Timeout.Infinite);
 		}

@@ -22,14 +22,15 @@ public class Player
 		StartServers();
 	}
 
-	// The stand-in servers, started once a process on free loopback ports; the game's settings point at them.
+	// The stand-in servers, started once a process on fixed loopback ports (a free one where taken), so that a later
+	// start meets the same addresses in its saved session and image cache; the game's settings point at them.
 	public static GameServer.Server GameServer;
 
 	static void StartServers()
 	{
 		if (GameServer == null)
 		{
-			GameServer = global::GameServer.Server.Start("http://127.0.0.1:" + FreePort() + "/");
+			GameServer = global::GameServer.Server.Start("http://127.0.0.1:" + FreePort(8090) + "/");
 		}
 		UserConfig.htmlPath = UserConfig.loginPath = UserConfig.dataPath = GameServer.Url;
 		StartPlatformServer();
@@ -43,7 +44,7 @@ public class Player
 	{
 		if (PlatformServer == null)
 		{
-			PlatformServer = global::PlatformServer.Server.Start("http://127.0.0.1:" + FreePort() + "/");
+			PlatformServer = global::PlatformServer.Server.Start("http://127.0.0.1:" + FreePort(8091) + "/");
 		}
 		Uri url = new Uri(PlatformServer.base_url);
 		UserConfig.weldarenHostName = url.Host;
@@ -52,11 +53,19 @@ public class Player
 		UserConfig.weldarenCrypt = true;
 	}
 
-	public static int FreePort()
+	// The port asked for when it is free, else a free one.
+	public static int FreePort(int port = 0)
 	{
-		System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, port);
+		try
+		{
+			l.Start();
+		}
+		catch (System.Net.Sockets.SocketException)
+		{
+			return FreePort();
+		}
+		port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		return port;
 	}

@@ -112,4 +112,52 @@ public class SdkTests
 		Ok(kai._weldarenManager.LoadFriendInfoAll());
 		Assert.Contains("hina0004", kai._friend_info.friends.Keys);
 	}
+
+	// A notice for aoi from ren, added on the server as another user's action would.
+	static void Notice(string message)
+	{
+		var server = Player.PlatformServer;
+		lock (server)
+		{
+			server.state.AddNotice(server.state.users["aoi0001"], 301, server.state.users["ren0002"], message, DateTime.Now);
+		}
+	}
+
+	static CCAppNotifyData Received(WeldarenSdk sdk, string message)
+	{
+		return sdk._weldarenManager.GetAppNotifyInfo().notifications.Values.FirstOrDefault(n => n.message == message);
+	}
+
+	// Job 25: polling brings a new notice and its icon is cached on disk; a later start on the same data folder polls
+	// with the saved session before any login and reads the icon from the cache.
+	[Fact]
+	public void PollingBringsNoticesAndALaterStartUsesTheSavedSessionAndTheImageCache()
+	{
+		PlatformServer.Settings settings = Player.PlatformServer.state.settings;
+		long interval = settings.notify_interval;
+		settings.notify_interval = 100;
+		try
+		{
+			WeldarenSdk sdk = Login("aoi");
+			Notice("poll test");
+			Assert.True(Settle(() => Received(sdk, "poll test") != null));
+			CCResource icon = sdk._weldarenManager.DownloadImage(Received(sdk, "poll test").icon);
+			Assert.True(Settle(() => icon.state == CCResource.STATE.COMPLETE));
+
+			Player again = new Player(Engine.DataFolder) { Echo = p.Echo };
+			again.Start("Title");
+			again.Frames(1);
+			sdk = Sdk();
+			Notice("poll test again");
+			Assert.True(Settle(() => Received(sdk, "poll test again") != null));
+			icon = sdk._weldarenManager.DownloadImage(Received(sdk, "poll test again").icon);
+			Assert.True(Settle(() => icon.state == CCResource.STATE.COMPLETE));
+			Assert.False(again.Has("/img/"));
+			Assert.False(again.Has("exception"));
+		}
+		finally
+		{
+			settings.notify_interval = interval;
+		}
+	}
 }
