@@ -270,6 +270,8 @@ public class BATTLE_main_battle : CBaseScene
 		_BATTLE.atkOrder.deleteOrderIndex(0);
 		_BATTLE.atkOrder.updateOrderView();
 		
+		bool isBossDead = main.deadCheck_Boss();
+		
 		// The next card is delayed 0.17s so the order view can update before the next attack
 		// starts.
 		if(main.movCsvIndex >= movCsvMax )
@@ -277,14 +279,12 @@ public class BATTLE_main_battle : CBaseScene
 			CDebug.PRINT("ターン終了");
 			state = MAIN_BATTLE_STATE.TURN_END;
 		}
-		else
+		else if(!isBossDead)
 		{
 			CEventTimer.startTimer(0.17f, setState_INIT_CARD, "finishedAtkMove");
 		}
 		
-		// This check comes last on purpose, so a boss defeat overrides both the timer and
-		// TURN_END.
-		bool isBossDead = main.deadCheck_Boss();
+		// A boss defeat overrides TURN_END, and no next-card timer is started for it.
 		if(isBossDead) 
 		{
 			CDebug.PRINT("ボス死亡状態");

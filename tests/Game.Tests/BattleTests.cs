@@ -80,4 +80,17 @@ public class BattleTests
 		AssertHp(new[] { 1, 2, 11 }, new[] { 85, 85, 0 });
 		Back(p, top);
 	}
+
+	// The boss dies on card 1's hit: card 2's move after it is not played over the explosion.
+	[Fact]
+	public void ABossKilledBeforeTheLastMoveOfTheRoundExplodesWithNoFurtherMove()
+	{
+		string top;
+		Player p = Play(Boss.Replace("1,11,1,300", "1,11,1,800"), out top);
+		Assert.True(p.Until("anim play BAT_Boss_BOMB_ssa", 1500));
+		int bomb = p.Trace.Count;
+		Assert.True(p.Until("anim play BAT_UI_WIN_ssa", 300));
+		Assert.DoesNotContain(p.Trace.GetRange(bomb, p.Trace.Count - bomb), l => l.Contains("on sprite_"));
+		AssertHp(new[] { 11 }, new[] { 0 });
+	}
 }
