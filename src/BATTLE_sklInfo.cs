@@ -247,7 +247,7 @@ public class BATTLE_sklInfo : MonoBehaviour {
 		if(mov.tgtId[0] > 10){
 			cards = getCardEnemy();
 			tgtPos = _BATTLE.tbl_enemyPos;
-			if(cards[0].isBoss()){
+			if(cards[0] != null && cards[0].isBoss()){
 				return;
 			}
 		}else{

@@ -22,6 +22,12 @@ public class BattleTests
 		+ "\"mc_back\":\"back01.png\",\"mc_help_card_l\":\"chara02.png\",\"mc_help_word\":\"item01.png\",\"mc_help_iplogo\":\"key01.png\",\"mc_help_card_m\":\"chara02.png\",\"mc_boss\":\"enemy02.png\","
 		+ "\"mc_own_card1\":\"chara01.png\",\"mc_own_card2\":\"chara02.png\",\"mc_own_cutin\":\"chara02.png\"}";
 
+	// Own card 1 against the partner's 12 (its first slot empty): a swap of the partner's side, then 1 hits 12 for 30.
+	const string Swap = "{\"cmd\":\"BATTLE_START\",\"APPLI_VER\":\"1.0.0\",\"URI\":\"{top}\",\"SPT\":\"1\",\"HLP\":\"0\",\"APL\":\"1\",\"NUM\":\"1\",\"ATKCSV\":\"1\",\"ACTCSV1\":\"1\",\"RLT\":\"1\","
+		+ "\"MYH\":\"100,0,0,0,0,0,0,0,0,0\",\"MYHMAX\":\"100,0,0,0,0,0,0,0,0,0\",\"PTH\":\"0,100,0,0,0,0,0,0,0,0\",\"PTHMAX\":\"0,100,0,0,0,0,0,0,0,0\","
+		+ "\"MOVCSV1\":\"1,0,Surprise,3,0,0,8,1,12,0\",\"MOVCSV2\":\"1,0,,0,1,1,0,1,12,1,30\","
+		+ "\"mc_own_card1\":\"chara01.png\",\"mc_partner_card2\":\"enemy01.png\",\"mc_own_cutin\":\"chara02.png\",\"mc_partner_cutin\":\"enemy02.png\"}";
+
 	// After login the top page sends BATTLE_START with its own URL as URI.
 	static Player Play(string json, out string top)
 	{
@@ -79,6 +85,16 @@ public class BattleTests
 		Assert.True(p.Has("anim play BAT_Boss_BOMB_ssa"));
 		AssertHp(new[] { 1, 2, 11 }, new[] { 85, 85, 0 });
 		Back(p, top);
+	}
+
+	[Fact]
+	public void ASwapOfThePartnersSideWithAnEmptyFirstSlotGoesOnToTheRound()
+	{
+		string top;
+		Player p = Play(Swap, out top);
+		Assert.True(p.Until("anim play BAT_UI_WIN_ssa", 1500));
+		AssertHp(new[] { 12 }, new[] { 70 });
+		Assert.False(p.Has("exception"));
 	}
 
 	// The boss dies on card 1's hit: card 2's move after it is not played over the explosion.
