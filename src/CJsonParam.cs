@@ -124,9 +124,9 @@ public class CJsonParam : MonoBehaviour
 		}
 		if (jsonData.ContainsKey(param) == false) { return num; }
 		txt = (string)jsonData[param];
-		// float.Parse uses the current culture, so a decimal separator such as "1.5" can fail in
-		// some locales.
-		num = float.Parse(txt);
+		// float.Parse uses the invariant culture, so a dotted decimal such as "1.5" parses in
+		// every locale.
+		num = float.Parse(txt, System.Globalization.CultureInfo.InvariantCulture);
 
 		return num;
 	}
