@@ -48,13 +48,15 @@ public class CLoadTexture : MonoBehaviour
 		}
  		yield return www;
 		 
-		if (www.texture == null) {
+		if (!string.IsNullOrEmpty(www.error) || www.texture == null) {
 			CDebug.PRINT(">>> TextureLoad failed...");
+			www.Dispose();
+			yield break;
 		} else {
 			CDebug.PRINT(">>> TextureLoad complete!");
 		}
 
-		// Copied even when the download failed; the copy is what the component keeps.
+		// Copied only after a successful download; the copy is what the component keeps.
 		tex = (Texture)Instantiate(www.texture);
 		tex.name = "WWWLOAD_TEX";
 		// The WWW object is released so its buffers free soon; the copy made above stays.
