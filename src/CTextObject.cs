@@ -146,7 +146,7 @@ public class CTextObject : MonoBehaviour {
 		gameObject.transform.position = pos;
 		
 		// Only currently active children take the layer; sub meshes enabled later by setFontStyle
-		// keep their old layer.
+		// take it there.
 		setMeshLayer( txt, gameObject.layer );
 		setMeshLayer( txtSub1, gameObject.layer );
 		setMeshLayer( txtSub2, gameObject.layer );
@@ -194,11 +194,15 @@ public class CTextObject : MonoBehaviour {
 			txtSub4.SetActive( false );
 			break;
 		}
-		// The setMesh helpers skip inactive children, so text, size and anchor are pushed again to
+		// The setMesh helpers skip inactive children, so text, size, anchor and layer are pushed again to
 		// the sub meshes this style just enabled.
 		setText( viewText );
 		setFontSize( characterSize );
 		setAnchor( anchor );
+		setMeshLayer( txtSub1, gameObject.layer );
+		setMeshLayer( txtSub2, gameObject.layer );
+		setMeshLayer( txtSub3, gameObject.layer );
+		setMeshLayer( txtSub4, gameObject.layer );
 	}
 
 	//アニメーション ////////////////////////////////////////////////////////
