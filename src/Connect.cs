@@ -89,7 +89,7 @@ public class Connect : MonoBehaviour {
 	public ConnectContainer LoadFile(string fileName) {
 		// Builds a path inside the application archive, so this form only resolves when the app
 		// runs from a packaged archive.
-		string path = "jar:file://" + Application.dataPath + "/!/assets/" + fileName;
+		string path = "jar:file://" + Application.dataPath + "!/assets/" + fileName;
 		ConnectContainer con = new ConnectContainer(path);
 		StartCoroutine(ExecLoadFile(con));
 		return con;
