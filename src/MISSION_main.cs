@@ -407,11 +407,11 @@ public class MISSION_main : CBaseScene {
     }
 
     /// <summary>
-    /// Returns the first enemy id plus two; setChangeTexture uses mc_enemy1 when this is 0, that
-    /// is, when the first id is -2.
+    /// Returns the first enemy id minus one; setChangeTexture uses mc_enemy1 when this is 0, that
+    /// is, when the first id is 1.
     /// </summary>
     public int getEnemyTexidx()
     {
-        return t_eid[0]+2;
+        return t_eid[0]-1;
     }
 }
