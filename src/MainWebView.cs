@@ -315,6 +315,7 @@ public class MainWebView : BaseWebView {
 					// バージョン違いの場合
 					// webviewを自動で閉じる
 					command = "close";
+					jsonCmd = JS_CMD.CLOSE;
 					isAppVerError = true;
 				}
 			}
