@@ -176,6 +176,9 @@ public class OPENING_gameMain : CGameMain {
 		opBgSky.spriteObject.playAnime("OP_03_BG2_ssa",0,true);
 	}
 	public void setScene4Animation(){
+		if((GAME_STATE)state != GAME_STATE.MAIN){
+			return;
+		}
 		opBaseOver.playAnime("OP_05_ssa",1,true);
 		opBaseOver.ssSprite.AnimationFinished = setScene5Animation;
 	}

@@ -93,6 +93,19 @@ public class SceneTests
 		Assert.Contains(p.Trace.GetRange(before, p.Trace.Count - before), l => l.Contains("sound play se_0002"));
 	}
 
+	// A tap during OP_03 skips to the loop, and the timed OP_05 does not play over it.
+	[Fact]
+	public void ATapBeforeTheTimedPartOfTheOpeningSkipsToTheLoopForGood()
+	{
+		Player p = Enter("OPENING_START", "OPENING");
+		Assert.True(p.Until("anim play OP_03_ssa on opBase", 1000));
+		p.Frames(30);
+		p.Tap(320, 480);
+		Assert.True(p.Until("anim play OP_04_loop_ssa on opBase", 30));
+		p.Frames(400);
+		Assert.False(p.Has("OP_05_ssa"));
+	}
+
 	[Fact]
 	public void AQueuedBundleTextureReachesTheSceneAndAMissingOneComesBackAsErrorAfterTheRetries()
 	{
