@@ -61,6 +61,8 @@ public static class Platform {
 				sb.Append(System.Convert.ToChar(sr.Read()));
 				sb.Append(System.Convert.ToChar(sr.Read()));
 				builder.Append(sb.ToString().ToUpper());
+			} else if (c == '+') {
+				builder.Append("%20");
 			} else {
 				builder.Append(System.Convert.ToChar(c));
 			}
