@@ -512,6 +512,7 @@ public string OSID;
 				}
 			}
 			catch (NullReferenceException)	{ UserConfig.Log("Login - NullReferenceException"); }
+			catch (FormatException)	{ UserConfig.Log("Login - FormatException"); }
 			if(updateStep == -2){
 				UserConfig.Log("Login - ReadError");
 			}
