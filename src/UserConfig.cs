@@ -106,12 +106,13 @@ public static class UserConfig {
             {
                 versionDisp = i;
                 Log("OSversion:" + versionDisp);
-                version = System.Array.ConvertAll(i.Split('.'), v => System.Convert.ToInt32(v));
+                version = System.Array.ConvertAll(i.Split('.'), v => { int n; int.TryParse(System.Text.RegularExpressions.Regex.Match(v, "^[0-9]+").Value, out n); return n; });
                 break;
             }
         }
         username = SystemInfo.deviceUniqueIdentifier;
-        support = version[0] > 2 || (version[0] == 2 && version[1] >= 3);
+        if (version != null)
+            support = version[0] > 2 || (version[0] == 2 && version.Length > 1 && version[1] >= 3);
         Log("Device:Android " + support.ToString());
         osDisp = "android";
 		// sec for playerprefs
