@@ -105,11 +105,13 @@ namespace Weldaren
 			
 			if( _nowState.isStatusOk() ) {
 				
-				// Once the last entry is saved, the sequence ends without copying the OK state
-				// into the shared state. Otherwise call_f is reset so the next entry is sent on
+				// Once the last entry is saved, the OK state is copied into the shared state and
+				// the sequence ends. Otherwise call_f is reset so the next entry is sent on
 				// the next call.
-				if( (++now_list_count) >= list_user_contents.Count )
+				if( (++now_list_count) >= list_user_contents.Count ) {
+					_state.copy(_nowState);
 					return false;
+				}
 				
 				call_f = true;
 			}
