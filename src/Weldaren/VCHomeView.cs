@@ -7,7 +7,7 @@ namespace Weldaren
 	{
 		/// <summary>
 		/// Keyed by reversed date text so ascending key order lists notices by date as that
-		/// conversion orders them; two notices with the same key keep only the later one written.
+		/// conversion orders them; the notice id appended to the date keeps notices of the same date apart.
 		/// </summary>
 		SortedDictionary<string, CCAppNotifyData>	_sort_dic = new SortedDictionary<string, CCAppNotifyData>();
 		
@@ -35,7 +35,7 @@ namespace Weldaren
 			foreach ( KeyValuePair<long, CCAppNotifyData> kv in _weldarenManager.GetAppNotifyInfo().notifications )
 			{
 				string rd = getReverseDate( kv.Value.updated_at );
-				_sort_dic[rd] = kv.Value;
+				_sort_dic[rd + kv.Key] = kv.Value;
 			}
 			
 			// Opening the list clears the new-notice flag that switches the left menu's home icon.
