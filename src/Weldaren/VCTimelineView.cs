@@ -49,13 +49,13 @@ namespace Weldaren {
   
     public override void updateDataCore(){
       CCPostInfo post_info = _weldarenManager.GetPostInfo();
-      // Keys come from the reverse of updated_at, so list order follows the sorted key; two posts
-      // with the same key keep only the later one.
+      // Keys come from the reverse of updated_at, so list order follows the sorted key; posts
+      // with the same date are kept apart by their own source key.
       _post_dic = new SortedDictionary < string, CCPostData >();
       if( _unique_id == string.Empty ){
 	foreach( KeyValuePair < string, CCPostData > pair2 in
 		 post_info.all_posts ) {
-	  string key = getReverseDate(pair2.Value.updated_at);
+	  string key = getReverseDate(pair2.Value.updated_at) + "_" + pair2.Key;
 	  _post_dic[key] = pair2.Value;
 	}
       } 
@@ -67,7 +67,7 @@ namespace Weldaren {
 	    continue;
 	  }
 
-	  string key = getReverseDate(pair2.Value.updated_at);
+	  string key = getReverseDate(pair2.Value.updated_at) + "_" + pair2.Key;
 	  _post_dic[key] = pair2.Value;
 	}
       }

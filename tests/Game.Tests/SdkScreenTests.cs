@@ -230,6 +230,37 @@ public class SdkScreenTests
 		Assert.True(Shows(p, "カプトモになってください"));
 	}
 
+	// Two notices and two posts of the same second are each listed (the posts are taken away after).
+	[Fact]
+	public void NoticesAndPostsOfTheSameSecondAreEachListed()
+	{
+		System.DateTime now = System.DateTime.Now, at = new System.DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second).AddMinutes(1);
+		Post[] posts = { new Post { owner = U("aoi0001"), post = "同時刻のあおい", created_at = at, updated_at = at },
+			new Post { owner = U("sora0003"), post = "同時刻のそら", created_at = at, updated_at = at } };
+		State st = Player.PlatformServer.state;
+		try
+		{
+			Player p = Open("ren", _ => Now(() =>
+			{
+				foreach (Post x in posts)
+				{
+					x.post_id = st.posts.Count + 1;
+					st.posts.Add(x);
+					st.AddNotice(U("ren0002"), 501, x.owner, x.post, at);
+				}
+				return true;
+			}));
+			Assert.True(Shows(p, "同時刻のあおい") && Shows("同時刻のそら"));
+			Menu(p, "タイムライン", 80);
+			Shown(p, "タイムライン一覧");
+			Assert.True(Shows(p, "同時刻のあおい") && Shows("同時刻のそら"));
+		}
+		finally
+		{
+			Now(() => st.posts.RemoveAll(posts.Contains) > 0);
+		}
+	}
+
 	[Fact]
 	public void EachMenuRowOpensItsScreen()
 	{
