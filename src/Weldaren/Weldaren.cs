@@ -366,6 +366,10 @@ public class NetworkManager
                 WeldarenLog.Error(string.Format("Status Description : {0}", ((HttpWebResponse)wse.Response).StatusDescription));
 			}
 			Status = wse.Status;
+			if (wse.Response != null)
+			{
+				wse.Response.Close();
+			}
 		}
 		catch (Exception ex)
 		{
@@ -626,6 +630,10 @@ public class NetworkManager
 			}
 			WeldarenLog.Error("Status:" + wse.Status);
 			WeldarenLog.Error("Message:" + wse.Message);
+			if (wse.Response != null)
+			{
+				wse.Response.Close();
+			}
 		}
 	}
 
@@ -633,6 +641,8 @@ public class NetworkManager
 	{
 		CCState sync = (CCState)ar.AsyncState;
 		Stream st = sync.st;
+		try
+		{
 
 		// A read of zero bytes means end of stream; each positive read triggers another BeginRead
 		// with a new timer.
@@ -656,6 +666,13 @@ public class NetworkManager
 			sync.requestData.Close();
 			// READ is set last so a poller never sees READ before reciveData is filled.
 			sync.state = CCState.STATE.READ;
+		}
+		}
+		catch (Exception ex)
+		{
+			WeldarenLog.Error(ex.Message);
+			st.Close();
+			sync.state = CCState.STATE.ERROR;
 		}
 	}
 }
