@@ -252,8 +252,8 @@ namespace Weldaren
 				fs.Close();
 			}
 			catch(Exception e) {
-				fw.Close();
-				fs.Close();
+				if(fw != null) fw.Close();
+				if(fs != null) fs.Close();
 				WeldarenLog.Error(String.Empty + e.Message);
 			}
 		}
@@ -298,8 +298,8 @@ namespace Weldaren
 				fs.Close();
 			}
 			catch(Exception e) {
-				fr.Close();
-				fs.Close();
+				if(fr != null) fr.Close();
+				if(fs != null) fs.Close();
 				// A read failure also falls back to the defaults rather than leaving the caller's
 				// values half set.
 				save_cog_id = true;
@@ -345,8 +345,8 @@ namespace Weldaren
 				fs.Close();
 			}
 			catch(Exception e) {
-				fw.Close();
-				fs.Close();
+				if(fw != null) fw.Close();
+				if(fs != null) fs.Close();
 				WeldarenLog.Error(String.Empty + e.Message);
 			}
 		}
@@ -389,8 +389,8 @@ namespace Weldaren
 				fs.Close();
 			}
 			catch(Exception e) {
-				fr.Close();
-				fs.Close();
+				if(fr != null) fr.Close();
+				if(fs != null) fs.Close();
 				WeldarenLog.Error(String.Empty + e.Message);
 			}
 		}
