@@ -181,7 +181,7 @@ namespace Weldaren
                                 sync.state = CCState.STATE.COMPLETE;
                             }
                         }
-                        else
+                        if (sync.state != CCState.STATE.COMPLETE)
                         {
                             sync.state = CCState.STATE.ERROR;
                         }
@@ -249,7 +249,7 @@ namespace Weldaren
                             {
                                 enc += "&";
                             }
-                            enc += string.Format("{0}={1}", k, table[k].ToString());
+                            enc += string.Format("{0}={1}", k, Convert.ToString(table[k]));
                         }
                     }
                     else
@@ -258,7 +258,7 @@ namespace Weldaren
                         {
                             param += "&";
                         }
-                        param += string.Format("{0}={1}", k, Uri.EscapeDataString(table[k].ToString()));
+                        param += string.Format("{0}={1}", k, Uri.EscapeDataString(Convert.ToString(table[k])));
                     }
                 }
             }
@@ -3698,7 +3698,10 @@ namespace Weldaren
                 long post_id = Convert.ToInt64(state.result.echo["post_id"].ToString());
                 long _privacy = Convert.ToInt64(state.result.echo["privacy"].ToString());
 
-                _postInfo.posts[unique_id][post_id].privacy = _privacy;
+                if (_postInfo.posts.ContainsKey(unique_id) && _postInfo.posts[unique_id].ContainsKey(post_id))
+                {
+                    _postInfo.posts[unique_id][post_id].privacy = _privacy;
+                }
             }
         }
 

@@ -73,6 +73,24 @@ public class SdkTests
 		Assert.Equal(4, sdk._weldarenManager.GetStampInfo().stamps.Count);
 	}
 
+	// The server has disabled the game's content: the login ends with its refusal of the common key.
+	[Fact]
+	public void ALoginToADisabledContentEndsWithTheRefusal()
+	{
+		PlatformServer.Content content = Player.PlatformServer.state.contents.Single(c => c.content_id == UserConfig.weldarenContentId);
+		content.alive = 0;
+		try
+		{
+			WeldarenSyncStatus s = Sdk().request(WeldarenRequestCommand.kLogin, new[] { "aoi", "aoi-pass" });
+			Assert.Equal(WeldarenSyncStatusResult.kError, Poll(s));
+			Assert.Equal(NetworkCode.DisabledContent, s._ccs.result.code);
+		}
+		finally
+		{
+			content.alive = 1;
+		}
+	}
+
 	[Fact]
 	public void AChatReachesTheOtherMemberThroughThePush()
 	{
