@@ -807,8 +807,14 @@ namespace Weldaren {
 			// server left in Closed moves the loop on to the next entry.
 			foreach(CCWsserverData data in wsInfo) {
 				// server check & resolve host-name
-				System.Net.IPHostEntry iphe = System.Net.Dns.GetHostEntry(data.host);
-				if(iphe.AddressList.Length > 0) {
+				System.Net.IPHostEntry iphe = null;
+				try {
+					iphe = System.Net.Dns.GetHostEntry(data.host);
+				}
+				catch(Exception e) {
+					WeldarenLog.Info("Resolve host failed:" + e.Message);
+				}
+				if(iphe != null && iphe.AddressList.Length > 0) {
 					System.Net.IPAddress hostadd = iphe.AddressList[0];
 					data.host = hostadd.ToString();
 				}
@@ -2299,7 +2305,7 @@ namespace Weldaren {
 				if((f.Name == "icon_l_id" || f.Name == "icon_id") && Convert.ToInt64(f.GetValue(pData).ToString()) == 0) continue;
 				if((f.Name == "timeline_skin_id" || f.Name == "profile_skin_id") && Convert.ToInt64(f.GetValue(pData).ToString()) == 0) continue;
 
-				if(f.GetValue(pData).ToString() != f.GetValue(cProfile).ToString()) {
+				if(Convert.ToString(f.GetValue(pData)) != Convert.ToString(f.GetValue(cProfile))) {
 					change_profile[f.Name] = f.GetValue(pData);
 				}
 			}
@@ -2315,13 +2321,13 @@ namespace Weldaren {
 				foreach( KeyValuePair<string, CCUserContentsData> dataData in contents.user_contents ) {
 					string content_id = dataData.Key;
 					CCUserContentsData data = dataData.Value;
-					if(cUserContents[content_id] != null) {
+					if(cUserContents.ContainsKey(content_id) && cUserContents[content_id] != null) {
 						CCUserContentsData cData = cUserContents[content_id];
 						bool changeFlag = false;
 						FieldInfo[] fields = data.GetType().GetFields();
 						foreach(var f in fields)
 						{
-							if(f.GetValue(data).ToString() != f.GetValue(cData).ToString()) {
+							if(Convert.ToString(f.GetValue(data)) != Convert.ToString(f.GetValue(cData))) {
 								changeFlag = true;
 								break;
 							}
