@@ -48,9 +48,8 @@ namespace Weldaren
 				Dictionary<string, CCChatGroupData> d = item.Value;
 				foreach (KeyValuePair<string, CCChatGroupData> item1 in d) {
 					string reverse_date = getReverseDate(item1.Value.updated_at);
-					// Two chats with the same reversed date share a key, so only the last one seen
-					// is kept.
-					groups_sorted[reverse_date] = item1.Value;
+					// Chats with the same date are kept apart by their id type and id.
+					groups_sorted[reverse_date + "_" + item.Key + "_" + item1.Key] = item1.Value;
 				}
 			}
 
