@@ -4,7 +4,7 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-// The Mission scene (job 9), entered from the page after login.
+// The Mission scene, entered from the page after login.
 public class MissionTests
 {
 	static string Top

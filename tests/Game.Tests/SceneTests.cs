@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The Team and Opening scenes (jobs 11, 12) and asset-bundle textures (job 8), entered from the page after login.
+// The Team and Opening scenes and asset-bundle textures, entered from the page after login.
 public class SceneTests
 {
 	static string Back

@@ -146,7 +146,7 @@ public class SdkTests
 		return sdk._weldarenManager.GetAppNotifyInfo().notifications.Values.FirstOrDefault(n => n.message == message);
 	}
 
-	// Job 25: polling brings a new notice and its icon is cached on disk; a later start on the same data folder polls
+	// Polling brings a new notice and its icon is cached on disk; a later start on the same data folder polls
 	// with the saved session before any login and reads the icon from the cache.
 	[Fact]
 	public void PollingBringsNoticesAndALaterStartUsesTheSavedSessionAndTheImageCache()
