@@ -32,9 +32,6 @@ public class BATTLE_CardIcon : MonoBehaviour
 	private short sklNum;
 	private short wFlg;
 	
-	private static Dictionary<string, int> hr;
-	private static Dictionary<string, int> hs;
-	
 	/**
 	* CardIconの作成
 	* @params card カードオブジェクト

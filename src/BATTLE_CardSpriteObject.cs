@@ -6,9 +6,6 @@ public class BATTLE_CardSpriteObject : CBaseObject {
 	
 	private string animeBaseName;
 	
-	private static Dictionary<string, int> ht;
-	private static Dictionary<string, int> hu;
-	
 	public override bool playAnime( string name, int loop, bool restart ){
 		
 		// The full name is the prefix, then the name, then "_ssa". For example, "BAT_CARD" and

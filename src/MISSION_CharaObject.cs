@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class MISSION_CharaObject : CBaseObject{
-    //テクスチャチェンジキー保存用
-    private static Dictionary<string, int> hx;
-
     int CT1;
     int CT2;
     int CT3;

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 public class MISSION_EnemyObject : CBaseObject{
     private int index;
 
-    //テクスチャチェンジキー保存用
-    private static Dictionary<string, int> hy;
-
     /// <summary>
     /// Slot 0 and slot 1 hold the two enemy textures; setTexIndex picks one, so its index must be 0
     /// or 1.
