@@ -258,9 +258,9 @@ public class BATTLE_CardObject : CBaseObjectForTrans
 		// example, z = 900 gives scale 0.9, and z = 800 gives 1.0.
 		if( w < 700.0f )
 		{
-			w = w + 700.0f;
+			w = w + _BATTLE.SKILL_Z_OFF;
 		}
-		w = w - 800f;
+		w = w - _BATTLE.NEAR_Z;
 		_xscl = 1f - w * 0.001f;
 		_yscl = 1f - w * 0.001f;
 	}
@@ -382,7 +382,7 @@ public class BATTLE_CardObject : CBaseObjectForTrans
 			this.deadFlg = true;
 			if( isPlayer() == false )
 			{
-				idx += 10;
+				idx += _BATTLE.PLAYER_MAX;
 			}
 			_BATTLE.atkOrder.deleteOrderCardNo( idx );
 		}

@@ -227,7 +227,7 @@ public class BATTLE_atkInfo : MonoBehaviour
             for (int i = 0; i < data.atkdata.tgtId.Length; i++) {
                 BATTLE_CardObject card = getCard(data.atkdata.tgtId[i]);
                 card.resetPosition();
-                card._z -= 700;
+                card._z -= _BATTLE.SKILL_Z_OFF;
             }
         }
 
@@ -268,7 +268,7 @@ public class BATTLE_atkInfo : MonoBehaviour
             int prevkey = 0;
             setAtkObjectData(data.atkdata);
 
-            //preview#34510 keyframeないのに移動動作系のデータがきちゃってたので移動データを探してそこから開始場所かきかえてみる．
+            //keyframeないのに移動動作系のデータがきちゃってたので移動データを探してそこから開始場所かきかえてみる．
             //簡単にいうと4(移動動作が来る)3(開始場所はここになる)2(非移動動作)1(非移動動作)
             //のような列の時，2-1-３のように１を見る必要がある
             if (data.idx > 0) {      //0はないから
@@ -560,8 +560,7 @@ public class BATTLE_atkInfo : MonoBehaviour
                 } else {
                     setDamageEff(targetCard, efftype, data.atkdata);
                 }
-                // The literal 4 is MOVETYPE_THROUGH.
-                if (data.atkdata.atkType == 4) {        //つむじかぜの時だけ
+                if (data.atkdata.atkType == MOVETYPE_THROUGH) {        //つむじかぜの時だけ
                     CBaseObject backsprite = new GameObject("__effBack").AddComponent<CBaseObject>();
                     CBaseObject frontsprite = new GameObject("__effFront").AddComponent<CBaseObject>();
                     string tmpback = "BAT_CARD_DMG01_B_";
@@ -767,8 +766,8 @@ public class BATTLE_atkInfo : MonoBehaviour
         atkerPos = atkerCard.getDefaultPos();
         // Special moves draw 700 units closer in z so effects are not hidden behind other cards.
         if (atkdata.atkType > MOVETYPE_NORMAL && atkdata.atkType != MOVETYPE_COUNTER) {          //MOVETYPE_NORMAL以外の時はZ座標を下げておく．
-            targetPos.z -= 700f;                                                                        //エフェクトが見えなくならないようZ座標下げる
-            atkerPos.z -= 700f;
+            targetPos.z -= _BATTLE.SKILL_Z_OFF;                                                                        //エフェクトが見えなくならないようZ座標下げる
+            atkerPos.z -= _BATTLE.SKILL_Z_OFF;
             tgtCenterPos.z = targetCard._z;
         }
         if (targetCard.isBoss()) {

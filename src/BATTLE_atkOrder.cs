@@ -46,7 +46,7 @@ public class BATTLE_atkOrder{
 			card[i] = new GameObject("order_"+(i+1)).AddComponent<BATTLE_CardAtkOrder>();
 			card[i].transform.parent = atkOrder.transform;
 			string col;
-			if(i < 10){
+			if(i < _BATTLE.PLAYER_MAX){
 				col = "PLY";
 			}else{
 				col = "ENE";
@@ -124,7 +124,7 @@ public class BATTLE_atkOrder{
 					pos.y = ORDER_MAIN_Y;
 					head = "BAT_UI_TURN_CARD00_";
 				}
-				if(n < 10){
+				if(n < _BATTLE.PLAYER_MAX){
 					col = "PLY";
 				}
 				card[n].setActiveFlg(true);
@@ -154,7 +154,7 @@ public class BATTLE_atkOrder{
 					pos.y = ORDER_MAIN_Y;
 					head = "BAT_UI_TURN_CARD00_";
 				}
-				if(n < 10){
+				if(n < _BATTLE.PLAYER_MAX){
 					col = "PLY";
 				}
 				card[n].setActiveFlg(true);

@@ -150,13 +150,13 @@ public class BATTLE_help : CBaseScene
 				txtRanking.setPosition(150,398);
 				txtRanking.setAlpha(0);
 				txtRanking.setAlphaAnimationWait(0f,1f,5,51);
-				txtRanking.setFontSize(16);
+				txtRanking.setFontSize(_BATTLE.DEFAULT_FONTSIZE);
 
 				txtHelperName.setText(nameStr);
 				txtHelperName.setPosition(60,-357);
 				txtHelperName.setAlpha(0);
 				txtHelperName.setAlphaAnimationWait(0f,1f,5,51);
-				txtHelperName.setFontSize(16);
+				txtHelperName.setFontSize(_BATTLE.DEFAULT_FONTSIZE);
 
 				// 194/60 is about 3.23 seconds, 194 frames at 60 fps, before both texts fade out.
 				CEventTimer.startTimer(194f/60f,textDelete,"rankText_del");

@@ -118,7 +118,7 @@ public class BATTLE_main : CBaseScene {
 			else
 			{
 				// Outside PVP, every enemy is placed at one fixed position instead of the table.
-				enemy[i].setXYZ(330,244,950f);
+				enemy[i].setXYZ(_BATTLE.BOSS_POSX,_BATTLE.BOSS_POSY,950f);
 			}
 			//絶対座標指定
 			pos = enemy[i].transform.position;
@@ -636,7 +636,7 @@ public class BATTLE_main : CBaseScene {
 				e_dead++;
 			}
 		}
-		if(p_dead == 10) return true;
+		if(p_dead == _BATTLE.PLAYER_MAX) return true;
 		if(e_dead == _BATTLE.ENEMY_MAX) return true;
 		return false;
 	}

@@ -296,8 +296,8 @@ public class BATTLE_main_battle : CBaseScene
 	//ターン終了時のカードモーション
 	private void initTurnEnd ()
 	{
-		// Checks ids 1 through ENEMY_MAX+10 and skips ids that have no card.
-		for(int i = 0; i < _BATTLE.ENEMY_MAX+10; i++)
+		// Checks ids 1 through ENEMY_MAX+PLAYER_MAX and skips ids that have no card.
+		for(int i = 0; i < _BATTLE.ENEMY_MAX+_BATTLE.PLAYER_MAX; i++)
 		{
 			if(main.getCardFlg(i+1) == true)
 			{
@@ -378,7 +378,7 @@ public class BATTLE_main_battle : CBaseScene
 		ret.sklName		= mov.sklName;
 		ret.damage 		= mov.tgtParam;
 		ret.exceId 		= mov.exceId;
-		if(mov.userMoveEff == 7) ret.critical = true;
+		if(mov.userMoveEff == BATTLE_atkInfo.EFFTYPE_CRITICAL) ret.critical = true;
 		else                     ret.critical = false;
 		
 		//-----initialize
@@ -432,7 +432,7 @@ public class BATTLE_main_battle : CBaseScene
 		BATTLE_CardObject atker = _BATTLE.scene_Main.getCard(atkData.atkerId);
 		// Area, boss and column attacks deal damage[0] to every living target; all other attacks
 		// hit tgtId[0] only.
-		if(atkData.atkType == 9 || atkData.exceId == 6 || atkData.atkClm != 0 || atker.isBoss())
+		if(atkData.atkType == BATTLE_atkInfo.MOVETYPE_ALLATK || atkData.exceId == BATTLE_atkInfo.EXCEID_MULTIATK || atkData.atkClm != 0 || atker.isBoss())
 		{
 			for (int i=0; i <  atkData.tgtId.Length; i++ )
 			{
@@ -442,27 +442,27 @@ public class BATTLE_main_battle : CBaseScene
 				}
 				
 				// Card ids start at 1 and skipData arrays start at 0, hence the -1.
-				_BATTLE.skipData.hp[(int)(atkData.tgtId[i]) -1] -= hp_sub;
+				_BATTLE.skipData.hp[atkData.tgtId[i] -1] -= hp_sub;
 				
-				if(atkData.exceId == 4) _BATTLE.skipData.piyoCnt[ (int)(atkData.tgtId[i]) -1 ]= (sbyte)(atkData.damage[1]);  
-				else if(atkData.exceId == 7) _BATTLE.skipData.hp[ (int)(atkData.tgtId[i]) -1 ]= 0; 
+				if(atkData.exceId == BATTLE_atkInfo.EXCEID_NOACT) _BATTLE.skipData.piyoCnt[ atkData.tgtId[i] -1 ]= (sbyte)(atkData.damage[1]);  
+				else if(atkData.exceId == BATTLE_atkInfo.EXCEID_OVERKILL) _BATTLE.skipData.hp[ atkData.tgtId[i] -1 ]= 0; 
 			}
 		}
 		else
 		{
 			var enemy = _BATTLE.scene_Main.getCard ( atkData.tgtId [ 0 ] );
 			if( !enemy.isDead()){
-				_BATTLE.skipData.hp[(int)(atkData.tgtId[0]) -1] -= hp_sub;
-				if(atkData.exceId == 2 || atkData.exceId == 3)
+				_BATTLE.skipData.hp[atkData.tgtId[0] -1] -= hp_sub;
+				if(atkData.exceId == BATTLE_atkInfo.EXCEID_PENETRATE || atkData.exceId == BATTLE_atkInfo.EXCEID_COUNTERATK)
 				{
 					hp_sub = atkData.damage[1];
 					// exceId 2 splashes damage[1] onto a second target; exceId 3 applies it to the
 					// attacker.
-					if(atkData.exceId == 2) _BATTLE.skipData.hp[atkData.tgtId[1]-1] -= hp_sub;
+					if(atkData.exceId == BATTLE_atkInfo.EXCEID_PENETRATE) _BATTLE.skipData.hp[atkData.tgtId[1]-1] -= hp_sub;
 					else                    _BATTLE.skipData.hp[atkData.atkerId-1] -= hp_sub;
 				}
-				else if( atkData.exceId== 4 ) _BATTLE.skipData.piyoCnt[ (int)(atkData.tgtId[0]) -1 ]= (sbyte)(atkData.damage[1]);
-				else if(atkData.exceId == 7) _BATTLE.skipData.hp[ (int)(atkData.tgtId[0]) -1 ]= 0; 
+				else if( atkData.exceId== BATTLE_atkInfo.EXCEID_NOACT ) _BATTLE.skipData.piyoCnt[ atkData.tgtId[0] -1 ]= (sbyte)(atkData.damage[1]);
+				else if(atkData.exceId == BATTLE_atkInfo.EXCEID_OVERKILL) _BATTLE.skipData.hp[ atkData.tgtId[0] -1 ]= 0; 
 			}
 		}
 		_BATTLE.skipData.movcsv = mov.index;

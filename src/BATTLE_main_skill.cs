@@ -106,7 +106,7 @@ public class BATTLE_main_skill : CBaseScene
 		for(int i = main.movCsvIndex; i <= SKLNUM; i++)
 		{
 			mov = BATTLE_main.getParamMov(main.movCsvIndex);
-			if(mov.exceId != 8) 
+			if(mov.exceId != BATTLE_atkInfo.EXCEID_COUNTERDATA) 
 			{
 				isSkill = true;
 				break;
@@ -135,7 +135,7 @@ public class BATTLE_main_skill : CBaseScene
 		
 		// A following move with tgtEff 9 is chained as another use effect before any target effect
 		// plays.
-		if(BATTLE_main.getParamMov(mov.index+1).tgtEff == 9)
+		if(BATTLE_main.getParamMov(mov.index+1).tgtEff == BATTLE_sklInfo.SPTTYPE_WARNING)
 		{
 			main.movCsvIndex = mov.index+1;
 			initUserEff();
@@ -210,7 +210,7 @@ public class BATTLE_main_skill : CBaseScene
 		for(int i = 1;  i < SKLNUM + 1; i++)
 		{
 			mov = BATTLE_main.getParamMov(i);
-			if(mov.exceId == 8) counter++;
+			if(mov.exceId == BATTLE_atkInfo.EXCEID_COUNTERDATA) counter++;
 		}
 		return counter;
 	}

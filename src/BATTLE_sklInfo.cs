@@ -45,7 +45,7 @@ public class BATTLE_sklInfo : MonoBehaviour {
 		text.setLayerAndPriority("UI",1f);
 		text.setAnchor(TextAnchor.MiddleCenter);
 		text.setPosition(0,-322);
-		text.setFontSize(16);
+		text.setFontSize(_BATTLE.DEFAULT_FONTSIZE);
 		text.setColor(_BATTLE.TEXT_COLOR);
 		text.setFontStyle(CTextObject.STYLE.SHADOW);
 		text.setViewFlg(false);
@@ -126,9 +126,8 @@ public class BATTLE_sklInfo : MonoBehaviour {
 	//ターゲット演出（ターゲットの数だけ処理をかける
 	public void setSklTargetEffect(_BATTLE.MOVCSV mov){
 
-		// tgtEff 8 equals SPTTYPE_SURPRISE and swaps card positions for the whole side instead of
-		// per-target effects.
-		if(mov.tgtEff == 8){
+		// Swaps card positions for the whole side instead of per-target effects.
+		if(mov.tgtEff == SPTTYPE_SURPRISE){
 			cardReplace(mov);
 			SoundManage.playSe(38);
 		}else{
@@ -244,7 +243,7 @@ public class BATTLE_sklInfo : MonoBehaviour {
 		Vector3[] tgtPos;
 
 		// Target ids above 10 mean the enemy side; a boss on that side blocks the swap.
-		if(mov.tgtId[0] > 10){
+		if(mov.tgtId[0] > _BATTLE.PLAYER_MAX){
 			cards = getCardEnemy();
 			tgtPos = _BATTLE.tbl_enemyPos;
 			if(cards[0] != null && cards[0].isBoss()){
