@@ -164,11 +164,11 @@ public class CJsonParam : MonoBehaviour
 		// an empty array.
 		if (txt == string.Empty || txt == null) { return null; }
 		// Each part must parse; "1,,2" has an empty middle part and throws.
-		string[] currency = txt.Split(c);
-		int[] retArray = new int[currency.Length];
-		for (int i = 0; i < currency.Length; i++)
+		string[] parts = txt.Split(c);
+		int[] retArray = new int[parts.Length];
+		for (int i = 0; i < parts.Length; i++)
 		{
-			retArray[i] = int.Parse(currency[i]);
+			retArray[i] = int.Parse(parts[i]);
 		}
 		return retArray;
 	}

@@ -116,21 +116,21 @@ public class Connect : MonoBehaviour {
 	void SetSessionID(ConnectContainer con) {
 		
 		// Cleared first because the same headers dictionary is refilled on each post.
-		con.sessionID.Clear();
+		con.headers.Clear();
 		
 		string sid = UserConfig.GetSID();
 		UserConfig.Log("- WWW set cookie -\nCakeCookie[sid]");
 
-		con.sessionID.Add("Cookie", string.Format("CakeCookie[sid]={0}",sid));
+		con.headers.Add("Cookie", string.Format("CakeCookie[sid]={0}",sid));
 
 		if(!string.IsNullOrEmpty(Platform.userAgent)) {
-			con.sessionID.Add("User-Agent", Platform.userAgent);
+			con.headers.Add("User-Agent", Platform.userAgent);
 		}
 
 		// App-Version
 		string applicationName = UserConfig.applicationName;
 		string ver = Platform.GetAppVersion();
-		con.sessionID.Add(applicationName + "-VERSION", ver);
+		con.headers.Add(applicationName + "-VERSION", ver);
 	}
 
 	IEnumerator ExecPost(ConnectContainer con) {
@@ -201,13 +201,13 @@ public class Connect : MonoBehaviour {
 		}
 
 		//body(form)に情報がないとき,「dummy」を付加
-		if(con.sessionID.Count != 0 && postData.Length==0) {
+		if(con.headers.Count != 0 && postData.Length==0) {
 			form.AddField("dummy", "dummy");
 			postData = form.data;
 		}
 		
 		
-		// Retries until success, a session timeout, or isRetry reaching zero; an exhausted retry
+		// Retries until success, a session timeout, or retryCount reaching zero; an exhausted retry
 		// count is reported as SessionTimeOut so callers see one failure kind.
 		while(true) {
 			yield return StartCoroutine(ExecPostCore(con, postData));
@@ -222,12 +222,12 @@ public class Connect : MonoBehaviour {
 			}
 
 			//リトライ回数
-			if(con.isRetry == 0) {
+			if(con.retryCount == 0) {
 				UserConfig.Log("connect retry count over");
 				con.errorType = ErrorTypeID.SessionTimeOut;
 				break;
 			}
-			con.isRetry--;
+			con.retryCount--;
 		}
 		
 		isActive = false;
@@ -257,9 +257,9 @@ public class Connect : MonoBehaviour {
 		WWW www;
 		// An empty body is sent as null, which makes the request a GET instead of a POST.
 		if(data.Length == 0) {
-			www = new WWW(path, null, con.sessionID);
+			www = new WWW(path, null, con.headers);
 		} else {
-			www = new WWW(path, data, con.sessionID);
+			www = new WWW(path, data, con.headers);
 		}
 
 		while(!www.isDone && www.error==null) {
@@ -484,10 +484,10 @@ public class Connect : MonoBehaviour {
 			string json = (string)container.userObject;
 			UTF8Encoding encoding = new UTF8Encoding();
 			byte[] bytes = encoding.GetBytes(json);
-			container.sessionID.Add("Content-Type", "text/json");
+			container.headers.Add("Content-Type", "text/json");
 			// Content-Length is stored as an int in the header dictionary; other entries hold
 			// strings.
-			container.sessionID.Add("Content-Length", bytes.Length);
+			container.headers.Add("Content-Length", bytes.Length);
 			container.data = bytes;
 			break;
 		case ConnectStatus.VALIDATE:
@@ -504,8 +504,8 @@ public class Connect : MonoBehaviour {
 		switch(stat) {
 		case ConnectStatus.INIT:
 			byte[] png = (byte[])container.userObject;
-			container.sessionID.Add("Content-Type", "image/png");
-			container.sessionID.Add("Content-Length", png.Length);
+			container.headers.Add("Content-Type", "image/png");
+			container.headers.Add("Content-Length", png.Length);
 			container.data = png;
 			break;
 		case ConnectStatus.VALIDATE:

@@ -24,7 +24,7 @@ public class ConnectContainer
 
 	public Connect.ApiType apiType;
 	public Connect.ResultType resultType;
-	public int isRetry;
+	public int retryCount;
 	public bool isDispErrorDialog;
 	public ConnctCallback connectCallback;
 	public object userObject;
@@ -36,7 +36,7 @@ public class ConnectContainer
 	public Dictionary<string, string> param = new Dictionary<string, string>();
 	public Dictionary<string, string> post = new Dictionary<string, string>();
 	public byte[] data;
-	public Hashtable sessionID = new Hashtable();
+	public Hashtable headers = new Hashtable();
 
 	public WWW www;
 	public bool isError;
@@ -51,7 +51,7 @@ public class ConnectContainer
 		apiType = at;
 		resultType = rt;
 		isText = rt == Connect.ResultType.JSON || rt == Connect.ResultType.HTML || rt == Connect.ResultType.TEXT;
-		isRetry = retry ? RETRY_COUNT : 0;
+		retryCount = retry ? RETRY_COUNT : 0;
 		isDispErrorDialog = dialog;
 		connectCallback = callback;
 		userObject = obj;

@@ -74,23 +74,23 @@ public static class ScreenControl
 		aspectRatio = (aspectRatioGui = (float)Screen.width / 320f);
 		int width = Screen.width;
 		int height = Screen.height;
-		int num = tblSuffixName.Length - 1;
+		int index = tblSuffixName.Length - 1;
 		while (true)
 		{
-			if (num >= 0)
+			if (index >= 0)
 			{
-				sizeW = tblSuffixName[num].w;
-				sizeH = tblSuffixName[num].h;
+				sizeW = tblSuffixName[index].w;
+				sizeH = tblSuffixName[index].h;
 				// Entry 0 is taken when nothing fits. Example: a 750x1334 screen picks "568h2x",
 				// while a 600x900 screen falls through to the first entry.
-				if ((sizeW <= width && sizeH <= height) || num == 0)
+				if ((sizeW <= width && sizeH <= height) || index == 0)
 				{
-					suffixName = tblSuffixName[num].name;
-					bpx = tblSuffixName[num].bpx;
-					bpy = tblSuffixName[num].bpy;
+					suffixName = tblSuffixName[index].name;
+					bpx = tblSuffixName[index].bpx;
+					bpy = tblSuffixName[index].bpy;
 					break;
 				}
-				num--;
+				index--;
 				continue;
 			}
 			break;
@@ -118,13 +118,13 @@ public static class ScreenControl
 	{
 		// These offsets centre the scaled layout by splitting the leftover space. In the example
 		// above the vertical offset is (1334-1331.25)/2 = 1.375.
-		float num = ((float)Screen.width - (float)sizeW * aspectRatio) / 2f;
-		float num2 = ((float)Screen.height - (float)sizeH * aspectRatio) / 2f;
+		float offsetX = ((float)Screen.width - (float)sizeW * aspectRatio) / 2f;
+		float offsetY = ((float)Screen.height - (float)sizeH * aspectRatio) / 2f;
 		Rect result = new Rect(pos.x, pos.y, pos.width, pos.height);
 		// mw and mh shrink the rect inward on each side before scaling, so the default leaves a
 		// 4-unit margin.
-		result.x = (result.x + mw) * aspectRatioGui + num;
-		result.y = (result.y + mh) * aspectRatioGui + num2;
+		result.x = (result.x + mw) * aspectRatioGui + offsetX;
+		result.y = (result.y + mh) * aspectRatioGui + offsetY;
 		result.width = (result.width - mw * 2f) * aspectRatioGui;
 		result.height = (result.height - mh * 2f) * aspectRatioGui;
 		return result;
@@ -132,11 +132,11 @@ public static class ScreenControl
 
 	public static void guiLabel(Rect pos, Texture2D tex)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.label);
-		gUIStyle.normal.background = tex;
-		gUIStyle.alignment = TextAnchor.MiddleCenter;
+		GUIStyle style = new GUIStyle(GUI.skin.label);
+		style.normal.background = tex;
+		style.alignment = TextAnchor.MiddleCenter;
 		Rect position = guiRect(pos, 0f, 0f);
-		GUI.Label(position, string.Empty, gUIStyle);
+		GUI.Label(position, string.Empty, style);
 	}
 
 	public static void guiLabel(Rect pos, string text, float size = 0f)
@@ -145,54 +145,54 @@ public static class ScreenControl
 		{
 			size = TextSize;
 		}
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.label);
-		gUIStyle.alignment = TextAnchor.MiddleCenter;
+		GUIStyle style = new GUIStyle(GUI.skin.label);
+		style.alignment = TextAnchor.MiddleCenter;
 		// Font size uses the same factor as the rects, and a size of 0 means TextSize.
-		gUIStyle.fontSize = (int)(size * aspectRatioGui);
+		style.fontSize = (int)(size * aspectRatioGui);
 		Rect position = guiRect(pos);
-		GUI.Label(position, text, gUIStyle);
+		GUI.Label(position, text, style);
 	}
 
 	public static void guiLabel(Rect pos, string text, Color col)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.label);
-		gUIStyle.alignment = TextAnchor.MiddleCenter;
-		gUIStyle.fontSize = (int)(TextSize * aspectRatioGui);
-		GUIStyleState gUIStyleState = new GUIStyleState();
-		gUIStyleState.textColor = col;
-		gUIStyleState.background = null;
-		gUIStyle.normal = gUIStyleState;
+		GUIStyle style = new GUIStyle(GUI.skin.label);
+		style.alignment = TextAnchor.MiddleCenter;
+		style.fontSize = (int)(TextSize * aspectRatioGui);
+		GUIStyleState styleState = new GUIStyleState();
+		styleState.textColor = col;
+		styleState.background = null;
+		style.normal = styleState;
 		Rect position = guiRect(pos);
-		GUI.Label(position, text, gUIStyle);
+		GUI.Label(position, text, style);
 	}
 
 	public static float guiScrollV(Rect pos, string text, float textSize, float boxHeight, float ofstY, Texture2D tex, Texture2D tex2)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.verticalScrollbar);
-		gUIStyle.fixedWidth = (int)(15f * aspectRatioGui);
-		gUIStyle.normal.background = tex;
+		GUIStyle scrollbarStyle = new GUIStyle(GUI.skin.verticalScrollbar);
+		scrollbarStyle.fixedWidth = (int)(15f * aspectRatioGui);
+		scrollbarStyle.normal.background = tex;
 		// This changes the shared skin's thumb style, so later scroll views keep this texture and
 		// width.
 		GUI.skin.verticalScrollbarThumb.normal.background = tex2;
 		GUI.skin.verticalScrollbarThumb.fixedWidth = (int)(15f * aspectRatioGui);
-		GUIStyle gUIStyle2 = new GUIStyle(GUI.skin.box);
-		gUIStyle2.alignment = TextAnchor.UpperLeft;
-		gUIStyle2.fontSize = (int)(textSize * aspectRatioGui);
-		gUIStyle2.normal.background = tex;
-		gUIStyle2.normal.textColor = new Color(1f, 1f, 1f, 1f);
-		gUIStyle2.wordWrap = true;
+		GUIStyle boxStyle = new GUIStyle(GUI.skin.box);
+		boxStyle.alignment = TextAnchor.UpperLeft;
+		boxStyle.fontSize = (int)(textSize * aspectRatioGui);
+		boxStyle.normal.background = tex;
+		boxStyle.normal.textColor = new Color(1f, 1f, 1f, 1f);
+		boxStyle.wordWrap = true;
 		// The background box is 16 units narrower to leave room for the scrollbar.
 		Rect position = guiRect(new Rect(pos.x, pos.y, pos.width - 16f, pos.height), 0f, 0f);
-		GUI.Box(position, string.Empty, gUIStyle2);
-		gUIStyle2.normal.background = null;
+		GUI.Box(position, string.Empty, boxStyle);
+		boxStyle.normal.background = null;
 		Rect position2 = new Rect(0f, 0f, pos.width - 10f, boxHeight);
 		Rect position3 = guiRect(pos, 0f, 0f);
 		// The view rect has zero width and the content height, so the view scrolls only
 		// vertically.
 		Rect position4 = guiRect(new Rect(0f, 0f, 0f, position2.height), 0f, 0f);
 		Rect position5 = guiRect(position2, 0f, 0f);
-		Vector2 result = GUI.BeginScrollView(position3, new Vector2(0f, ofstY), position4, gUIStyle, gUIStyle);
-		GUI.Box(position5, text, gUIStyle2);
+		Vector2 result = GUI.BeginScrollView(position3, new Vector2(0f, ofstY), position4, scrollbarStyle, scrollbarStyle);
+		GUI.Box(position5, text, boxStyle);
 		GUI.EndScrollView();
 		// The returned offset is in screen pixels, and the caller passes it back as ofstY on the
 		// next frame.
@@ -201,45 +201,45 @@ public static class ScreenControl
 
 	public static string guiTextField(Rect pos, string text)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.textField);
-		gUIStyle.alignment = TextAnchor.MiddleLeft;
-		gUIStyle.fontSize = (int)(TextSize * aspectRatioGui);
+		GUIStyle style = new GUIStyle(GUI.skin.textField);
+		style.alignment = TextAnchor.MiddleLeft;
+		style.fontSize = (int)(TextSize * aspectRatioGui);
 		Rect position = guiRect(pos);
 		// Input is capped at 30 characters.
-		return GUI.TextField(position, text, 30, gUIStyle);
+		return GUI.TextField(position, text, 30, style);
 	}
 
 	public static string guiPassField(Rect pos, string text)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.textField);
-		gUIStyle.alignment = TextAnchor.MiddleLeft;
-		gUIStyle.fontSize = (int)(TextSize * aspectRatioGui);
+		GUIStyle style = new GUIStyle(GUI.skin.textField);
+		style.alignment = TextAnchor.MiddleLeft;
+		style.fontSize = (int)(TextSize * aspectRatioGui);
 		Rect position = guiRect(pos);
-		return GUI.PasswordField(position, text, '*', 30, gUIStyle);
+		return GUI.PasswordField(position, text, '*', 30, style);
 	}
 
 	public static string guiTextField(Rect pos, string text, Texture2D tex)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.textField);
-		gUIStyle.alignment = TextAnchor.MiddleLeft;
-		gUIStyle.fontSize = (int)(TextSize * aspectRatioGui);
-		gUIStyle.focused.background = tex;
-		gUIStyle.hover.background = tex;
-		gUIStyle.normal.background = tex;
+		GUIStyle style = new GUIStyle(GUI.skin.textField);
+		style.alignment = TextAnchor.MiddleLeft;
+		style.fontSize = (int)(TextSize * aspectRatioGui);
+		style.focused.background = tex;
+		style.hover.background = tex;
+		style.normal.background = tex;
 		Rect position = guiRect(pos);
-		return GUI.TextField(position, text, 30, gUIStyle);
+		return GUI.TextField(position, text, 30, style);
 	}
 
 	public static string guiPassField(Rect pos, string text, Texture2D tex)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.textField);
-		gUIStyle.alignment = TextAnchor.MiddleLeft;
-		gUIStyle.fontSize = (int)(TextSize * aspectRatioGui);
-		gUIStyle.focused.background = tex;
-		gUIStyle.hover.background = tex;
-		gUIStyle.normal.background = tex;
+		GUIStyle style = new GUIStyle(GUI.skin.textField);
+		style.alignment = TextAnchor.MiddleLeft;
+		style.fontSize = (int)(TextSize * aspectRatioGui);
+		style.focused.background = tex;
+		style.hover.background = tex;
+		style.normal.background = tex;
 		Rect position = guiRect(pos);
-		return GUI.PasswordField(position, text, '*', 30, gUIStyle);
+		return GUI.PasswordField(position, text, '*', 30, style);
 	}
 
 	public static bool guiButton(Rect pos, string text, float size = 0f)
@@ -248,11 +248,11 @@ public static class ScreenControl
 		{
 			size = TextSize;
 		}
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.button);
-		gUIStyle.alignment = TextAnchor.MiddleCenter;
-		gUIStyle.fontSize = (int)(size * aspectRatioGui);
+		GUIStyle style = new GUIStyle(GUI.skin.button);
+		style.alignment = TextAnchor.MiddleCenter;
+		style.fontSize = (int)(size * aspectRatioGui);
 		Rect position = guiRect(pos);
-		return GUI.Button(position, text, gUIStyle);
+		return GUI.Button(position, text, style);
 	}
 
 	public static bool guiButton(Rect pos, string text, float size, Texture2D tex)
@@ -262,33 +262,33 @@ public static class ScreenControl
 
 	public static bool guiButton(Rect pos, string text, float size, Texture2D tex, TextAnchor align)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.button);
-		gUIStyle.alignment = align;
-		gUIStyle.fontSize = (int)(size * aspectRatioGui);
+		GUIStyle style = new GUIStyle(GUI.skin.button);
+		style.alignment = align;
+		style.fontSize = (int)(size * aspectRatioGui);
 		// The texture is applied only when text is non-null.
 		if (text != null)
 		{
-			gUIStyle.active.background = tex;
-			gUIStyle.hover.background = tex;
-			gUIStyle.normal.background = tex;
+			style.active.background = tex;
+			style.hover.background = tex;
+			style.normal.background = tex;
 		}
 		Rect position = guiRect(pos);
-		return GUI.Button(position, text, gUIStyle);
+		return GUI.Button(position, text, style);
 	}
 
 	public static bool guiButton(Rect pos, Texture2D tex)
 	{
-		GUIStyle gUIStyle = new GUIStyle(GUI.skin.button);
-		gUIStyle.active.background = tex;
-		gUIStyle.hover.background = tex;
-		gUIStyle.normal.background = tex;
-		gUIStyle.border.bottom = 0;
-		gUIStyle.border.top = 0;
-		gUIStyle.border.right = 0;
-		gUIStyle.border.left = 0;
-		gUIStyle.stretchHeight = true;
+		GUIStyle style = new GUIStyle(GUI.skin.button);
+		style.active.background = tex;
+		style.hover.background = tex;
+		style.normal.background = tex;
+		style.border.bottom = 0;
+		style.border.top = 0;
+		style.border.right = 0;
+		style.border.left = 0;
+		style.stretchHeight = true;
 		Rect position = guiRect(pos, 0f, 0f);
-		return GUI.Button(position, string.Empty, gUIStyle);
+		return GUI.Button(position, string.Empty, style);
 	}
 
 	public static void guiFill(Rect pos, Color col)

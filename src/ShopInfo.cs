@@ -32,9 +32,9 @@ public static class ShopInfo
 	{
 		ShopCode sc = null;
 		List <ShopObject.ShopItem> list;
-		ShopObject.ShopItem sc2;
+		ShopObject.ShopItem shopItem;
 		string userName;
-		int num = 0;
+		int newItemCount = 0;
 		// The shop's item codes come from the server first; the store and Connect sit on the Singleton.
 		GameObject singleton = GameObject.Find("Singleton");
 		connectControl = singleton.GetComponentInChildren<Connect>();
@@ -55,33 +55,33 @@ public static class ShopInfo
 			where shopObject.GetShopItem<int>(v.v) < 0
 			select v)
 		{
-			num++;
+			newItemCount++;
 		}
 		// Continues only on platform type 0 and only when there are new items.
-		if (Platform.PlatformType != 0 || num == 0)
+		if (Platform.PlatformType != 0 || newItemCount == 0)
 		{
 			yield break;
 		}
 		list = new List<ShopObject.ShopItem>();
-		foreach (var item2 in from v in sc.item_code.Select((string v, int i) => new { v, i })
+		foreach (var newItem in from v in sc.item_code.Select((string v, int i) => new { v, i })
 			where shopObject.GetShopItem<int>(v.v) < 0
 			select v)
 		{
-			sc2 = new ShopObject.ShopItem();
-			sc2.product_id = item2.v;
+			shopItem = new ShopObject.ShopItem();
+			shopItem.product_id = newItem.v;
 			// The price list runs parallel to item_code by index. int.Parse throws on a
 			// non-integer price.
-			sc2.price = int.Parse(sc.price[item2.i]);
-			sc2.localized_price = sc2.price.ToString();
-			sc2.product_num = 0;
-			list.Add(sc2);
+			shopItem.price = int.Parse(sc.price[newItem.i]);
+			shopItem.localized_price = shopItem.price.ToString();
+			shopItem.product_num = 0;
+			list.Add(shopItem);
 		}
 		if (shopObject.SetItemInfo(list))
 		{
 			Platform.PlatformUtil.StoreRequest(sc.item_code);
 			// The subscribe session has the form "user_name:session".
-			string session2 = UserConfig.Nickname + ":" + session;
-			shopObject.Subscribe(sc.callback_url, session2);
+			string subscribeSession = UserConfig.Nickname + ":" + session;
+			shopObject.Subscribe(sc.callback_url, subscribeSession);
 			userName = UserConfig.Nickname;
 			shopObject.Login(userName);
 		}
@@ -114,7 +114,7 @@ public static class ShopInfo
 		}
 		UserConfig.Log("Connect End");
 		// A nonzero errorType ends the coroutine without the final yield.
-		if (connectContainer.errorType != 0)
+		if (connectContainer.errorType != Connect.ErrorTypeID.None)
 		{
 			yield break;
 		}

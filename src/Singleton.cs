@@ -9,9 +9,9 @@ public class Singleton : MonoBehaviour
 		// The language must be loaded before the dialog texts below are read; otherwise GetText
 		// returns the raw keys.
 		TextManager.LoadLanguage("ja_JP_a");
-		PlatformUtilObject componentInChildren = GetComponentInChildren<PlatformUtilObject>();
-		NetworkStatusObject componentInChildren2 = GetComponentInChildren<NetworkStatusObject>();
-		Platform.Init(componentInChildren, componentInChildren2);
+		PlatformUtilObject platformUtil = GetComponentInChildren<PlatformUtilObject>();
+		NetworkStatusObject networkStatus = GetComponentInChildren<NetworkStatusObject>();
+		Platform.Init(platformUtil, networkStatus);
 		Platform.PlatformUtil.quitDlgTitle = TextManager.GetText("Dialog.QuitTitle");
 		Platform.PlatformUtil.quitDlgMess = TextManager.GetText("Dialog.QuitMess");
 		Platform.PlatformUtil.quitDlgYes = TextManager.GetText("Dialog.QuitYes");

@@ -42,14 +42,14 @@ public class TextManager : MonoBehaviour
 			textTable = null;
 			return false;
 		}
-		string text = "text/localize_" + filename;
-		TextAsset textAsset = (TextAsset)Resources.Load(text, typeof(TextAsset));
+		string resourcePath = "text/localize_" + filename;
+		TextAsset textAsset = (TextAsset)Resources.Load(resourcePath, typeof(TextAsset));
 		if (textAsset == null)
 		{
-			UnityEngine.Debug.LogError("[TextManager] " + text + " file not found.");
+			UnityEngine.Debug.LogError("[TextManager] " + resourcePath + " file not found.");
 			return false;
 		}
-		UnityEngine.Debug.Log("[TextManager] loading: " + text);
+		UnityEngine.Debug.Log("[TextManager] loading: " + resourcePath);
 		if (textTable == null)
 		{
 			textTable = new Hashtable();
@@ -58,25 +58,25 @@ public class TextManager : MonoBehaviour
 		// previous language.
 		textTable.Clear();
 		StringReader stringReader = new StringReader(textAsset.text);
-		string text2 = null;
-		string text3 = null;
-		string text4;
-		while ((text4 = stringReader.ReadLine()) != null)
+		string msgId = null;
+		string msgStr = null;
+		string line;
+		while ((line = stringReader.ReadLine()) != null)
 		{
-			if (text4.StartsWith("msgid \""))
+			if (line.StartsWith("msgid \""))
 			{
 				// Strips the 7-character prefix and assumes the line ends with a closing quote.
-				text2 = text4.Substring(7, text4.Length - 8);
+				msgId = line.Substring(7, line.Length - 8);
 			}
-			else if (text4.StartsWith("msgstr \""))
+			else if (line.StartsWith("msgstr \""))
 			{
-				text3 = text4.Substring(8, text4.Length - 9);
-				if (text2 != null && text3 != null)
+				msgStr = line.Substring(8, line.Length - 9);
+				if (msgId != null && msgStr != null)
 				{
 					// Hashtable.Add throws on a duplicate msgid.
-					textTable.Add(text2, text3);
-					text3 = null;
-					text2 = null;
+					textTable.Add(msgId, msgStr);
+					msgStr = null;
+					msgId = null;
 				}
 			}
 		}
