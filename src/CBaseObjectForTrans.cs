@@ -51,7 +51,7 @@ public class CBaseObjectForTrans : MonoBehaviour {
 	}
 	public void setY(float pos) {
 		// Y is flipped: screen 0 gives world 480, screen 960 gives -480.
-		_y = 960 - (pos + 480);
+		_y = CGameMain.appHeight - (pos + 480);
 	}
 	public void setZ(float pos) {
 		_z = pos;

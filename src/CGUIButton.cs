@@ -261,7 +261,7 @@ public class CGUIButton : MonoBehaviour
 	public void setSize(int x, int y)
 	{
 		// スクリーンサイズに応じて矩形サイズを計算する
-		float w = (float)screenW / appW;
+		float w = screenW / appW;
 		size.x = (int)(x * w);
 		size.y = (int)(y * w);
 	}

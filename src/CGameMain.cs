@@ -67,8 +67,8 @@ public class CGameMain : MonoBehaviour
 		CSsaOnUserDataKey.ssDb = _ssDb;
 		
 		// 論理的なサイズ指定
-		CGUIButton.appW = 640;
-		CGUIButton.appH = 960;
+		CGUIButton.appW = appWidth;
+		CGUIButton.appH = appHeight;
 		
 		// SsaのUserdataKey処理
 		GameObject[] objtag = GameObject.FindGameObjectsWithTag("SSA");
@@ -77,12 +77,12 @@ public class CGameMain : MonoBehaviour
 		}
 		
 		// サイズ同一条件は我慢
-		Camera[] obcgc = FindObjectsOfType(typeof(Camera)) as Camera[];
-		foreach (Camera obc in obcgc) {
-			CDebug.PRINT(640.0f / obc.aspect);
+		Camera[] cameras = FindObjectsOfType(typeof(Camera)) as Camera[];
+		foreach (Camera cam in cameras) {
+			CDebug.PRINT(appWidth / cam.aspect);
 			// Orthographic half-height that makes 640 world units span the camera width, e.g.
 			// aspect 0.5 gives 640.
-			obc.orthographicSize = (int)(640.0f / obc.aspect / 2);
+			cam.orthographicSize = (int)(appWidth / cam.aspect / 2);
 		}
 		
 		gameObject.AddComponent<SoundManage>();

@@ -67,8 +67,8 @@ public class CGameMain2 : MonoBehaviour
 			CSsaOnUserDataKey.ssDb = _ssDb;
 			
 			// 論理的なサイズ指定
-			CGUIButton.appW = 640;
-			CGUIButton.appH = 960;
+			CGUIButton.appW = appWidth;
+			CGUIButton.appH = appHeight;
 			updateStep ++;
 			break;
 			

@@ -264,18 +264,18 @@ public class MISSION_find : CBaseScene
 
 	public void init()
 	{
-		MISSION_gameMain mISSION_gameMain = (MISSION_gameMain)CBaseScene.gameMain;
+		MISSION_gameMain missionMain = (MISSION_gameMain)CBaseScene.gameMain;
 		this.BackGround.playAnime("MIS_KeyEV_BG_ssa", 0, true);
 		// KEYNUM selects the barrel animation asset, so only counts that have a matching asset can
 		// be shown.
 		this.KeyItem.playAnime("MIS_KeyEV_Item" + this.KEYNUM + "_ssa", 1, true);
-		this.KeyItem.updateChangeTexture(mISSION_gameMain.getChengeTex("mc_key"), "TARU1");
-		this.KeyItem.updateChangeTexture(mISSION_gameMain.getChengeTex("mc_key"), "TARU2");
-		this.KeyItem.updateChangeTexture(mISSION_gameMain.getChengeTex("mc_key"), "TARU3");
+		this.KeyItem.updateChangeTexture(missionMain.getChengeTex("mc_key"), "TARU1");
+		this.KeyItem.updateChangeTexture(missionMain.getChengeTex("mc_key"), "TARU2");
+		this.KeyItem.updateChangeTexture(missionMain.getChengeTex("mc_key"), "TARU3");
 		this.btnBase1.playAnime("MIS_KeyEV_EvBTN1a_ssa", 0, true);
-		this.btnBase1.updateChangeTexture(mISSION_gameMain.getChengeTex("mc_crush1"), "ITEM1");
+		this.btnBase1.updateChangeTexture(missionMain.getChengeTex("mc_crush1"), "ITEM1");
 		this.btnBase2.playAnime("MIS_KeyEV_EvBTN1b_ssa", 0, true);
-		this.btnBase2.updateChangeTexture(mISSION_gameMain.getChengeTex("mc_crush2"), "ITEM2");
+		this.btnBase2.updateChangeTexture(missionMain.getChengeTex("mc_crush2"), "ITEM2");
 		this.skin = CGUIButton.getSkinResources("other/buttonSkin");
 		this.Button = new MISSION_UIButton[5];
 		this.Button[0] = MISSION_UIButton.createBtn("btn0", 0, 0, 0, 0, new CGUIButton.clickEventCallback(this.clickTest_Btn0), this.skin);
@@ -382,7 +382,7 @@ public class MISSION_find : CBaseScene
 				this.Button[1].setTextFontSize(14);
 				this.Button[1].setTextColorDefault(Color.white, this.COL_DARKGRAY);
 				this.Button[1].setTextColorTouch(Color.white, this.COL_GRAY);
-				this.Button[1].setTextString(this.IT2 + "で壊す");
+				this.Button[1].setTextString(this.IT2 + STR_SEL_CLASHITEM);
 			}
 			else
 			{
@@ -393,7 +393,7 @@ public class MISSION_find : CBaseScene
 			this.Button[0].setTextFontSize(14);
 			this.Button[0].setTextColorDefault(Color.white, this.COL_DARKGRAY);
 			this.Button[0].setTextColorTouch(Color.white, this.COL_GRAY);
-			this.Button[0].setTextString(this.IT1 + "で壊す");
+			this.Button[0].setTextString(this.IT1 + STR_SEL_CLASHITEM);
 			this.charaText.setText(this.KEYMS1);
 			break;
 		case MISSION_find.EVENT_STATE.CHARGE:
@@ -526,14 +526,14 @@ public class MISSION_find : CBaseScene
 			this.setNextState(this.tbl_backState[(int)this.state]);
 			break;
 		}
-		// Cancel and back actions get sound 3; every other press, including yes, gets sound 1.
+		// Cancel and back actions play CANCEL; every other press, including yes, plays DECIDE.
 		if (type == MISSION_find.BTN_STATE.WINDOW_NO || type == MISSION_find.BTN_STATE.CRGSEL_RETURN)
 		{
-			SoundManage.playSe(3);
+			SoundManage.playSe((int)SoundControl.SE.CANCEL);
 		}
 		else
 		{
-			SoundManage.playSe(1);
+			SoundManage.playSe((int)SoundControl.SE.DECIDE);
 		}
 	}
 

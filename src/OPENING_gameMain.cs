@@ -63,7 +63,7 @@ public class OPENING_gameMain : CGameMain {
 				break;
 			case GAME_STATE.LOOP:
 				//リンク
-				SoundManage.playSe(2);
+				SoundManage.playSe((int)SoundControl.SE.DECIDE2);
 				string uri = CJsonParam.getParamString("URI");
 				CGameMain.getUrl(uri);
 				break;
@@ -158,7 +158,7 @@ public class OPENING_gameMain : CGameMain {
 		// playAnime clears AnimationFinished, so the chain callback must be set after it.
 		opBase.ssSprite.AnimationFinished = setScene2Animation;
 		opBg.playAnime("OP_01_BG_ssa",0,true);
-		SoundManage.playBgm(1);
+		SoundManage.playBgm((int)SoundControl.BGM.OPENING);
 		// MAIN enables tap-to-skip only once scene 1 is actually running.
 		state = (int)GAME_STATE.MAIN;
 	}

@@ -48,10 +48,9 @@ public class SoundControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The table is indexed by BGM, and its 11 entries equal BGM.MAX. An empty intro means the
-	/// track plays as a loop only.
+	/// The table is indexed by BGM. An empty intro means the track plays as a loop only.
 	/// </summary>
-	private TblBgm[] tblBgmName = new TblBgm[11]
+	private TblBgm[] tblBgmName = new TblBgm[(int)BGM.MAX]
 	{
 		new TblBgm
 		{
@@ -115,7 +114,7 @@ public class SoundControl : MonoBehaviour
 	/// <summary>
 	/// Index 0 is empty, so no clip is loaded for it.
 	/// </summary>
-	private TblSe[] tblSeName = new TblSe[67]
+	private TblSe[] tblSeName = new TblSe[(int)SE.MAX]
 	{
 		new TblSe
 		{
@@ -387,9 +386,9 @@ public class SoundControl : MonoBehaviour
 		}
 	};
 
-	public Hashtable[] tblSe = new Hashtable[67];
+	public Hashtable[] tblSe = new Hashtable[(int)SE.MAX];
 
-	private AudioSource[] SeBuff = new AudioSource[67];
+	private AudioSource[] SeBuff = new AudioSource[(int)SE.MAX];
 
 	private AudioSource BgmIntro;
 
@@ -407,7 +406,7 @@ public class SoundControl : MonoBehaviour
 		BgmNo = BGM.SYS_INIT;
 		// Each effect gets its own AudioSource, so different effects overlap and replaying one
 		// restarts only that effect.
-		for (int i = 0; i < 67; i++)
+		for (int i = 0; i < (int)SE.MAX; i++)
 		{
 			SeBuff[i] = base.gameObject.AddComponent<AudioSource>();
 			if (tblSeName[i].seName != string.Empty)

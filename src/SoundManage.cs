@@ -92,7 +92,7 @@ public class SoundManage : MonoBehaviour {
 
 	static public void stopSeAll() {
 		// SE numbers 1 to 66.
-		for( int n=1; n < 67; ++n ) {
+		for( int n=1; n < (int)SoundControl.SE.MAX; ++n ) {
 			stopSe( n );
 		}
 	}
