@@ -27,7 +27,7 @@ namespace Weldaren
 			Vector2 voice_size;
 			Rect rect;
 
-			float layout_width = (float)_layout_width;
+			float layout_width = _layout_width;
 
 			// Bubble width leaves room for the icon column and the time label; with a layout width
 			// of 720 the bubble may use 720 - 216 - 80 = 424.

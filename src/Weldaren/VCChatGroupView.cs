@@ -78,7 +78,7 @@ namespace Weldaren
 			Vector2 voice_size;
 			Rect rect;
 
-			float layout_width = (float)getLayoutWidth();
+			float layout_width = getLayoutWidth();
 
 			width_voice = layout_width - 216 - 80;
 			voice_size = calcBubbleSize(width_voice, message);

@@ -52,7 +52,7 @@ namespace Weldaren
 
 				drawItemBase(0, icon, name, comment);
 
-				float Lwidth = (float)getLayoutWidth();
+				float Lwidth = getLayoutWidth();
 				rect = getRect(Lwidth - 120, 32, 100, 80);
 				if (drawRoundButton(rect, "退出")) {
 					_weldarenManager.ChatGroupMemberReject(_navigation._chat_unique_id, unique_id);

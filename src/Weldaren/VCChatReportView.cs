@@ -47,7 +47,7 @@ namespace Weldaren
 				
 				drawItemBase(0, icon, name, comment);
 				
-				float Lwidth = (float)getLayoutWidth();
+				float Lwidth = getLayoutWidth();
 				rect = getRect(Lwidth - 120, 32, 100, 80);
 				if (drawRoundButton(rect, "通報")) {
 					reportUser(unique_id);

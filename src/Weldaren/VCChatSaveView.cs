@@ -20,7 +20,7 @@ namespace Weldaren
 			rect = getAreaH(300);
 			drawImage(rect, _resource._texture_bg);
 
-			float Lwidth = (float)getLayoutWidth();
+			float Lwidth = getLayoutWidth();
 			Rect rect1 = getRect((Lwidth - 500)/2, 100, 500, 80);
 			if (drawRoundButton(rect1, "履歴をメールで送信"))
 			{

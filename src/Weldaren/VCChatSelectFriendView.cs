@@ -120,7 +120,7 @@ namespace Weldaren
 			rect = getAreaH(120);
 			drawImage(rect, _resource._texture_bg);
 
-			rect = getRect(20, 20, (float)_layout_width - 40, 80);
+			rect = getRect(20, 20, _layout_width - 40, 80);
 			_group_name = textField2(rect, _group_name, 36, 18); // グループ名入力
 			if ( _group_name == string.Empty ) {
 				labelLTr(rect, "  グループ名");

@@ -92,11 +92,11 @@ namespace Weldaren
 				rect = getRect(20, 17, 108, 108);
 				drawRoundIcon(rect, getProfileImage(icon));
 				
-				rect = getRect(128 + 22, 20, (float)getLayoutWidth() - (128 + 22) - 60, 50);
+				rect = getRect(128 + 22, 20, getLayoutWidth() - (128 + 22) - 60, 50);
 				name = item.Value.group_name;
 				drawLabel(rect, name, 32, TextAnchor.UpperLeft, _item_name_font_color);
 				
-				rect = getRect(128 + 22, 70, (float)getLayoutWidth() - (128 + 22), 70);
+				rect = getRect(128 + 22, 70, getLayoutWidth() - (128 + 22), 70);
 				string updated_time_text = "最終更新日時 : " + getDateTimeTextOpt(item.Value.updated_at);
 				drawLabel(rect, updated_time_text, 24, TextAnchor.MiddleLeft, _item_name_font_color);
 				

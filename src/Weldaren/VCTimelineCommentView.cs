@@ -104,8 +104,7 @@ namespace Weldaren {
         comment_height = comment_size.y + 20;
       }
 
-      float header_height = comment_height;
-      drawItemBase(0, icon, nickname, string.Empty, header_height, uniqueid);
+      drawItemBase(0, icon, nickname, string.Empty, comment_height, uniqueid);
 
       // The delete button shows only on the player's own comments that are still alive.
       if( data.alive == 1 && uniqueid == _weldaren._profile_data.unique_id ){
