@@ -78,14 +78,14 @@ namespace Weldaren
 			// 42001 is taken to mean the user has no contents. An empty entry is stored and the
 			// sequence ends as COMPLETE with code 20000, so the caller sees success and the tag
 			// steps do not run.
-			if( _nowState.result.code == 42001 ) {
+			if( _nowState.result.code == NetworkCode.DisallowPrivacy ) {
 			
 				_weldarenFunc.userContentsDict[unique_id] = new CCUserContents();
 				_weldarenFunc.userContentsDict[unique_id].user_contents = new Dictionary<string, CCUserContentsData>();
 				
 				_state.state = CCState.STATE.COMPLETE;
 				_state.result = new CCResult();
-				_state.result.code = 20000;
+				_state.result.code = NetworkCode.SUCCESS;
 				return false;
 			
 			}

@@ -33,8 +33,7 @@ namespace Weldaren
 		
 		public bool isAllOk()
 		{
-			// 20000 is the result code the other checks in this file also treat as success.
-			if (_ccs.state == CCState.STATE.COMPLETE && _ccs.result.code == 20000) { return true; }
+			if (_ccs.state == CCState.STATE.COMPLETE && _ccs.result.code == NetworkCode.SUCCESS) { return true; }
 			return false;
 		}
 		
@@ -52,7 +51,7 @@ namespace Weldaren
 			// only for a COMPLETE state with code 20000.
 			if(_ccs.state < CCState.STATE.COMPLETE) { return false; }
 			if(_ccs.state != CCState.STATE.COMPLETE) { return true; }
-			if(_ccs.result.code != 20000) { return true; }
+			if(_ccs.result.code != NetworkCode.SUCCESS) { return true; }
 			return false;
 		}
 	}

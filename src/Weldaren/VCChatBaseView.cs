@@ -115,18 +115,17 @@ namespace Weldaren {
 				if(_title == string.Empty)
 				{
 					// get from uniqueID of chat.
-					if(_chat_type == 1)
+					if(_chat_type == WeldarenDefine.CHAT_ID_TYPE_P)
 					{
 						// フレンドから名前を取る
 						_title = getFriendName(_chat_unique_id);
 					}
-					if(_chat_type == 2)
+					if(_chat_type == WeldarenDefine.CHAT_ID_TYPE_GROUP)
 					{
-						// Group chats are read from groups[2]. This throws if that chat is not
-						// present in the cached group list.
-						_title = _weldarenManager.GetChatGroup().groups[2][_chat_unique_id].group_name;
+						// This throws if that chat is not present in the cached group list.
+						_title = _weldarenManager.GetChatGroup().groups[WeldarenDefine.CHAT_ID_TYPE_GROUP][_chat_unique_id].group_name;
 						// グループのオーナーを記録する
-						_navigation._chat_owner_unique_id = _weldarenManager.GetChatGroup().groups[2][_chat_unique_id].owner_unique_id;
+						_navigation._chat_owner_unique_id = _weldarenManager.GetChatGroup().groups[WeldarenDefine.CHAT_ID_TYPE_GROUP][_chat_unique_id].owner_unique_id;
 
 						_weldarenManager.ChatGroupMemberList(_navigation._chat_unique_id);
 					}

@@ -66,9 +66,8 @@ namespace Weldaren
 				rect = getRect (width - 220, 32, 200, 80);
 				if(drawRoundButton(rect, "ブロック", 1f))
 				{
-					// The attribute is set to 3 for this user. The view then closes at once,
-					// without waiting for the request to finish.
-					_weldarenManager.FriendAtrribute(target_uki, 3);
+					// The view then closes at once, without waiting for the request to finish.
+					_weldarenManager.FriendAtrribute(target_uki, (long)WeldarenAttributeType.kBlock);
 					_navigation.ascend ();
 				}
 			}

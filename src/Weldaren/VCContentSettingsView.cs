@@ -43,7 +43,7 @@ namespace Weldaren
 		public override void checkStatusError(UICCState uiccs)
 		{
 			// Error code -1 just ends edit mode and shows no error screen.
-			if ( uiccs.getErrorCode() == -1 ) {
+			if ( uiccs.getErrorCode() == NetworkCode.NOT_CHANGE ) {
 				// 編集状態を元に戻す
 				_back_button = true;
 				_edit_button = true;
@@ -130,7 +130,7 @@ namespace Weldaren
 			
 			drawSectionSeparator();
 			
-			float width = (float)getLayoutWidth();
+			float width = getLayoutWidth();
 
 			// オンライン状態公開
 			_online_privacy = _weldaren._user_contents[_content_id].online_privacy;

@@ -63,7 +63,7 @@ namespace Weldaren
 			}
 
 			// Code -2 is reported as a timeout under code 101, replacing any other text.
-			if (_error_code == -2) {
+			if (_error_code == NetworkCode.ERROR) {
 				error_msg = "エラー (101)\n" +
 					"リクエストがタイムアウトしました。\n" +
 					"時間をおいて、再度お試しください。";

@@ -124,7 +124,7 @@ namespace Weldaren
         {
             // An error code of -1 only leaves edit mode. The edited text is kept and no error
             // screen is shown.
-            if (uiccs.getErrorCode() == -1)
+            if (uiccs.getErrorCode() == NetworkCode.NOT_CHANGE)
             {
                 exitEditMode();
             }
@@ -132,7 +132,7 @@ namespace Weldaren
             {
                 // For these two server codes the edit mode is restored, so the user can correct
                 // the text instead of losing the edits.
-                if (uiccs._ccs.result.code == 42027 || uiccs._ccs.result.code == 42028)
+                if (uiccs._ccs.result.code == (long)ApiErrorCode.kErrCommonNickname || uiccs._ccs.result.code == (long)ApiErrorCode.kErrCommonComment)
                 {
                     _navigation._error_code = uiccs._ccs.result.code;
                     _navigation._error_message = uiccs._ccs.result.detail_message;

@@ -70,7 +70,7 @@ namespace Weldaren
             rect = getRect(width - ckRight - 20.0f, 130.0f, ckRight, 80.0f);
             if (drawRoundButton(rect, "検索", 1.0f))
             {
-                addCCState(_navigation._weldaren._weldarenManager.UserSearch((long)WeldarenFriendSearchType.kUniqueId, _unique_id, 0, 100));
+                addCCState(_navigation._weldaren._weldarenManager.UserSearch((long)WeldarenFriendSearchType.kUniqueId, _unique_id, 0, WeldarenCommon.MAX_COUNT));
             }
 
             float height2 = 220.0f;
@@ -84,7 +84,7 @@ namespace Weldaren
             rect = getRect(width - ckRight - 20.0f, height2 + 130.0f, ckRight, 80.0f);
             if (drawRoundButton(rect, "検索", 1.0f))
             {
-                addCCState(_navigation._weldaren._weldarenManager.UserSearch((long)WeldarenFriendSearchType.kNickname, _nickname, 0, 100));
+                addCCState(_navigation._weldaren._weldarenManager.UserSearch((long)WeldarenFriendSearchType.kNickname, _nickname, 0, WeldarenCommon.MAX_COUNT));
             }
 
             drawSectionSeparator();

@@ -89,7 +89,7 @@ namespace Weldaren
 			// in neither.
 			foreach (KeyValuePair<string, CCFriendData> kv in friends)
 			{
-				if (kv.Value.attribute == 1)
+				if (kv.Value.attribute == (long)WeldarenAttributeType.kFriend)
 				{
 					_friend_id_normal.Add(kv.Key);
 				}
@@ -116,13 +116,13 @@ namespace Weldaren
 					}
 					
 					var friendData = friends[unique_id];
-					if (friendData.attribute == 0)
+					if (friendData.attribute == (long)WeldarenAttributeType.kHidden)
 					{
 						continue;
 					}
 					
 					// Blockリストにいる場合は表示しない
-					if (friendData.attribute == 3)
+					if (friendData.attribute == (long)WeldarenAttributeType.kBlock)
 					{
 						continue;
 					}
@@ -163,19 +163,19 @@ namespace Weldaren
 					}
 					
 					var friendData = friends[unique_id];
-					if (friendData.attribute == 0)
+					if (friendData.attribute == (long)WeldarenAttributeType.kHidden)
 					{
 						continue;
 					}
 					
 					// Blockリストにいる場合は表示しない
-					if (friendData.attribute == 3)
+					if (friendData.attribute == (long)WeldarenAttributeType.kBlock)
 					{
 						continue;
 					}
 					
 					// Free tags alone carry an alive flag; entries with alive 0 are skipped.
-					if (data.alive == 0)
+					if (data.alive == (long)WeldarenTagAliveType.kRelease)
 					{
 						continue;
 					}

@@ -98,9 +98,8 @@ namespace Weldaren
                     || url == "https://203.0.113.20:443/v1/crypt/commonkey/https"
                     )
                 {
-                    string param_test = param;
                     WeldarenLog.Debug("ASyncRequest:" + url);
-                    NetworkManager.ASyncRequest(url, param_test, sync, method_type);
+                    NetworkManager.ASyncRequest(url, param, sync, method_type);
                     while (sync.Wait())
                     {
                         yield return 0;
@@ -110,7 +109,7 @@ namespace Weldaren
                         if (string.IsNullOrEmpty(sync.reciveData))
                         {
                             sync.result = new CCResult();
-                            sync.result.code = -2;
+                            sync.result.code = NetworkCode.ERROR;
                             sync.state = CCState.STATE.ERROR;
                         }
                         else
@@ -283,7 +282,7 @@ namespace Weldaren
                     if (string.IsNullOrEmpty(sync.reciveData))
                     {
                         sync.result = new CCResult();
-                        sync.result.code = -2;
+                        sync.result.code = NetworkCode.ERROR;
                         sync.state = CCState.STATE.ERROR;
                     }
                     else
@@ -294,7 +293,7 @@ namespace Weldaren
                             if (string.IsNullOrEmpty(json))
                             {
                                 sync.result = new CCResult();
-                                sync.result.code = -2;
+                                sync.result.code = NetworkCode.ERROR;
                                 sync.state = CCState.STATE.ERROR;
                             }
                             else
@@ -304,7 +303,7 @@ namespace Weldaren
                                 if (sync.result == null)
                                 {
                                     sync.result = new CCResult();
-                                    sync.result.code = -2;
+                                    sync.result.code = NetworkCode.ERROR;
                                     sync.state = CCState.STATE.ERROR;
                                 }
                             }
@@ -630,7 +629,7 @@ namespace Weldaren
             _chatInfo.chats[id_type][id][chat_id].icon = _myProfile.icon;
             _chatInfo.chats[id_type][id][chat_id].content_id = WeldarenCommon.CONTENT_ID;
             _chatInfo.chats[id_type][id][chat_id].message = message;
-            _chatInfo.chats[id_type][id][chat_id].stamp_id = Convert.ToInt64(stamp_id);
+            _chatInfo.chats[id_type][id][chat_id].stamp_id = stamp_id;
             _chatInfo.chats[id_type][id][chat_id].image = image;
             _chatInfo.chats[id_type][id][chat_id].position = position;
             _chatInfo.chats[id_type][id][chat_id].created_at = DateTime.Now;

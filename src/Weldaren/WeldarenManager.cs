@@ -752,7 +752,7 @@ namespace Weldaren {
 			// Callers waiting on it succeed at once.
 			if(_connecting || IsConnetWebSocket()) {
 				WeldarenLog.Info("Now conneting or conneted.");
-				return new CCState() { state = CCState.STATE.COMPLETE, result = { code = 20000 } };
+				return new CCState() { state = CCState.STATE.COMPLETE, result = { code = NetworkCode.SUCCESS } };
 			}
 			_connecting = true;
 			// 1分後に再接続時間をセット
@@ -833,16 +833,15 @@ namespace Weldaren {
 				
 			}
 			
-			// The final state reflects only the last server tried. Code -2 marks a connection
-			// failure, and 20000 marks success, the same code used for request success elsewhere.
+			// The final state reflects only the last server tried.
 			if(_webSocket.GetState() != WebSocketState.Open) {
 				sync.state = CCState.STATE.ERROR;		// connection is filed 
-				sync.result.code = -2;
+				sync.result.code = NetworkCode.ERROR;
 				WeldarenLog.Info("Connet WebSocket is ERROR");
 			}
 			else {
 				sync.state = CCState.STATE.COMPLETE;	// connection is success 
-				sync.result.code = 20000;
+				sync.result.code = NetworkCode.SUCCESS;
 				// The device is registered on the socket only after it is Open.
 				_webSocket.DeviceRegister();
 				WeldarenLog.Info("Connet WebSocket is SUCCESS");
@@ -1690,7 +1689,7 @@ namespace Weldaren {
 			WeldarenLog.Debug ("" + loginState.result.code );
 			// Only code 20000 with COMPLETE counts as success. Other COMPLETE codes are passed
 			// back as the result.
-			if(loginState.state == CCState.STATE.COMPLETE && loginState.result.code == 20000) {
+			if(loginState.state == CCState.STATE.COMPLETE && loginState.result.code == NetworkCode.SUCCESS) {
 				// A login done without an id, such as one resumed from a session, keeps the
 				// previously stored id.
 				if(!string.IsNullOrEmpty(login_id)) {
@@ -2215,7 +2214,7 @@ namespace Weldaren {
 			if( change_profile.Count == 0 ) {
 				sync.state = CCState.STATE.COMPLETE;
 				sync.result = new CCResult();
-				sync.result.code = -1;
+				sync.result.code = NetworkCode.NOT_CHANGE;
 				sync.result.detail = string.Empty;
 
 				yield break;
@@ -2257,7 +2256,7 @@ namespace Weldaren {
 			if(list_user_contents.Count == 0 ) {
 				sync.state = CCState.STATE.COMPLETE;
 				sync.result = new CCResult();
-				sync.result.code = -1;
+				sync.result.code = NetworkCode.NOT_CHANGE;
 				sync.result.detail = string.Empty;
 				
 				yield break;
