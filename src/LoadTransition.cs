@@ -109,9 +109,6 @@ public class LoadTransition : MonoBehaviour {
 		Resources.UnloadUnusedAssets();
 		yield return null;
 		
-		// Reset here, so the additive branches below never run whatever Load was given.
-		isAdditiveLoad = false;
-		
 		AsyncOperation async;
 		if (isAdditiveLoad) {
 			if(isIndex) {

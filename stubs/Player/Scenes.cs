@@ -13,7 +13,8 @@ public static class Scenes
 		{ "InitPlatform", () => Obj("InitPlatform", "InitPlatform") },
 		{ "Title", () => { Obj("LoadObject", "LoadObject"); Obj("Title", "Title"); } },
 		{ "PreLoad", () => Obj("PreLoad", "PreLoad").GetComponent<PreLoad>()._ssDb = Db() },
-		{ "Game", () => Obj("WebViewControl", "WebViewControl") },
+		// The Game scene's camera is turned off when a scene is loaded over it.
+		{ "Game", () => { Obj("Main Camera").AddComponent<Camera>(); Obj("WebViewControl", "WebViewControl"); } },
 		{ "TEAMIN", () => Team(null) },
 		{ "TEAMOUT", () => Team("OUT") },
 		{ "OPENING", () => Sprites("OPENING_gameMain", "OP_").GetComponent<OPENING_gameMain>().bgObject = Obj("bgObject") },

@@ -52,6 +52,9 @@ public class SceneTests
 	public void TeamInPlaysWithItsSeATapSkipsToTheLoopAndAnotherGoesBack()
 	{
 		Player p = Enter("TEAMIN", "TEAMIN");
+		// The scene comes over the Game scene, whose camera is turned off.
+		Assert.True(p.Has("scene TEAMIN loaded additive"));
+		Assert.False(GameObject.Find("Main Camera").GetComponent<Camera>().enabled);
 		Assert.True(p.Until("anim play TEAM_kessei_ssa on teamSprite", 30));
 		Assert.True(p.Has("sound play se_0022"));
 		p.Frames(10);
