@@ -260,8 +260,12 @@ public class BATTLE_main : CBaseScene {
 		}
 
 		// initCard needs the card arrays and cardFlg filled first, so it runs only after every
-		// card object exists.
-		initCard();
+		// card object exists. A boss battle with help shows its cards for the help attack; init
+		// makes them for the other battles.
+		if(_BATTLE.battleType == _BATTLE.DIRTYPE.BOSS && CJsonParam.getParamInt("HLP") == 1)
+		{
+			initCard();
+		}
 
 		GameObject.Destroy(GameObject.Find("HPGauge"));
 		GameObject.Destroy(GameObject.Find("HPGaugeBoss"));

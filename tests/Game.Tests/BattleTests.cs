@@ -70,6 +70,8 @@ public class BattleTests
 		Assert.True(p.Has("sound play se_0056"));
 		AssertHp(new[] { 1, 2, 3, 11, 12, 13 }, new[] { 90, 75, 100, 55, 80, 0 });
 		Assert.True(_BATTLE.scene_Main.getCard(13).isDead());
+		// The cards come in once.
+		Assert.Single(p.Trace.FindAll(l => l.Contains("anim play BAT_CARD_IN_ssa on sprite_player1")));
 		Back(p, top);
 	}
 
