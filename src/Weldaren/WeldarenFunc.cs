@@ -248,7 +248,7 @@ namespace Weldaren
                             {
                                 enc += "&";
                             }
-                            enc += string.Format("{0}={1}", k, Convert.ToString(table[k]));
+                            enc += string.Format("{0}={1}", k, Uri.EscapeDataString(Convert.ToString(table[k])));
                         }
                     }
                     else

@@ -684,8 +684,8 @@ namespace Weldaren {
 		
 		/// <summary>
 		/// Room entry sequence: fetch the last chat id, mark it read, then fetch up to the 10
-		/// newest messages ending at that id. When the last id is 0 or less the room is empty, and
-		/// sync is left in SEND state.
+		/// newest messages ending at that id. When the last id is 0 or less the room is empty and
+		/// only the first step is made.
 		/// </summary>
 		private IEnumerator ConnectChatRoomWait(CCState sync, long id_type, string id) {
 
@@ -743,6 +743,7 @@ namespace Weldaren {
 				}
 
 			}
+			sync.copy(state);
 		}
 
 		// WebSocket start

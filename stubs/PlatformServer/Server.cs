@@ -263,7 +263,7 @@ namespace PlatformServer
 				{
 					return Json(Envelope(api, ExpiredKey, new Dictionary<string, string>(), null, "キーの有効期限切れです"));
 				}
-				foreach (KeyValuePair<string, string> kv in Parse(inner, false))
+				foreach (KeyValuePair<string, string> kv in Parse(inner, true))
 				{
 					p[kv.Key] = kv.Value;
 				}

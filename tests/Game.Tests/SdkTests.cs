@@ -98,13 +98,20 @@ public class SdkTests
 		WeldarenSdk ren = Login("ren", "ren");
 		// The login reports done before its last step opens the socket and registers it.
 		Assert.True(Settle(() => Player.PlatformServer.Listening("ren0002")));
-		Ok(aoi._weldarenManager.ChatSend(WeldarenDefine.CHAT_ID_TYPE_P, "ren0002", "push test", 0, string.Empty, string.Empty));
+		Ok(aoi._weldarenManager.ChatSend(WeldarenDefine.CHAT_ID_TYPE_P, "ren0002", "push test & more=1", 0, string.Empty, string.Empty));
 		Assert.True(Settle(() =>
 		{
 			ren._weldarenManager.UpdateChatInfo();
 			var chats = ren._chat_info.chats;
-			return chats.ContainsKey(1) && chats[1].ContainsKey("aoi0001") && chats[1]["aoi0001"].Values.Any(c => c.message == "push test");
+			return chats.ContainsKey(1) && chats[1].ContainsKey("aoi0001") && chats[1]["aoi0001"].Values.Any(c => c.message == "push test & more=1");
 		}));
+	}
+
+	[Fact]
+	public void EnteringAnEmptyChatRoomCompletes()
+	{
+		WeldarenSdk aoi = Login("aoi");
+		Ok(aoi._weldarenManager.ConnectChatRoom(WeldarenDefine.CHAT_ID_TYPE_P, "sora0003"));
 	}
 
 	[Fact]
