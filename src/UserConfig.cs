@@ -139,9 +139,9 @@ public static class UserConfig {
 
         assetBundle = "res/assetbundle/a/";
 		
-		htmlPath = "http://app.shop.example/";
-		loginPath = "http://app.shop.example/";
-		dataPath = "http://app.shop.example/";
+		htmlPath = "https://app.shop.example/";
+		loginPath = "https://app.shop.example/";
+		dataPath = "https://app.shop.example/";
 		productPrefix = string.Empty;
 		
 		weldarenHostName = "frontapi.weldaren.jp";

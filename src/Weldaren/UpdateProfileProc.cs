@@ -86,16 +86,23 @@ namespace Weldaren
 			
 			if( call_f ) {
 				
-				// An empty content list ends the sequence. The shared state is not updated in that
-				// case.
+				// An empty content list ends the sequence with the profile step's state, or with
+				// "no change" when nothing was sent.
 				if( list_user_contents.Count > 0 ) {
 				
 					CCUserContentsData UserContentsData = (CCUserContentsData)list_user_contents[now_list_count];
 					_nowState = _weldarenFunc.ProfileContentModify( UserContentsData.content_id, UserContentsData.character_name, UserContentsData.comment, UserContentsData.online_privacy, UserContentsData.visible );
 					call_f = false;
 				}
-				else
+				else {
+					if( _nowState == null ) {
+						_nowState = new CCState();
+						_nowState.state = CCState.STATE.COMPLETE;
+						_nowState.result.code = NetworkCode.NOT_CHANGE;
+					}
+					_state.copy(_nowState);
 					return false;
+				}
 			}
 			
 			if( _nowState.isStatusError() ) {

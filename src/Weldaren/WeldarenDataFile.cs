@@ -125,9 +125,7 @@ namespace Weldaren
 		public static void LoadClass<T>(T dst) where T : class
 		{
 			string path1 = String.Format("{0}/{1}", GetDataPath(), MAIN_DIRECTORY_NAME);
-			// Uses the type's FullName while SaveClass uses Name, so the directory differs from
-			// the one SaveClass writes for types inside a namespace.
-			string path2 = String.Format("{0}/{1}", path1, dst.GetType().FullName);
+			string path2 = String.Format("{0}/{1}", path1, dst.GetType().Name);
 			string path3 = String.Format("{0}/{1}", path2, dst.GetType().Name + FILE_EXT);
 			WeldarenLog.Debug(path2 + "/" + path3);
 			try
