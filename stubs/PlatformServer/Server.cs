@@ -223,7 +223,7 @@ namespace PlatformServer
 			ctx.Response.Close();
 		}
 
-		public static Dictionary<string, string> Parse(string text, bool unescape)
+		public static Dictionary<string, string> Parse(string text)
 		{
 			Dictionary<string, string> d = new Dictionary<string, string>();
 			foreach (string part in text.Split('&'))
@@ -232,7 +232,7 @@ namespace PlatformServer
 				if (i > 0)
 				{
 					string v = part.Substring(i + 1);
-					d[part.Substring(0, i)] = unescape ? Uri.UnescapeDataString(v) : v;
+					d[part.Substring(0, i)] = Uri.UnescapeDataString(v);
 				}
 			}
 			return d;
@@ -252,7 +252,7 @@ namespace PlatformServer
 		/// </summary>
 		string Answer(string api, string raw)
 		{
-			Dictionary<string, string> p = Parse(raw, true);
+			Dictionary<string, string> p = Parse(raw);
 			Session s = sessions.GetValueOrDefault(p.GetValueOrDefault("key", ""));
 			string common = s?.common_key ?? _temp_keys.GetValueOrDefault(p.GetValueOrDefault("temp_key", ""));
 			WeldarenAes aes = null;
@@ -263,7 +263,7 @@ namespace PlatformServer
 				{
 					return Json(Envelope(api, ExpiredKey, new Dictionary<string, string>(), null, "キーの有効期限切れです"));
 				}
-				foreach (KeyValuePair<string, string> kv in Parse(inner, true))
+				foreach (KeyValuePair<string, string> kv in Parse(inner))
 				{
 					p[kv.Key] = kv.Value;
 				}
@@ -367,7 +367,7 @@ namespace PlatformServer
 		/// </summary>
 		void Frame(Conn c, string text)
 		{
-			Dictionary<string, string> p = Parse(text, true);
+			Dictionary<string, string> p = Parse(text);
 			Session s = sessions.GetValueOrDefault(p.GetValueOrDefault("key", ""));
 			if (s == null || s.expired)
 			{
